@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ChangeMaterial : MonoBehaviour
+{
+
+    public Material mat;
+    public SpriteRenderer sr;
+
+    /// <summary>
+    /// The material is swapped after delay seconds, using Invoke by method name.
+    /// </summary>
+    public void Change(float delay)
+    {
+        Invoke("test", delay);
+    }
+
+    void test()
+    {
+       
+        sr.material = mat;
+    }
+}

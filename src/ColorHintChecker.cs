@@ -1,0 +1,18 @@
+using UnityEngine;
+using src;
+/// <summary>
+/// Carries no behaviour yet.
+/// </summary>
+public class ColorHintChecker : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

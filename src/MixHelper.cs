@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MixHelper : MonoBehaviour {
+    public AudioSource drumBig, drumSmall, drumSplash;
+
+    /// <summary>
+    /// Empty; calling it has no effect.
+    /// </summary>
+    public void PlayMix() {
+    }
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+
+/// <summary>
+/// Destination for two named objects; onBothEnter fires once both were entered outside release
+/// mode.
+/// </summary>
+public class OnTriggerDestination : MonoBehaviour {
+	public string otherName1;
+	public string otherName2;
+
+	public bool onRelese;
+
+	public UnityEvent onOtherEnter1;
+	public UnityEvent onOtherEnter2;
+	public UnityEvent onBothEnter;
+	public UnityEvent onOtherExit1;
+	public UnityEvent onOtherExit2;
+	public GameObject otherObj;
+	public bool useOnTriggerStay;
+
+	bool dot1;
+	bool dot2;
+
+	bool done;
+
+	void Update(){
+		// dot1 and dot2 are never cleared, so after both enter onBothEnter fires every frame.
+		if (dot1 && dot2) {
+			onBothEnter.Invoke ();
+		}
+		// Both checks read the same release frame; otherObj holds one object, so at most one of
+		// the two events fires.
+		if (onRelese && Input.GetMouseButtonUp (0)) {
+			if (otherObj != null) {//jos uvijek drzimo
+				if (otherObj.name.Equals (otherName1)) {
+					onOtherEnter1.Invoke ();
+				}
+			}
+		}
+		if (onRelese && Input.GetMouseButtonUp (0)) {
+			if (otherObj != null) {//jos uvijek drzimo
+				if (otherObj.name.Equals (otherName2)) {
+					onOtherEnter2.Invoke ();
+				}
+			}
+		}
+	}
+
+	void OnTriggerEnter(Collider other){
+		if (other.gameObject.name.Equals(otherName1)) {
+			otherObj = other.gameObject;
+			if (!onRelese) {
+				onOtherEnter1.Invoke ();
+				dot1 = true;
+				done = true;
+			}
+		} else if (other.gameObject.name.Equals(otherName2)) {
+			otherObj = other.gameObject;
+			if (!onRelese){
+				onOtherEnter2.Invoke ();
+				dot2 = true;
+				done = true;
+			}
+		}
+	}
+
+	void OnTriggerExit(Collider other){
+		if (other.gameObject.name.Equals(otherName1)) {
+			otherObj = null;
+			done = false;
+			onOtherExit1.Invoke ();
+		}
+		if (other.gameObject.name.Equals(otherName2)) {
+			otherObj = null;
+			done = false;
+			onOtherExit2.Invoke ();
+		}
+	}
+
+
+	/// <summary>
+	/// Any other collider in the zone fires the exit events while done is false.
+	/// </summary>
+	void OnTriggerStay(Collider other){
+		if (useOnTriggerStay && !done) {
+			if (other.gameObject.name.Equals (otherName1)) {
+				otherObj = other.gameObject;
+				onOtherEnter1.Invoke ();
+			} else {
+				onOtherExit1.Invoke ();
+			}
+		}
+		if (useOnTriggerStay && !done) {
+			if (other.gameObject.name.Equals (otherName2)) {
+				otherObj = other.gameObject;
+				onOtherEnter2.Invoke ();
+			} else {
+				onOtherExit2.Invoke ();
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class Plocice : MonoBehaviour
+{
+
+    public Transform[] oldPositions;
+    public GameObject[] plocice;
+
+
+    /// <summary>
+    /// Puts the four tiles back at their start transforms. Both arrays need at least four entries.
+    /// </summary>
+    public void ReturnToOldPositions()
+    {
+        
+        plocice[0].transform.position = oldPositions[0].position;
+        plocice[1].transform.position = oldPositions[1].position;
+        plocice[2].transform.position = oldPositions[2].position;
+        plocice[3].transform.position = oldPositions[3].position;
+
+    }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StartScreenZoom : MonoBehaviour {
+	
+	void Update () {
+		// Assigns the value it just tested.
+		if (TouchController.zoomEnabled == false){
+			TouchController.zoomEnabled = false;
+		}
+	}
+}

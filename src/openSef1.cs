@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class openSef1 : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// Hides this object on its first Start.
+		gameObject.SetActive(false);
+	}
+	
+}
