@@ -44,14 +44,14 @@ public class Blocks : MonoBehaviour
 		for (int i = 0; i < niz.Length; i++)
 		{
 			// Only cubes whose locked value is an empty string are flipped.
-			if(niz[i].GetComponent<MemoryGameCube>().locked == "")
+			if(niz[i].GetComponent<MemoryGameCube1>().locked == "")
 				niz[i].GetComponent<Animator>().Play("MemoryGameCube");
 			
 		}
 		yield return new WaitForSeconds(2f);
 		for (int i = 0; i < niz.Length; i++)
 		{
-			if(niz[i].GetComponent<MemoryGameCube>().locked == "")
+			if(niz[i].GetComponent<MemoryGameCube1>().locked == "")
 				niz[i].GetComponent<Animator>().Play("MemoryGameCubeBack");
 			
 		}

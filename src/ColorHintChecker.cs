@@ -1,5 +1,4 @@
 using UnityEngine;
-using src;
 /// <summary>
 /// Carries no behaviour yet.
 /// </summary>

@@ -158,7 +158,7 @@ public class DizalicaNew : MonoBehaviour
 
             // Hook range is y -0.6 to 1.85 plus offset, 2.45 once Responsive has run; the local
             // offset below shadows the field, hence this.offset further down.
-            float tempY = Mathf.Clamp(transform.position.y, -0.6f, 1.85f + offset);
+            float tempY = Mathf.Clamp(transform.position.y, -0.6f, 1.85f + this.offset);
 
             Vector3 mousePos = new Vector3(0.2734375f, Input.mousePosition.y, transform.position.z - Camera.main.transform.position.z);
             Vector3 temp = Camera.main.ScreenToWorldPoint(mousePos);

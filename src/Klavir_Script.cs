@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Spine.Unity;
 using UnityEngine.Events;
 
 public class Klavir_Script : MonoBehaviour {

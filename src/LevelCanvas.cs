@@ -1,5 +1,4 @@
 using UnityEngine;
-using DigitalRuby.PyroParticles;
 
 
 public class LevelCanvas : MonoBehaviour

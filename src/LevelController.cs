@@ -1,4 +1,3 @@
-using HighlightPlus;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.InteropServices;
-using Event = Common.Base.EventSystem.Event;
 
 /// <summary>
 /// Places the native video over this UI rect and keeps it in place when the screen rotates.

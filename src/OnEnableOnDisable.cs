@@ -1,4 +1,3 @@
-using welterio;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -42,7 +42,7 @@ public class SpinWheel : MonoBehaviour {
     /// <summary>
     /// Maps the segment name to coins; segments 5 to 7 and unknown names give nothing.
     /// </summary>
-    void TakeReward(string objName)
+    public static void TakeReward(string objName)
     {
         switch (objName)
         {

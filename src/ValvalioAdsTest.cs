@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Event = Common.Base.EventSystem.Event;
 
     /// <summary>
     /// Valvalio ads test.
