@@ -313,7 +313,7 @@ public class LevelController : MonoBehaviour
         if (currentLevelID > 5)
 
         {
-            ValvalioHub.ShowInterstitial("YOUR_INTERSTITIAL_PLACEMENT_ID", null);
+            ValvalioHub.ShowInterstitial("YOUR_INTERSTITIAL_PLACEMENT_ID", (System.Action)null);
         }
         
         // The next room is built in a coroutine and kept inactive in nextLvlInstance.

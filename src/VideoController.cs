@@ -87,7 +87,7 @@ public class VideoController : MonoBehaviour
                 // The location is saved before the video starts, because VideoAdFinished uses it
                 // to pick the reward.
                 lastVideoLocationInvokeType = VideoLocationType.COIN_VIDEO;
-                AppicHub.ShowRewardVideo(() => {
+                ValvalioHub.ShowRewardVideo(() => {
                     this.VideoAdFinished(true);
                 }, null, null);
             }
@@ -102,7 +102,7 @@ public class VideoController : MonoBehaviour
             else
             {
                 lastVideoLocationInvokeType = VideoLocationType.SPIN_VIDEO;
-                AppicHub.ShowRewardVideo(() => {
+                ValvalioHub.ShowRewardVideo(() => {
                     this.VideoAdFinished(true);
                 }, null, null);
             }
@@ -117,7 +117,7 @@ public class VideoController : MonoBehaviour
             else
             {
                 lastVideoLocationInvokeType = VideoLocationType.HINT_VIDEO;
-                AppicHub.ShowRewardVideo(() => {
+                ValvalioHub.ShowRewardVideo(() => {
                     this.VideoAdFinished(true);
                 }, null, null);
             }
@@ -136,7 +136,7 @@ public class VideoController : MonoBehaviour
                 lastVideoLocationInvokeType = VideoLocationType.HINT2_VIDEO;
                 
 
-                AppicHub.ShowRewardVideo(() => {
+                ValvalioHub.ShowRewardVideo(() => {
                     this.VideoAdFinished(true);
                 }, null, null);
             }

@@ -38,7 +38,7 @@ namespace Spine.Unity
             }
         }
 
-        bool Valid { get { return skel != null && skel.owner == this; } }
+        bool Valid { get { return skel != null && ReferenceEquals(skel.owner, this); } }
 
         // Builds a fresh skeleton and state and starts the inspector's animation on track 0.
         // The editor always assigns a data asset; one is made when none was set.

@@ -116,7 +116,7 @@ namespace UnityEngine
                     if (!b.started && !b.destroyed && b.isActiveAndEnabled)
                     {
                         b.started = true;
-                        if (b is MonoBehaviour mb)
+                        if (b is MonoBehaviour mb && Messages.Has(mb, "Start"))
                         {
                             object r = Messages.Call(mb, "Start", null, false);
                             if (r is IEnumerator e) StartCoroutine(mb, e);
@@ -242,6 +242,7 @@ namespace UnityEngine
             return cache[(type, name)] = list.ToArray();
         }
 
+        internal static bool Has(object target, string name) { return Find(target.GetType(), name).Length > 0; }
         internal static bool Send(object target, string name) { return Send(target, name, null, false); }
         internal static bool Send(object target, string name, object arg, bool hasArg)
         {

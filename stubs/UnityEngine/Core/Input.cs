@@ -29,6 +29,7 @@ namespace UnityEngine
         static Touch[] touchList = new Touch[0];
         static Component mouseOver, pressed;
         static GameObject uiPressed;
+        static Vector3 lastMouse;
         public static Vector3 mousePosition { get; set; }
         public static Vector3 acceleration { get; set; } = new Vector3(0f, 0f, -1f);
         public static bool multiTouchEnabled { get; set; } = true;
@@ -90,7 +91,8 @@ namespace UnityEngine
             }
             else if (hit != null) hit.gameObject.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
 
-            var data = new PointerEventData(EventSystem.current) { position = mousePosition, pressPosition = mousePosition };
+            var data = new PointerEventData(EventSystem.current) { position = mousePosition, pressPosition = mousePosition, delta = mousePosition - lastMouse };
+            lastMouse = mousePosition;
             if (down[0])
             {
                 uiPressed = EventSystem.RaycastUI(mousePosition);

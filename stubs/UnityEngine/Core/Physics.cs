@@ -298,3 +298,11 @@ namespace UnityEngine
         public static Collider2D[] OverlapPointAll(Vector2 point) { return Physics.Colliders2D().Where(c => c.OverlapPoint(point)).ToArray(); }
     }
 }
+
+namespace UnityEngine
+{
+    // State only, as the rest of the physics: the force is kept, nothing applies it.
+    public class ConstantForce : Behaviour { public Vector3 force, relativeForce, torque, relativeTorque; }
+    // No immediate-mode GUI here, so no control ever holds the mouse.
+    public static class GUIUtility { public static int hotControl { get; set; } }
+}
