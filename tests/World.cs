@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,6 +26,14 @@ public abstract class World : IDisposable
         return go;
     }
     protected static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
+    // A tap on a UI object, as the EventSystem delivers it: down, up, click.
+    protected static void Press(GameObject ui)
+    {
+        var data = new PointerEventData(EventSystem.current) { pointerPress = ui };
+        ExecuteEvents.ExecuteHierarchy(ui, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.ExecuteHierarchy(ui, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.ExecuteHierarchy(ui, data, ExecuteEvents.pointerClickHandler);
+    }
     protected static void Click(Vector3 screen)
     {
         Input.mousePosition = screen; Input.SetMouseButton(0, true); Engine.Frame();
