@@ -36,8 +36,19 @@ namespace UnityEngine
 
         internal static void Log(string text) { Console.WriteLine(text); Logged?.Invoke(text); }
 
+        // Makes a built object an asset (a prefab, as the editor saves it): out of the scene, active,
+        // no messages; Instantiate copies it into the scene.
+        public static GameObject Prefab(GameObject go)
+        {
+            roots.Remove(go);
+            go.isAsset = true;
+            go.activeSelfField = true;
+            return go;
+        }
+
         internal static void Register(GameObject go)
         {
+            if (go.isAsset) return;
             if (go.transform.parent == null && !roots.Contains(go)) roots.Add(go);
             else if (go.transform.parent != null) roots.Remove(go);
         }

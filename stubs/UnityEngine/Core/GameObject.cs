@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfField = true;
-        internal bool dontDestroy;
+        internal bool dontDestroy, isAsset;
         internal bool activeState;   // what OnEnable/OnDisable were last sent for
         Transform _transform;
         public string tag { get; set; } = "Untagged";
@@ -41,7 +41,7 @@ namespace UnityEngine
             {
                 if (destroyed) return false;
                 for (Transform t = _transform; t != null; t = t.parent) if (!t.gameObject.activeSelfField) return false;
-                return true;
+                return !_transform.root.gameObject.isAsset;
             }
         }
         [Obsolete] public bool active { get { return activeSelf; } set { SetActive(value); } }
@@ -57,6 +57,7 @@ namespace UnityEngine
         // Sends Awake/OnEnable/OnDisable to the components of this tree whose state changed.
         internal void ActivateTree(bool recurse)
         {
+            if (transform.root.gameObject.isAsset) return;
             bool now = activeInHierarchy;
             if (now != activeState)
             {

@@ -40,7 +40,7 @@ namespace UnityEngine
 
         internal static void Reset() { registered.Clear(); }
         // The driver's part: what the editor would have put in a Resources folder (prefabs, sprites...).
-        public static void Register(string path, Object asset) { registered[path] = asset; }
+        public static void Register(string path, Object asset) { registered[path] = asset is GameObject go ? Engine.Prefab(go) : asset; }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path) { return Load(path, typeof(Object)); }
