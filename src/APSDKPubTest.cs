@@ -114,7 +114,7 @@ public class APSDKPubTest : MonoBehaviour
         // culture.
         orderID = now.ToLocalTime().ToString();
 
-        APSDK.pay(orderID, "testIAPID");
+        APSDK.pay("testIAPID", orderID);
     }
 
     public void checkOrder()

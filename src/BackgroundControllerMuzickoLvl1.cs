@@ -120,7 +120,7 @@ public class BackgroundControllerMuzickoLvl1: MonoBehaviour
         }
         if(AssetBarMuzickoLvl1.selected != null)
         {
-            AssetBarMuzickoLvl1.selected.GetComponent<AssetBarItem>().Deactivate();
+            AssetBarMuzickoLvl1.selected.GetComponent<AssetBarItemMuzickoLvl1>().Deactivate();
         }
     }
 

@@ -73,7 +73,7 @@ public class ClickedColor : MonoBehaviour
             GameObject prefab = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             prefab.name = "Orange";
             prefab.transform.localPosition = new Vector3(-3.716f, -0.506f, -1);
-            prefab.GetComponent<Renderer>().material.SetColor("_Color", Color.cyan);
+            prefab.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             counter++;
             position += 0.7f;
             colors.Add(2);

@@ -335,6 +335,7 @@ public class CommunicationController : MonoBehaviour{
     public void PlayVideoAds(string videoLocation){
         videoAdsLastLocation = videoLocation;
         Debug.Log("video_helper_log commCont videoAdsLastLocation " + videoAdsLastLocation);
+        ValvalioHub.ShowRewardVideo(() => VideoAdFinished("true"), () => VideoPlayBackClosed("false"));
     }
 
     public void CheckVideoAds() {
@@ -342,6 +343,7 @@ public class CommunicationController : MonoBehaviour{
             VideoController.VideoAdsAreReady = false;
             return;
         }
+        VideoAdsChecked(ValvalioHub.IsRewardVideoAvailable() ? "true" : "false");
     }
 
     public void VideoAdsChecked(string available) {
@@ -675,6 +677,7 @@ public class CommunicationController : MonoBehaviour{
             noConnectionScreen.SetActive(true);
             return;
         }
+        ValvalioHub.Pay(in_app_id, () => ConsumableInAppBought(in_app_id));
     }
 
     /// <summary>

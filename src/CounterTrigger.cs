@@ -100,12 +100,12 @@ public class CounterTrigger : MonoBehaviour
         }
         else
         {
+            onMistake.Invoke();
             if (resetOnMistake)
             {
                 counter = 0;
             }
         }
-        onMistake.Invoke();
     }
 
     IEnumerator Finish()

@@ -201,9 +201,6 @@ public class DrawObject : MonoBehaviour
                         if (!finishedDrawings[i].finishedLines.Contains(lines[k]))
                         {
                             check = false;
-                            // This Restart clears lines while the outer loop keeps going, so later
-                            // shapes are compared against an empty list.
-                            Restart();
                             break;
                         }
                     }

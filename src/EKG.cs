@@ -61,7 +61,7 @@ public class EKG : MonoBehaviour
                         if (i + 1 >= obj.transform.childCount && order[j] == 0)
                         {
                             goodOrder[j] = true;
-                            SetStepDone(0);
+                            SetStepDone(j);
                             pointer.SetActive(false);
 
                         }

@@ -523,9 +523,8 @@ public class HintWithAssets : MonoBehaviour {
             if (d != null)
                 d.enabled = true;
         }
-        // disabled2D is never cleared here, so it keeps growing across hints and re-enables old 2D
-        // colliders each call.
         disabled.Clear();
+        disabled2D.Clear();
 
         UIObjectClickEvents[] uoce = gameObject.GetComponentsInChildren<UIObjectClickEvents>();
         for (int i = 0; i < uoce.Length; ++i) {

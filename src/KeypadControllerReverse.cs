@@ -270,8 +270,8 @@ public class KeypadControllerReverse : MonoBehaviour
             {
                 go.SetActive(true);
             }
-            // Trims two text characters per entry but leaves realInput unchanged.
             codeTxtField.text = codeTxtField.text.Substring(0, codeTxtField.text.Length - (numbersEntered * 2));
+            realInput = realInput.Substring(0, realInput.Length - (numbersEntered * 2));
             numbersEntered = 0;
         }
     }

@@ -439,6 +439,8 @@ public class KontrolaMatriceExpert : MonoBehaviour
     private void OsveziScore()
     {
         scoreText.text = trenutanScore.ToString();
+        KomunikacijaZmija.trenutanSkor = trenutanScore;
+        KomunikacijaZmija.brojKoina = brojKoina;
     }
 
     /// <summary>

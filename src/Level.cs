@@ -559,7 +559,6 @@ public class Level : MonoBehaviour
     public void GoToNextLvl()
     {
         LevelController.instance.LevelUI.GetComponent<OnStart>().onEnable.Invoke();
-        LevelController.currentLevelID = RasporedNivoa.instance.UzmiSledeci(LevelController.currentLevelID);
         Camera.main.GetComponent<LevelController>().nextLevel();
     }
     /// <summary>

@@ -220,7 +220,7 @@ public class LevelController : MonoBehaviour
             index = 0;
         }
 
-        currentLvlInstance = Instantiate(Resources.Load("" + index, typeof(GameObject))) as GameObject;
+        currentLvlInstance = Instantiate(Resources.Load("" + currentLevelID, typeof(GameObject))) as GameObject;
         currentLvlInstance.transform.parent = parentForlRooms;
         currentLvlInstance.SetActive(true);
         StartTimer(true);

@@ -183,7 +183,7 @@ public class Lvl1ArtRoom : MonoBehaviour
             GameObject prefab = Instantiate(prefabVial, Vector3.zero, Quaternion.identity, parent.transform);
             prefab.name = "Orange";
             prefab.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
-            prefab.GetComponent<Renderer>().material.SetColor("_Color", Color.cyan);
+            prefab.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             activator = false;
             red = false;
             yellow = false;

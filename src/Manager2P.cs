@@ -144,7 +144,6 @@ public class Manager2P : MonoBehaviour {
         for (int i = 0; i < 9; i++)
             Stanje[i] = -1;
         
-        Resetuj(1);
         mat = new int[3][];
         for (int i = 0; i < 3; i++)
             mat[i] = new int[3];
@@ -155,6 +154,7 @@ public class Manager2P : MonoBehaviour {
             PrviIgrac = true;
             Igrac1 = true;
         }
+        Resetuj(1);
     }
 
     /// <summary>

@@ -23,8 +23,9 @@ public class MemoryGameCube1 : MonoBehaviour
 	{
 		GetComponent<BoxCollider>().enabled = false;
 
-		// Each cube's Start resets the shared activator.
+		// Each cube's Start resets the shared activator and match count.
 		activator = 0;
+		correct = 0;
 	}
 	public void Enable()
 	{
@@ -84,7 +85,7 @@ public class MemoryGameCube1 : MonoBehaviour
 			activator--;
 		}
 
-		// correct is static and never reset here, so it counts matches across all cubes.
+		// correct is static, so it counts matches across all cubes.
 		if (correct == 8)
 		{
 			transform.parent.parent.GetComponent<Animator>().Play("toBack");

@@ -181,9 +181,7 @@ public class MemoryGameCubeIstorija : MonoBehaviour {
     /// </summary>
     IEnumerator Delay(GameObject obj1, GameObject obj2)
     {
-        // correct is set to 0 even on this path, where earlier matched pairs stay locked face up,
-        // so the count of 8 must then be rebuilt from scratch.
-        correct = 0;
+        // Earlier matched pairs stay locked face up on this path, so correct keeps counting them.
         rotated = false;
         background.enabled = false;
         yield return new WaitForSeconds(1.5f);

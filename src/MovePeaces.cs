@@ -8,7 +8,7 @@ public class MovePeaces : MonoBehaviour {
    
     private int t;
     /// <summary>
-    /// Static, so it is shared by every piece and is not reset when the scene loads again.
+    /// Static, so it is shared by every piece; each piece sets it back to 0 when the puzzle starts.
     /// </summary>
     public static int counter;
     private float distance1 = 5.1f;
@@ -17,6 +17,7 @@ public class MovePeaces : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
+        counter = 0;
 	}
 
     private void OnMouseDown()

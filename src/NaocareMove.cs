@@ -359,7 +359,7 @@ public class NaocareMove : MonoBehaviour
                 }
                 break;
             case "orange":
-                if (s == "red")
+                if (s == "yellow")
                 {
                     ActivateOne(4);
                     yellowDeo.SetActive(false);

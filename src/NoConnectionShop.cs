@@ -47,7 +47,9 @@ public class NoConnectionShop : MonoBehaviour
         this.screens[3].SetActive(true);
         break;
       case "rateDialog":
+        this.screens[0].SetActive(true);
         this.screens[4].SetActive(true);
+        this.screens[7].SetActive(true);
         break;
       case "settingsRate":
         this.screens[5].SetActive(true);
@@ -97,7 +99,6 @@ public class NoConnectionShop : MonoBehaviour
         this.screens[3].GetComponent<OnStart>().onDisable.SetPersistentListenerState(5, UnityEventCallState.Off);
         this.screens[3].SetActive(false);
         break;
-      // This case hides screens 0 and 7 too, but OnDisable restores only screen 4 for it.
       case "rateDialog":
         this.screens[0].SetActive(false);
         this.screens[4].SetActive(false);

@@ -351,11 +351,11 @@ public class OnStart : MonoBehaviour
         {
             if (LevelCanvas.instance.gameObject.activeSelf)
             {
-                // Every child of the level canvas is hidden and recorded, whether or not it was
-                // active, so restoring turns on children that were already off.
+                // Only the active children of the level canvas are hidden and recorded.
                 for (int i = 0; i < LevelCanvas.instance.transform.childCount; i++)
                 {
                     GameObject obj = LevelCanvas.instance.transform.GetChild(i).gameObject;
+                    if (obj.activeSelf)
                     {
                         obj.SetActive(false);
                         activeDialogs.Add(obj);

@@ -61,8 +61,7 @@ public class PointCounter7_5 : MonoBehaviour {
             if (points <= currentPoints)
             {
                 SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.COUNT_DOWN);
-                // Only the template is hidden; the spawned balls in ballsInstance stay.
-                balls.SetActive(false);
+                ballsInstance.SetActive(false);
                 Invoke("delay", 0.2f);
                 GetComponent<Level>().FinishLevel();
                 currentPoints = 0;

@@ -273,16 +273,18 @@ public class PuzzlePieceNew : MonoBehaviour {
 
 		onRotatePlaySound.Invoke ();
 
-		// Only pieces that have no joined pieces rotate. Each turn widens the bounds by the set
+		// Only pieces that have no joined pieces rotate. A quarter turn widens the bounds by the set
 		// differences, so that a piece that isn't square still fits.
 		if (connectedPieces.Count == 0) {
 			this.transform.eulerAngles = new Vector3 (0, 0, this.transform.eulerAngles.z - 90.0f);
 			rotation++;
 
-			xMax += xMaxMinRoationDiference;
-			xMin -= xMaxMinRoationDiference;
-			yMax += yMaxMinRoationDiference;
-			yMin -= yMaxMinRoationDiference;
+			// Odd turns widen, even turns give the widening back.
+			int sign = rotation % 2 == 1 ? 1 : -1;
+			xMax += sign * xMaxMinRoationDiference;
+			xMin -= sign * xMaxMinRoationDiference;
+			yMax += sign * yMaxMinRoationDiference;
+			yMin -= sign * yMaxMinRoationDiference;
 
 			if (rotation > 3) {
 				rotation = 0;

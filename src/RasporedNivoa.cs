@@ -303,7 +303,7 @@ public class RasporedNivoa : MonoBehaviour
         int current_raspored_index = UzmiIndexPoID(currentID);
         current_raspored_index--;
 
-        current_raspored_index = current_raspored_index <= 0 ? finalList.Count-1 : current_raspored_index;
+        current_raspored_index = current_raspored_index < 0 ? finalList.Count-1 : current_raspored_index;
 
 
         return finalList[current_raspored_index].index;

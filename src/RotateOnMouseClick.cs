@@ -20,6 +20,7 @@ public class RotateOnMouseClick : MonoBehaviour {
     // Use this for initialization
     void Start () {
         sr= safe.GetComponent<SpriteRenderer>();
+        counter = 0;
     }
 	
 	// Update is called once per frame

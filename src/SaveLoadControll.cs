@@ -147,7 +147,9 @@ public class SaveLoadControll : MonoBehaviour {
         plData.brojStringova = plData.kljuceviString.Count;
         plData.brojIntova = plData.kljuceviInt.Count;
         plData.brojFloatova = plData.kljuceviFloat.Count;
-
+        plData.DeviceID = SystemInfo.deviceModel; plData.vremeFajla = VratiFormatiranoVreme();
+        plData.lvl_igraca = PlayerPrefs.GetInt("progress"); plData.brojKoina = (int)PlayerPrefsX.GetLong("coins");
+        plData.brojHintova = PlayerPrefs.GetInt("hintsLeft"); plData.brojSkipova = PlayerPrefs.GetInt("skipsLeft");
         
 		bf.Serialize (file,plData);
 		file.Close ();
@@ -387,7 +389,9 @@ public class SaveLoadControll : MonoBehaviour {
         plData.brojStringova = plData.kljuceviString.Count;
         plData.brojIntova = plData.kljuceviInt.Count;
         plData.brojFloatova = plData.kljuceviFloat.Count;
-
+        plData.DeviceID = SystemInfo.deviceModel; plData.vremeFajla = VratiFormatiranoVreme();
+        plData.lvl_igraca = PlayerPrefs.GetInt("progress"); plData.brojKoina = (int)PlayerPrefsX.GetLong("coins");
+        plData.brojHintova = PlayerPrefs.GetInt("hintsLeft"); plData.brojSkipova = PlayerPrefs.GetInt("skipsLeft");
 
         bf.Serialize(memoryStream, plData);
         
@@ -428,6 +432,7 @@ public class SaveLoadControll : MonoBehaviour {
             if (File.Exists(Application.persistentDataPath + "/playerInfo" + i.ToString() + ".dat"))
             {
                 filesToProcess.Add(i.ToString());
+                brojacGotovihFajlova++;
             }
 
 

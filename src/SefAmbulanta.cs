@@ -129,7 +129,10 @@ public class SefAmbulanta : MonoBehaviour
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.COMBINE_ITEMS);
                 passcode++;
                 rightCorrectSide = false;
-
+                if (passcode == 5)
+                {
+                    StartCoroutine(Finish());
+                }
             }
             else
             {

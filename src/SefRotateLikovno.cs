@@ -256,9 +256,7 @@ public class SefRotateLikovno : MonoBehaviour {
                 temporary.a += 0.04f;
                 FadeIn[i].color = temporary;
 
-                // Alpha never reaches 255, so transp stays true and the fade keeps running every
-                // frame.
-                if (temporary.a >= 255f)
+                if (temporary.a >= 1f)
                 {
                     transp = false;
                 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A draggable piece that returns to its start when released unless dropped on the box whose id
-/// matches its Slovo component's kutija; a wrong box sends every finished piece back and resets the
+/// matches its kutija; a wrong box sends every finished piece back and resets the
 /// counter.
 /// </summary>
 public class Slovo1 : MonoBehaviour
@@ -288,8 +288,7 @@ public class Slovo1 : MonoBehaviour
 
         if (selected != null)
         {
-            // Matches on the Slovo component, not Slovo1, so a piece needs both components.
-            if (selected.GetComponent<Slovo>().kutija == id)
+            if (selected.GetComponent<Slovo1>().kutija == id)
             {
                 // Collider is disabled so a placed piece cannot be grabbed or trigger boxes again.
                 selected.GetComponent<Collider>().enabled = false;

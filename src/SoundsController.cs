@@ -141,13 +141,11 @@ public class SoundsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Every non-Unstoppable sound is stopped before any sound plays, so only one stoppable effect
-    /// is audible at a time. An ID missing from GameSounds throws KeyNotFoundException.
+    /// A sound flagged StopsAllSounds stops every non-Unstoppable sound before it plays. An ID
+    /// missing from GameSounds throws KeyNotFoundException.
     /// </summary>
     public void PlaySound(SOUND_IDS soundID)
     {
-        StopAllSounds();
-
         SoundClass sound = GameSounds[enumSoundIndexInArrayDictionary[soundID]];
         if (sound.StopsAllSounds)
         {

@@ -11,6 +11,7 @@ public class TimeController : MonoBehaviour
     }
 
     private static string DATE_TIME;
+    public static string LINK_ON_TIME_SERVICE = "http://www.whattimeisit.com/";
 
     private int UTC_COUNT = 3;
 
@@ -20,7 +21,7 @@ public class TimeController : MonoBehaviour
     /// </summary>
     IEnumerator ServerTime()
     {
-        WWW w1 = new WWW("http://www.whattimeisit.com/");
+        WWW w1 = new WWW(LINK_ON_TIME_SERVICE);
         yield return w1;
         int freq = 0;
         for (int i = 0; i < w1.text.Length; i++)

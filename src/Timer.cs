@@ -122,8 +122,7 @@ public class Timer : MonoBehaviour
         }
         else
         {
-            // Adds only the seconds counted in frames; time spent paused is not counted.
-            timeStart += time;
+            // The seconds counted in frames are already in timeStart; time spent paused is not counted.
             time = 0;
             PlayerPrefsX.SetLong("timeStart", timeStart);
             if (timeStart >= timeEnd)

@@ -362,10 +362,10 @@ public class ZupcanikPuzzle : MonoBehaviour {
                 if (!zupcanici[i].finalPositions.Contains(zupcanici[i].pos))
                 {
                     transform.GetChild(0).transform.GetChild(i).transform.localPosition = startPositions[i];
+                    if (zupcanici[i].pos != -1)
+                        occupied.Remove(transform.GetChild(0).transform.GetChild(i).transform.GetChild(0).GetComponent<OnTriggerEnterEvent>().otherObj);
                     transform.GetChild(0).transform.GetChild(i).transform.GetChild(0).GetComponent<OnTriggerEnterEvent>().otherObj = null;
                     zupcanici[i].pos = -1;
-                    // Clearing all occupied slots also frees slots held by correctly placed gears.
-                    occupied.Clear();
                 }
                 else
                 {

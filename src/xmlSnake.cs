@@ -31,9 +31,7 @@ public class xmlSnake : MonoBehaviour
 
 	private void Start()
 	{
-
-		
-
+		PromeniJezik();
 	}
 	
 	private int brojPom = 0;

@@ -27,7 +27,8 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] touchList = new Touch[0];
-        static Component mouseOver, pressed;
+        // As in Unity's SendMouseEvents: one slot for the nearest 3D collider and one for the 2D collider under the pointer; each gets its own OnMouse* messages.
+        static readonly Component[] mouseOver = new Component[2], pressed = new Component[2];
         static GameObject uiPressed;
         static Vector3 lastMouse;
         public static Vector3 mousePosition { get; set; }
@@ -44,7 +45,7 @@ namespace UnityEngine
         {
             Array.Clear(buttons, 0, 3); Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
             keys.Clear(); keysDown.Clear(); keysUp.Clear(); axes.Clear(); touchList = new Touch[0];
-            mouseOver = pressed = null; uiPressed = null; mousePosition = Vector3.zero; acceleration = new Vector3(0f, 0f, -1f);
+            Array.Clear(mouseOver, 0, 2); Array.Clear(pressed, 0, 2); uiPressed = null; mousePosition = Vector3.zero; acceleration = new Vector3(0f, 0f, -1f);
         }
 
         // ---- what the driver sets for the next frame ----
@@ -82,14 +83,18 @@ namespace UnityEngine
         // OnMouse* messages to the nearest collider under the pointer, pointer events to UI.
         internal static void Dispatch()
         {
-            Component hit = Physics.PickForMouse(mousePosition);
-            if (hit != mouseOver)
+            Component[] hits = Physics.PickForMouse(mousePosition);
+            for (int i = 0; i < 2; i++)
             {
-                if (mouseOver != null && !mouseOver.destroyed) mouseOver.gameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
-                mouseOver = hit;
-                if (hit != null) hit.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                Component hit = hits[i];
+                if (hit != mouseOver[i])
+                {
+                    if (mouseOver[i] != null && !mouseOver[i].destroyed) mouseOver[i].gameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+                    mouseOver[i] = hit;
+                    if (hit != null) hit.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                }
+                else if (hit != null) hit.gameObject.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
             }
-            else if (hit != null) hit.gameObject.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
 
             var data = new PointerEventData(EventSystem.current) { position = mousePosition, pressPosition = mousePosition, delta = mousePosition - lastMouse };
             lastMouse = mousePosition;
@@ -97,28 +102,33 @@ namespace UnityEngine
             {
                 uiPressed = EventSystem.RaycastUI(mousePosition);
                 if (uiPressed != null) { data.pointerPress = uiPressed; ExecuteEvents.ExecuteHierarchy(uiPressed, data, ExecuteEvents.pointerDownHandler); }
-                pressed = uiPressed == null ? hit : null;
-                if (pressed != null) pressed.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+                for (int i = 0; i < 2; i++)
+                {
+                    pressed[i] = uiPressed == null ? hits[i] : null;
+                    if (pressed[i] != null) pressed[i].gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+                }
             }
             else if (buttons[0])
             {
-                if (pressed != null && !pressed.destroyed) pressed.gameObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+                for (int i = 0; i < 2; i++)
+                    if (pressed[i] != null && !pressed[i].destroyed) pressed[i].gameObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
                 if (uiPressed != null) { data.pointerPress = data.pointerDrag = uiPressed; ExecuteEvents.ExecuteHierarchy(uiPressed, data, ExecuteEvents.dragHandler); }
             }
             if (up[0])
             {
-                if (pressed != null && !pressed.destroyed)
-                {
-                    pressed.gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-                    if (hit == pressed) pressed.gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
-                }
+                for (int i = 0; i < 2; i++)
+                    if (pressed[i] != null && !pressed[i].destroyed)
+                    {
+                        pressed[i].gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+                        if (hits[i] == pressed[i]) pressed[i].gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+                    }
                 if (uiPressed != null && !uiPressed.destroyed)
                 {
                     data.pointerPress = uiPressed;
                     ExecuteEvents.ExecuteHierarchy(uiPressed, data, ExecuteEvents.pointerUpHandler);
                     if (EventSystem.RaycastUI(mousePosition) == uiPressed) ExecuteEvents.ExecuteHierarchy(uiPressed, data, ExecuteEvents.pointerClickHandler);
                 }
-                pressed = null; uiPressed = null;
+                Array.Clear(pressed, 0, 2); uiPressed = null;
             }
         }
     }

@@ -205,15 +205,14 @@ namespace UnityEngine
             return hits.OrderBy(h => h.distance).ToArray();
         }
 
-        // The object that gets OnMouse* messages: nearest 3D collider on the main camera's ray, else a 2D collider under the point.
-        internal static Component PickForMouse(Vector3 screen)
+        // The objects that get OnMouse* messages, as Unity's SendMouseEvents: the nearest 3D collider on the main camera's ray, and the 2D collider under the point.
+        internal static Component[] PickForMouse(Vector3 screen)
         {
             Camera cam = Camera.main;
-            if (cam == null) return null;
+            if (cam == null) return new Component[2];
             Ray ray = cam.ScreenPointToRay(screen);
             var hit = RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers).FirstOrDefault();
-            if (hit.collider != null) return hit.collider;
-            return Physics2D.GetRayIntersection(ray).collider;
+            return new Component[] { hit.collider, Physics2D.GetRayIntersection(ray).collider };
         }
 
         internal static bool Overlap(Bounds a, Bounds b, bool flat)
@@ -235,7 +234,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < c2.Count; j++)
                     if (c2[i].gameObject != c2[j].gameObject && Overlap2D(c2[i], c2[j])) now.Add(Key(c2[i], c2[j]));
             foreach (var p in now) Notify(p, touching.Contains(p) ? "Stay" : "Enter");
-            foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) Notify(p, "Exit");
+            // As in Unity (3D): a collider disabled, deactivated or destroyed inside a trigger sends no exit.
+            foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) if (!(p.Item1 is Collider) || Live(p.Item1) && Live(p.Item2)) Notify(p, "Exit");
             touching = now;
         }
         static (Component, Component) Key(Component a, Component b) { return a.id < b.id ? (a, b) : (b, a); }

@@ -1,0 +1,116 @@
+// Job 26: keypads and code locks, played through TouchController taps on the key colliders.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// What a level scene holds around a puzzle: sounds, camera with TouchController, background,
+// level with its hint list, win helper. Shared by the puzzle jobs 26-30.
+public abstract class PuzzleWorld : World
+{
+    protected Camera cam; protected Level level; protected HintWithAssets hint; protected GameObject nextBtn;
+    protected PuzzleWorld()
+    {
+        var s = Obj("Sounds"); var sc = Add<SoundsController>(s);
+        sc.GameSounds = Enum.GetValues(typeof(SoundsController.SOUND_IDS)).Cast<SoundsController.SOUND_IDS>().Distinct()
+            .Select(id => { var g = new GameObject(id.ToString()); g.transform.SetParent(s.transform, false);
+                return new SoundsController.SoundClass { SoundID = id, Clip = g.AddComponent<AudioSource>() }; }).ToArray();
+        foreach (var x in sc.GameSounds) x.Clip.clip = new AudioClip { length = 3 };
+        sc.mixer = new UnityEngine.Audio.AudioMixer();
+        s.SetActive(true);
+        var lc = Add<LevelController>(Obj("LevelController"));
+        LevelController.instance = lc; lc.LevelUIDialogs = Obj("Dialogs");
+        lc.useHintBtn = Add<Button>(Obj("hintBtn")); lc.useSkipBtn = Add<Button>(Obj("skipBtn"));
+        HintWithAssets.useHintBtn = lc.useHintBtn;
+        var c = Obj("Camera"); c.tag = "MainCamera"; c.transform.position = new Vector3(0, 0, -10);
+        cam = Add<Camera>(c); Add<TouchController>(c); c.SetActive(true);
+        var bg = Obj("Background"); Add<BoxCollider>(bg); bg.transform.position = new Vector3(50, 50, 5);   // off the puzzles: the stand-in sends mouse events to the nearest collider only
+        Add<BackgroundController>(bg).enabled = false; bg.SetActive(true);
+        var yw = Add<YouWinHelper>(Obj("YouWin")); yw.continueBtn = Obj("continue"); yw.freeHint = Obj("freeHint");
+        var lg = Obj("Level"); level = Add<Level>(lg); level.enabled = false; level.id = 999; level.room = "Test";
+        level.door = Obj("door", lg.transform); nextBtn = level.toNextLvl = Obj("toNextLvl");
+        typeof(Level).GetField("doorAnimator", Flags).SetValue(level, Add<Animator>(level.door));
+        hint = Add<HintWithAssets>(lg); hint.enabled = false;
+        lg.SetActive(true);
+        Hints(2); Level.doorOpened = false; HintWithAssets.hintPlaying = -1; TouchController.interactable = true;
+    }
+    protected const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+    protected void Hints(int n) { hint.stepsDone = new bool[n]; hint.stepsHint = new int[n]; hint.stepObject = new GameObject[n]; hint.steps = new UnityEngine.Events.UnityEvent[n]; }
+    // As a scene gives them: a component's inspector events are never null.
+    protected static new T Add<T>(GameObject go) where T : Component
+    {
+        var c = World.Add<T>(go);
+        foreach (var f in typeof(T).GetFields(Flags).Where(f => typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null))
+            f.SetValue(c, Activator.CreateInstance(f.FieldType));
+        return c;
+    }
+    protected static void Set(object o, string f, object v) { o.GetType().GetField(f, Flags).SetValue(o, v); }
+    protected static T Get<T>(object o, string f) { return (T)o.GetType().GetField(f, Flags).GetValue(o); }
+    protected static bool Playing(SoundsController.SOUND_IDS id) { return SoundsController.soundsController.GameSounds.First(x => x.SoundID == id).Clip.isPlaying; }
+    protected void Tap(GameObject g) { Click(cam.WorldToScreenPoint(g.transform.position)); }
+    // A world object with a box collider at (x, y).
+    protected static GameObject Box(string name, Transform parent, float x, float y)
+    {
+        var g = Obj(name, parent); Add<BoxCollider>(g); g.transform.position = new Vector3(x, y, 0); g.SetActive(true); return g;
+    }
+}
+
+public class Job26_KeypadsAndCodeLocks : PuzzleWorld
+{
+    // Builds a keypad: a collider to bring it to front, child 0 holding keys 0-9 whose taps call method(digit).
+    T Keypad<T>(string code, string method, out GameObject[] keys) where T : MonoBehaviour
+    {
+        var go = Obj("Keypad"); Add<BoxCollider>(go); Add<Animator>(go);
+        var row = Obj("Keys", go.transform); row.SetActive(true);
+        keys = new GameObject[10];
+        var kp = Add<T>(go);
+        for (int i = 0; i < 10; i++)
+        {
+            keys[i] = Box(i.ToString(), row.transform, i - 4.5f, -2);
+            Add<ObjectClickEvents>(keys[i]).onClick.AddPersistentListener(kp, method, method.Contains("Steam") ? " " + i : i.ToString());
+        }
+        Set(kp, "passCode", code); Set(kp, "codeTxtField", Add<TextMesh>(go)); Set(kp, "crticeZaSteamPunk", new GameObject[method.Contains("Steam") ? code.Length / 2 : 0]);
+        if (method.Contains("Steam")) { var cs = Get<GameObject[]>(kp, "crticeZaSteamPunk"); for (int i = 0; i < cs.Length; i++) cs[i] = Obj("crtica" + i, go.transform); }
+        Add<ObjectClickEvents>(go).onClick.AddPersistentListener(kp, "ToFront");
+        go.SetActive(true); Engine.Frame();
+        return kp;
+    }
+
+    [Fact]
+    public void Job26_KeypadsAndCodeLocks_WrongCodeBuzzesAndClears_RightCodeOpensBox()
+    {
+        var kc = Keypad<KeypadController>("372", "addTxt", out var keys);
+        var box = Obj("OpenedBox");
+        kc.onCorrect.AddPersistentListener(box, "SetActive", true);
+        kc.onCorrect.AddPersistentListener(hint, "SetStepDone", 0);
+        Tap(kc.gameObject);                      // brought to front: keys enabled
+        Assert.True(kc.GetComponent<Animator>().GetBool("Front"));
+        foreach (var d in new[] { 1, 2, 3 }) Tap(keys[d]);
+        Assert.Equal("123", kc.codeTxtField.text);
+        Engine.Seconds(1.5f);
+        Assert.True(Playing(SoundsController.SOUND_IDS.DIGITAL_KEYPAD_WRONG_CODE));
+        Assert.Equal("", kc.codeTxtField.text);
+        foreach (var d in new[] { 3, 7, 2 }) Tap(keys[d]);
+        Engine.Seconds(1.5f);
+        Assert.True(box.activeSelf);
+        Assert.True(hint.stepsDone[0]);
+        Assert.False(kc.GetComponent<Animator>().GetBool("Front"));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void KeypadControllerReverse_ClearThenRightCode_Opens()
+    {
+        var kr = Keypad<KeypadControllerReverse>(" 5 1 9", "AddTextSteamPunk", out var keys);
+        var box = Obj("OpenedBox");
+        kr.onCorrect.AddPersistentListener(box, "SetActive", true);
+        Tap(kr.gameObject);
+        Tap(keys[5]); Tap(keys[1]);
+        Assert.Equal(" 5 ?", kr.codeTxtField.text);   // hidden digit shown as "?"
+        kr.SteamPunkClear();
+        foreach (var d in new[] { 5, 1, 9 }) Tap(keys[d]);
+        Engine.Seconds(1.5f);
+        Assert.True(box.activeSelf);
+    }
+}

@@ -1,0 +1,67 @@
+// Job 30: stained glass. Coloured pieces are dragged from the tray onto the window's slots; a
+// slot shows the colour it holds; with every slot holding its own colour the window is whole.
+using UnityEngine;
+using Xunit;
+
+public class Job30_StainedGlass : PuzzleWorld
+{
+    [Fact]
+    public void Job30_StainedGlass_WrongColourStepTakenBack_RightColoursMendWindow()
+    {
+        Hints(8);
+        var root = Obj("Vitraz"); var vc = Add<VitrazCounter>(root);
+        var window = Obj("Window", root.transform); var zoom = Add<ZoomAnimation>(window); zoom.alpha = 1; zoom.isActive = true;
+        var mg = Add<MiniGameContrloller>(window); var dummy = Obj("dummy");
+        for (int i = 0; i < 4; i++) mg.onClose.AddPersistentListener(dummy, "SetActive", true);
+        var glass = Obj("Glass", window.transform); zoom.objectForFade = glass;
+        var slots = Obj("Slots", glass.transform); var tray = Obj("Tray", glass.transform);
+        vc.slomljen = Obj("broken"); vc.slomljen.SetActive(true); vc.ceo = Obj("whole");
+        vc.helpers = new VitrazHelper[2]; vc.pieces = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var s = Obj("Slot", slots.transform); s.transform.position = new Vector3(i * 2 - 1, 2, 8);
+            var bc = Add<BoxCollider>(s); bc.isTrigger = true; bc.size = new Vector3(0.5f, 0.5f, 0.5f);
+            var h = Add<VitrazHelper>(s); h.vc = vc; h.ID = i; h.stepToFinish = i; h.pointer = Obj("pointer");
+            for (int c = 0; c < 2; c++) Obj("colour" + c, s.transform);
+            Add<ObjectClickEvents>(s).onClick.AddPersistentListener(h, "ClickOnPlace");
+            vc.helpers[i] = h; s.SetActive(true);
+
+            var p = Obj("Piece" + i, tray.transform); p.transform.position = new Vector3(i * 2 - 1, -2, 8);
+            Add<BoxCollider>(p); Add<Animator>(p); var vp = Add<VitrazPiece>(p); vp.colorID = i; vp.startPos = Obj("start" + i, tray.transform).transform; vp.startPos.position = p.transform.position;
+            vp.otee = Add<OnTriggerEnterEvent>(p); vp.otee.otherName = "Slot";
+            var ev = Add<ObjectClickEvents>(p);
+            ev.onPressedEvent.AddPersistentListener(vp, "Click"); ev.onPressedEvent.AddPersistentListener(vp, "Press");
+            ev.onDrag.AddPersistentListener(vp, "Drag"); ev.onRelesedEvent.AddPersistentListener(vp, "Release");
+            vc.pieces[i] = p; p.SetActive(true);
+        }
+        slots.SetActive(true); tray.SetActive(true); glass.SetActive(true); window.SetActive(true); root.SetActive(true); Engine.Frame();
+
+        void Drag(GameObject g, GameObject to)
+        {
+            Vector3 a = cam.WorldToScreenPoint(g.transform.position), b = cam.WorldToScreenPoint(to.transform.position);
+            Input.mousePosition = a; Input.SetMouseButton(0, true); Engine.Frame();
+            for (int i = 1; i <= 10; i++) { Input.mousePosition = Vector3.Lerp(a, b, i / 10f); Engine.Frame(); }
+            Input.SetMouseButton(0, false); Engine.Frame(); Engine.Frames(2);
+        }
+        GameObject piece0 = vc.pieces[0], piece1 = vc.pieces[1], slot0 = vc.helpers[0].gameObject, slot1 = vc.helpers[1].gameObject;
+
+        Drag(piece0, slot1);                                     // wrong colour
+        Assert.False(piece0.activeSelf);
+        Assert.True(slot1.transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(vc.helpers[1].goodPlace);
+        Tap(slot1);                                              // taken out again
+        Assert.True(piece0.activeSelf);
+        Assert.Equal(new Vector3(-1, -2, 8), piece0.transform.position);
+        Assert.Null(vc.helpers[1].current);
+
+        Drag(piece0, slot0);
+        Assert.True(hint.stepsDone[0]);
+        Drag(piece1, slot1);
+        Assert.True(hint.stepsDone[1]);
+        Engine.Seconds(2.5f);
+        Assert.True(vc.ceo.activeSelf);
+        Assert.False(vc.slomljen.activeSelf);
+        Assert.True(dummy.activeSelf);                           // the mini-game closed
+        Assert.Empty(Debug.errors);
+    }
+}

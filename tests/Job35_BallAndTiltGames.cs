@@ -1,0 +1,255 @@
+// Job 35: ball and tilt games. Also holds the small level rig that jobs 35-41 share (hJ8's tests).
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+
+public abstract class LevelRig : World
+{
+    protected Camera cam;
+    protected GameObject root, nextBtn;
+    protected Level level;
+    protected HintWithAssets hints;
+
+    // Main camera with the TouchController (tap dispatch), sounds, and a level root holding Level
+    // and HintWithAssets as a level prefab does (their Start needs the whole UI, so only Awake runs).
+    protected void BuildRoom()
+    {
+        var c = Obj("Main Camera"); c.tag = "MainCamera"; c.transform.position = new Vector3(0, 0, -10);
+        cam = Add<Camera>(c); Add<TouchController>(c); c.SetActive(true);
+        var lc = Add<LevelController>(Obj("LevelController"));
+        lc.LevelUIDialogs = Obj("dialogs"); lc.LevelUI = Obj("ui"); LevelController.instance = lc;
+        var s = Obj("Sounds"); var snd = Add<SoundsController>(s);
+        var ids = (SoundsController.SOUND_IDS[])System.Enum.GetValues(typeof(SoundsController.SOUND_IDS));
+        snd.GameSounds = new SoundsController.SoundClass[ids.Length];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            var a = Add<AudioSource>(Child(ids[i].ToString(), s.transform, Vector3.zero)); a.clip = new AudioClip { length = 30f };
+            snd.GameSounds[i] = new SoundsController.SoundClass { SoundID = ids[i], Clip = a };
+        }
+        s.SetActive(true); snd.enabled = false;
+        var yw = Add<YouWinHelper>(Obj("youWin")); yw.continueBtn = Obj("cont"); yw.freeHint = Obj("free");
+        HintWithAssets.useHintBtn = Add<Button>(Obj("hintBtn"));
+        Level.doorOpened = false;
+        root = Obj("level");
+        level = Add<Level>(root); level.id = 500; level.room = ""; level.toNextLvl = nextBtn = Obj("next");
+        Set(level, "doorAnimator", Add<Animator>(Obj("door")));
+        hints = Add<HintWithAssets>(root);
+        hints.steps = new UnityEvent[] { new UnityEvent(), new UnityEvent() };
+        hints.stepsHint = new int[2]; hints.stepObject = new GameObject[2]; hints.stepsDone = new bool[2];
+    }
+    protected void Open() { root.SetActive(true); level.enabled = false; hints.enabled = false; HintWithAssets.hintPlaying = -1; Engine.Frame(); }
+    protected bool Finished => Level.doorOpened;
+    public override void Dispose()
+    {
+        base.Dispose(); // the game's statics this rig set are put back for the next test
+        LevelController.instance = null; BackgroundController.instance = null; HintWithAssets.instance = null;
+        Level.doorOpened = false; TouchController.interactable = true; HintWithAssets.useHintBtn = null;
+    }
+    // As a scene gives it: serialized UnityEvent fields are never null.
+    protected static new T Add<T>(GameObject go) where T : Component
+    {
+        var c = go.AddComponent<T>();
+        foreach (var f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null && !f.FieldType.IsAbstract)
+                f.SetValue(c, System.Activator.CreateInstance(f.FieldType));
+        return c;
+    }
+
+    protected static GameObject Child(string name, Transform parent, Vector3 pos)
+    {
+        var g = Obj(name, parent); g.SetActive(true); g.transform.position = pos; return g;
+    }
+    protected static T Box<T>(GameObject g, bool trigger = true) where T : Collider
+    {
+        var c = Add<T>(g); c.isTrigger = trigger; return c;
+    }
+    protected static GameObject[] Masks(GameObject display, int n = 7)
+    {
+        var m = new GameObject[n];
+        for (int i = 0; i < n; i++) m[i] = Child("m" + i, display.transform, Vector3.zero);
+        display.AddComponent<DisplayNumber8Segments>().masks = m;
+        return m;
+    }
+    protected Vector3 Screen(GameObject g) { return cam.WorldToScreenPoint(g.transform.position); }
+    protected void Tap(GameObject g) { Click(Screen(g)); }
+    protected void Drag(GameObject g, Vector3 to)
+    {
+        Input.mousePosition = Screen(g); Input.SetMouseButton(0, true); Engine.Frame();
+        Input.mousePosition = cam.WorldToScreenPoint(to); Engine.Frames(2);
+        Input.SetMouseButton(0, false); Engine.Frame();
+    }
+    protected static void Set(object o, string f, object v)
+    {
+        o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, v);
+    }
+    protected static object Get(object o, string f)
+    {
+        return o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    }
+    protected static bool Playing(SoundsController.SOUND_IDS id)
+    {
+        foreach (var s in SoundsController.soundsController.GameSounds) if (s.SoundID == id) return s.Clip.isPlaying;
+        return false;
+    }
+}
+
+public class Job35_BallAndTiltGames : LevelRig
+{
+    // Catch the falling balls (BallsSpown, BallFalling, BoxController): the box is pressed and dragged
+    // through TouchController; balls "fall" by the test setting their positions (no physics here).
+    [Fact]
+    public void Job35_BallAndTilt_CatchWantedBalls_FinishesLevel_MissRestarts()
+    {
+        BuildRoom();
+        var assets = Obj("assets"); // prefab templates: active objects outside the scene
+        GameObject Ball(string n, bool wanted)
+        {
+            var b = Child(n, assets.transform, Vector3.zero);
+            Box<SphereCollider>(b); Add<Rigidbody>(b); Add<SpriteRenderer>(b);
+            Add<BallFalling>(b).wantedBall = wanted; return b;
+        }
+        var wantedPrefab = Ball("wanted", true); var otherPrefab = Ball("other", false);
+        Box<BoxCollider>(Child("Pod", root.transform, new Vector3(0, -5, 0)), false).size = new Vector3(20, 1, 1);
+        var sp = Child("spawner", root.transform, new Vector3(0, 3, 0));
+        var display = Child("display", root.transform, new Vector3(5, 3, 0)); var masks = Masks(display);
+        var spawner = Add<BallsSpown>(sp);
+        spawner.ballsPrefabs = new[] { wantedPrefab, otherPrefab }; spawner.numOfWantedBall = 2; spawner.ballEverySec = 1f; spawner.displayNumber = display;
+        var boxGo = Child("wooden-box", root.transform, new Vector3(0, -2.37f, 0)); boxGo.tag = "box7.4";
+        Box<BoxCollider>(boxGo).size = new Vector3(1.5f, 1, 1);
+        var box = Add<BoxController>(boxGo); box.ballSpowner = sp;
+        box.ballsInside = new[] { Obj("in0", boxGo.transform), Obj("in1", boxGo.transform) };
+        var clicks = Add<ObjectClickEvents>(boxGo);
+        clicks.onPressedEvent.AddPersistentListener(box, "StartBalls");
+        clicks.onDrag.AddPersistentListener(box, "OnMove");
+        Open();
+
+        // Miss first: press the box (spawning starts), a wanted ball lands on the floor → restart.
+        Tap(boxGo);
+        Assert.True(BallsSpown.startBalls);
+        var first = sp.transform.GetChild(0).gameObject;
+        first.transform.position = new Vector3(6, -4.8f, 0); Engine.Frames(2);
+        Assert.True(Playing(SoundsController.SOUND_IDS.LOPTA_GRESKA));
+        Assert.Equal(0, sp.transform.childCount);
+        Assert.False(BallsSpown.startBalls);
+
+        // Right play: press again, drag the box under each wanted ball, let the unwanted one land.
+        Tap(boxGo);
+        var w1 = sp.transform.GetChild(0).gameObject;
+        Drag(boxGo, new Vector3(w1.transform.position.x, -2.37f, 0));
+        Assert.Equal(w1.transform.position.x, boxGo.transform.position.x, 2);
+        w1.transform.position = boxGo.transform.position; Engine.Frames(2);
+        Assert.True(box.ballsInside[0].activeSelf);
+        Assert.Equal(1, BallsSpown.collected);
+        Engine.RunUntil(() => sp.transform.childCount == 1); // the unwanted ball
+        var u = sp.transform.GetChild(0).gameObject;
+        Assert.False(u.GetComponent<BallFalling>().wantedBall);
+        u.transform.position = new Vector3(6, -4.8f, 0); Engine.Frames(2);
+        Assert.Equal(1, BallsSpown.collected);
+        Engine.RunUntil(() => sp.transform.childCount > 0 && sp.transform.GetChild(sp.transform.childCount - 1).GetComponent<BallFalling>().wantedBall);
+        var w2 = sp.transform.GetChild(sp.transform.childCount - 1).gameObject;
+        w2.transform.position = boxGo.transform.position; Engine.Frames(2);
+
+        Assert.True(box.ballsInside[1].activeSelf);
+        Assert.True(Finished);
+        Assert.False(sp.activeSelf);
+        Assert.False(boxGo.GetComponent<Collider>().enabled);
+        Engine.Seconds(2);
+        Assert.True(nextBtn.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
+
+    // Basketball (PointCounter7_5, Ball7_5, callParentBall): the ball is pressed and dragged into the
+    // hoop within 7 s; letting the time run out rebuilds the balls.
+    [Fact]
+    public void Job35_Basketball_PointInTime_FinishesAndHidesBalls_TimeoutRebuilds()
+    {
+        BuildRoom();
+        var net = Child("mrezica", root.transform, new Vector3(3, 2, 0)); net.tag = "mrezica"; Add<Animator>(net);
+        Box<BoxCollider>(Child("Kos", root.transform, new Vector3(3, 1, 0)));
+        var display = Child("display", root.transform, new Vector3(-5, 3, 0)); Masks(display);
+        var balls = Obj("balls", root.transform);
+        var ball = Child("ball", balls.transform, new Vector3(-2, -2, 0));
+        Box<SphereCollider>(ball, false); Add<SpriteRenderer>(ball);
+        var b75 = Add<Ball7_5>(ball); b75.senka = Obj("senka", ball.transform); b75.localYGround = -3;
+        var oce = Add<ObjectClickEvents>(ball);
+        oce.onPressedEvent.AddPersistentListener(b75, "Pressed"); oce.onDrag.AddPersistentListener(b75, "OnMove");
+        var pt = Child("pt", ball.transform, new Vector3(-2, -2, 0));
+        Box<SphereCollider>(pt).radius = 0.2f; Add<callParentBall>(pt).pointer = Obj("pointer");
+        var pc = Add<PointCounter7_5>(root); pc.points = 1; pc.balls = balls; pc.displayNumber = display;
+        Open(); pc.enabled = true; Engine.Frame();
+
+        // Wrong: the ball is pressed, then left until the 7 s run out.
+        var inst = (GameObject)Get(pc, "ballsInstance");
+        Tap(inst.transform.GetChild(0).gameObject);
+        Assert.True(PointCounter7_5.count);
+        Engine.Seconds(7.5f);
+        Assert.True(inst == null);
+        Assert.False(PointCounter7_5.count);
+        Assert.False(Finished);
+
+        // Right: press and drag the new ball into the hoop.
+        inst = (GameObject)Get(pc, "ballsInstance");
+        Drag(inst.transform.GetChild(0).gameObject, new Vector3(3, 1, 0));
+        Engine.Frames(2);
+        Assert.True(Finished);
+        Assert.False(inst.activeSelf); // the spawned balls are hidden on the win
+        Assert.Empty(Debug.errors);
+    }
+
+    // Ring of balls (BilogyLvl3_ballMove1, BiologyLvl3_Point, pulsballs, newCounter): tap a ball, then a
+    // free neighbouring point; red balls belong on points 2 and 4, the others on 6 and 8.
+    [Fact]
+    public void Job35_BallRing_EveryBallOnItsColour_FinishesLevel_BlockedMoveRefused()
+    {
+        BuildRoom();
+        Add<pulsballs>(Child("puls", root.transform, Vector3.zero));
+        var front = Child("front", Child("mini", root.transform, Vector3.zero).transform, Vector3.zero); Add<Animator>(front).SetBool("Front", true);
+        var cou = Add<newCounter>(Child("counter", front.transform, new Vector3(0, 0, 5))); cou.finishCounter = 4;
+        int[] ring = { 6, 1, 4, 7, 2, 5, 8, 3 }; // the board's points in the order they are linked
+        var pts = new BiologyLvl3_Point[8];
+        for (int k = 0; k < 8; k++)
+        {
+            float a = k * Mathf.PI / 4;
+            var go = Child("point" + ring[k], root.transform, new Vector3(2 * Mathf.Cos(a), 2 * Mathf.Sin(a), 0));
+            Box<BoxCollider>(go, false).size = new Vector3(0.5f, 0.5f, 0.5f);
+            var p = Add<BiologyLvl3_Point>(go); p.pointID = ring[k]; p.previousAndNextPointsID = new int[2];
+            p.first = ring[(k + 7) % 8]; p.second = ring[(k + 1) % 8]; p.taken = ring[k] % 2 == 0;
+            Add<ObjectClickEvents>(go).onClick.AddPersistentListener(p, "Click");
+            pts[ring[k] - 1] = p;
+        }
+        var balls = new BilogyLvl3_ballMove1[4];
+        int[] startAt = { 6, 8, 4, 2 };
+        for (int b = 0; b < 4; b++)
+        {
+            var go = Child("ball" + b, root.transform, pts[startAt[b] - 1].transform.position + new Vector3(0, 0, -0.5f));
+            Box<SphereCollider>(go, false).radius = 0.3f;
+            var m = Add<BilogyLvl3_ballMove1>(go); m.red = b < 2; m.cou = cou; m.currentPoint = startAt[b];
+            m.points = System.Array.ConvertAll(pts, p => p.gameObject);
+            m.possibleMoves = new[] { pts[startAt[b] - 1].first, pts[startAt[b] - 1].second };
+            Add<ObjectClickEvents>(go).onClick.AddPersistentListener(m, "Click");
+            balls[b] = m;
+        }
+        Open();
+
+        // Blocked: ball 0 (on 6) cannot reach 5 (not next to it) nor 8 (taken).
+        Tap(balls[0].gameObject); Tap(pts[4].gameObject); Tap(balls[0].gameObject); Tap(pts[7].gameObject);
+        Assert.Equal(6, balls[0].currentPoint);
+
+        // Each ball goes four points round the ring, one step per turn for all balls.
+        int[] at = { 0, 6, 2, 4 };
+        for (int step = 1; step <= 4; step++)
+            for (int b = 0; b < 4; b++)
+            {
+                Tap(balls[b].gameObject); Tap(pts[ring[(at[b] + step) % 8] - 1].gameObject);
+                Engine.Frames(20);
+            }
+        Assert.Equal(new[] { 2, 4, 8, 6 }, System.Array.ConvertAll(balls, m => m.currentPoint));
+        Assert.Equal(4, cou.counter);
+        Engine.Seconds(1);
+        Assert.True(Finished);
+        Assert.False(front.GetComponent<Animator>().GetBool("Front"));
+        Assert.Empty(Debug.errors);
+    }
+}
