@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,10 +11,6 @@ public abstract class LevelWorld : World
     protected PlayerPrefsController ppc;
     protected GameObject camGo, rooms, levelUI, youWin, pointsScreen, wellDone;
 
-    protected static void Set(object o, string f, object v)
-    {
-        o.GetType().GetField(f, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, v);
-    }
     protected static Text TextObj(string name, Transform parent) { var g = Obj(name, parent); var t = Add<Text>(g); g.SetActive(true); return t; }
 
     // A level prefab named by its id, as the editor puts it in Resources.
@@ -116,7 +111,6 @@ public abstract class LevelWorld : World
     }
 
     static OnStart Events(OnStart o) { o.onStart = new UnityEngine.Events.UnityEvent(); o.onEnable = new UnityEngine.Events.UnityEvent(); o.onDisable = new UnityEngine.Events.UnityEvent(); return o; }
-    protected GameObject Room => rooms.transform.childCount > 0 ? rooms.transform.GetChild(rooms.transform.childCount - 1).gameObject : null;
     protected int[] Points => PlayerPrefsX.GetIntArray("points");
 }
 

@@ -16,7 +16,7 @@ public class Job04_RoomAndTouch : World
         lc.LevelUIDialogs = Obj("dialogs"); lc.LevelUI = Obj("LevelUI");
         lc.useHintBtn = Add<Button>(Obj("hintBtn")); lc.useSkipBtn = Add<Button>(Obj("skipBtn"));
         Add<SetCameraFieldOfView>(camGo).touchCamera = cam;
-        HintWithAssets.instance = Add<HintWithAssets>(Obj("noHints")); HintWithAssets.hintPlaying = -1;
+        HintWithAssets.instance = Add<HintWithAssets>(Obj("noHints")); HintWithAssets.hintPlaying = -1; HintWihtAssetLIST.instance = null;
         Add<ArrowToHelp>(Obj("arrow"));
         TurnOnSound.instance = Add<TurnOnSound>(Obj("turnOnSound"));
         Level.instance = Add<Level>(Obj("level")); Level.instance.room = "Likovno"; Level.doorOpened = false;

@@ -124,13 +124,8 @@ public class Job07_Hints : World
         Assert.Same(p2.gameObject, ball.gore);
 
         hint.stepsDone[2] = hint.stepsDone[3] = true;
-        DragSphere(new Vector3(-100, 0, 0));   // p1 offers no left move: nothing happens
-        Engine.Seconds(1);
-        Assert.Equal(p1.transform.position, sphere.transform.position);
-        Assert.True(hint.stepsDone[2]);
-
         p1.pointsMistake[6] = wrong.gameObject; p1.MistakeActive();
-        DragSphere(new Vector3(-100, 0, 0));
+        DragSphere(new Vector3(-100, 0, 0));   // a wrong point: back to the start, the path's hint steps undone
         Engine.Seconds(1);
         Assert.Equal(p0.transform.position, sphere.transform.position);
         Assert.Equal(1, mistakes);

@@ -25,7 +25,7 @@ public abstract class PuzzleWorld : World
         HintWithAssets.useHintBtn = lc.useHintBtn;
         var c = Obj("Camera"); c.tag = "MainCamera"; c.transform.position = new Vector3(0, 0, -10);
         cam = Add<Camera>(c); Add<TouchController>(c); c.SetActive(true);
-        var bg = Obj("Background"); Add<BoxCollider>(bg); bg.transform.position = new Vector3(50, 50, 5);   // off the puzzles: the stand-in sends mouse events to the nearest collider only
+        var bg = Obj("Background"); Add<BoxCollider>(bg); bg.transform.position = new Vector3(50, 50, 5);   // away from the puzzles
         Add<BackgroundController>(bg).enabled = false; bg.SetActive(true);
         var yw = Add<YouWinHelper>(Obj("YouWin")); yw.continueBtn = Obj("continue"); yw.freeHint = Obj("freeHint");
         var lg = Obj("Level"); level = Add<Level>(lg); level.enabled = false; level.id = 999; level.room = "Test";
@@ -37,14 +37,6 @@ public abstract class PuzzleWorld : World
     }
     protected const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
     protected void Hints(int n) { hint.stepsDone = new bool[n]; hint.stepsHint = new int[n]; hint.stepObject = new GameObject[n]; hint.steps = new UnityEngine.Events.UnityEvent[n]; }
-    // As a scene gives them: a component's inspector events are never null.
-    protected static new T Add<T>(GameObject go) where T : Component
-    {
-        var c = World.Add<T>(go);
-        foreach (var f in typeof(T).GetFields(Flags).Where(f => typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null))
-            f.SetValue(c, Activator.CreateInstance(f.FieldType));
-        return c;
-    }
     protected static void Set(object o, string f, object v) { o.GetType().GetField(f, Flags).SetValue(o, v); }
     protected static T Get<T>(object o, string f) { return (T)o.GetType().GetField(f, Flags).GetValue(o); }
     protected static bool Playing(SoundsController.SOUND_IDS id) { return SoundsController.soundsController.GameSounds.First(x => x.SoundID == id).Clip.isPlaying; }
