@@ -105,4 +105,76 @@ public class Job26_KeypadsAndCodeLocks : PuzzleWorld
         Engine.Seconds(1.5f);
         Assert.True(box.activeSelf);
     }
+
+    // --- Second wave: the other keypads and code locks of the job ---
+
+    // A mini-game under a closing MiniGameContrloller with n close listeners (indexes the scripts switch off).
+    static MiniGameContrloller Closer(GameObject g, int n) { var m = Add<MiniGameContrloller>(g); for (int i = 0; i < n; i++) m.onClose.AddPersistentListener(g, "SetActive", true); return m; }
+    static GameObject Key(string name, Transform parent, float x, float y, UnityEngine.Object target, string method, object arg)
+    { var k = Box(name, parent, x, y); Add<ObjectClickEvents>(k).onClick.AddPersistentListener(target, method, arg); return k; }
+
+    [Fact]
+    public void KeypadMorePass_AnyListedCodeOpens_WrongCodeClears()
+    {
+        var go = Obj("Keypad"); Add<BoxCollider>(go); Add<Animator>(go);
+        var row = Obj("Keys", go.transform); row.SetActive(true);
+        var kp = Add<KeypadMorePass>(go); kp.passCode = new[] { "123", "456" }; kp.codeTxtField = Add<TextMesh>(go);
+        var keys = Enumerable.Range(0, 10).Select(i => Key(i.ToString(), row.transform, i - 4.5f, -2, kp, "addTxt", i.ToString())).ToArray();
+        Add<ObjectClickEvents>(go).onClick.AddPersistentListener(kp, "ToFront");
+        var box = Obj("OpenedBox"); kp.onCorrect.AddPersistentListener(box, "SetActive", true);
+        go.SetActive(true); Engine.Frame();
+        Tap(go);
+        foreach (var d in new[] { 7, 8, 9 }) Tap(keys[d]);
+        Engine.Seconds(1.5f);
+        Assert.True(Playing(SoundsController.SOUND_IDS.DIGITAL_KEYPAD_WRONG_CODE));
+        Assert.Equal("", kp.codeTxtField.text);
+        foreach (var d in new[] { 4, 5, 6 }) Tap(keys[d]);   // the second listed code
+        Engine.Seconds(1.5f);
+        Assert.True(box.activeSelf);
+        Assert.False(go.GetComponent<Animator>().GetBool("Front"));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void KeyControl_SteamPunkBackspaceAndWrongCode_ThenRightCodeOpens()
+    {
+        var kc = Keypad<KeyControl>(" 5 1 9", "AddTextSteamPunk", out var keys);
+        var box = Obj("OpenedBox"); kc.onCorrect.AddPersistentListener(box, "SetActive", true);
+        Tap(kc.gameObject);
+        Tap(keys[5]); Tap(keys[2]);
+        Assert.False(kc.crticeZaSteamPunk[1].activeSelf);
+        kc.BackSpaceSteamPunk();                          // the wrong " 2" taken back, its mark shown again
+        Assert.Equal(" 5", kc.codeTxtField.text); Assert.True(kc.crticeZaSteamPunk[1].activeSelf);
+        Tap(keys[1]); Tap(keys[8]);                        // wrong: cleared after the delay
+        Engine.Seconds(1.5f);
+        Assert.Equal("", kc.codeTxtField.text);
+        foreach (var d in new[] { 5, 1, 9 }) Tap(keys[d]);
+        Engine.Seconds(1.5f);
+        Assert.True(box.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void KontrolnaKutija_DialsSetTo15405_LightGoesGreenAndLevelFinishes()
+    {
+        var front = Obj("KutijaFront"); Add<Animator>(front).SetBool("Front", true); Add<SetAnimationBool>(front);
+        Add<ZoomAnimation>(front).objectForFade = front;
+        var go = Obj("Kutija", front.transform); var k = Add<KontrolnaKutija>(go); k.strelice = new int[5];
+        var dials = Enumerable.Range(0, 5).Select(i => { var d = Box("dial" + i, go.transform, i * 2 - 4, 0); var e = Add<ObjectClickEvents>(d).onClick;
+            e.AddPersistentListener(k, "Click", d); e.AddPersistentListener(k, "StrelicePlus", i); return d; }).ToArray();
+        k.pointer = Obj("pointer"); k.crvenaLampica = Obj("red"); k.zelenaLampica = Obj("green"); k.crvenaLampicaScena = Obj("red2"); k.zelenaLampicaScena = Obj("green2");
+        var kutija = Obj("KontrolnaKutijaScene"); k.kontrolnaKutija = Add<BoxCollider>(kutija); Closer(kutija, 5);
+        k.razvodnaKutija = Add<BoxCollider>(Obj("Razvodna")); k.background = Add<BoxCollider>(Obj("bgBox"));
+        var bar = Obj("AssetBar"); var ab = Add<AssetBar>(bar); AssetBar.instance = ab; ab.assets = new GameObject[1];
+        var slot = Obj("slot0", bar.transform); Add<UnityEngine.UI.Image>(slot); var item = Obj("item", slot.transform);
+        var abi = Add<AssetBarItem>(item); abi.backgroundColor = Obj("bgColor", item.transform); Add<UnityEngine.UI.Image>(abi.backgroundColor); ab.assets[0] = slot;
+        typeof(AssetBar).GetField("takenAssetSpace", Flags | System.Reflection.BindingFlags.Static).SetValue(null, new bool[1]);
+        go.SetActive(true); front.SetActive(true); Engine.Frame();
+        foreach (var (dial, n) in new[] { (0, 1), (1, 5), (2, 4), (4, 5) }) for (int i = 0; i < n; i++) Tap(dials[dial]);
+        Engine.Seconds(2);
+        Assert.True(k.zelenaLampicaScena.activeSelf); Assert.False(k.crvenaLampicaScena.activeSelf);
+        Assert.False(front.GetComponent<Animator>().GetBool("Front"));
+        Assert.True(Level.doorOpened);
+        Assert.Empty(Debug.errors);
+    }
 }
