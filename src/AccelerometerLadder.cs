@@ -40,12 +40,12 @@ public class AccelerometerLadder : MonoBehaviour {
             {
                 if (mirror == true)
                 {
-                    // Force is tilt times speed, so tilt -0.6 with speed 5 gives 3. Tilts within
-                    // 0.45 add nothing.
+                    // Force is tilt times speed, so tilt -0.6 with speed 5 gives -3, towards
+                    // ladderPos on the left. Tilts within 0.45 add nothing.
                     if (Input.acceleration.x < -0.45f)
                     {
                         Debug.Log("BOOST = " + (-Input.acceleration.x * speed));
-                        GetComponent<Rigidbody>().AddForce(new Vector2(-Input.acceleration.x * speed, 0));
+                        GetComponent<Rigidbody>().AddForce(new Vector2(Input.acceleration.x * speed, 0));
                     }
                     else if (GetComponent<Rigidbody>().velocity.x > 0.8f)
                     {

@@ -824,7 +824,7 @@ public class Skalamerija : MonoBehaviour
                     orangeBottleObj.transform.GetChild(4).gameObject.SetActive(true);
                     CheckHint();
                 AssetBar.instance.assets[0].SetActive(false);
-                AssetBar.instance.assets[5].SetActive(true);
+                AssetBar.instance.assets[3].SetActive(true);
                 AssetBar.instance.AcitvateAsset(3);
                         orangeBottleObj.transform.GetChild(2).gameObject.SetActive(true);
                 }

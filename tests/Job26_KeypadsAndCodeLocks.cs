@@ -158,7 +158,7 @@ public class Job26_KeypadsAndCodeLocks : PuzzleWorld
     public void KontrolnaKutija_DialsSetTo15405_LightGoesGreenAndLevelFinishes()
     {
         var front = Obj("KutijaFront"); Add<Animator>(front).SetBool("Front", true); Add<SetAnimationBool>(front);
-        Add<ZoomAnimation>(front).objectForFade = front;
+        var zoom = Add<ZoomAnimation>(front); zoom.objectForFade = front; zoom.isActive = true; zoom.alpha = 1;   // as its zoom-in animation leaves it
         var go = Obj("Kutija", front.transform); var k = Add<KontrolnaKutija>(go); k.strelice = new int[5];
         var dials = Enumerable.Range(0, 5).Select(i => { var d = Box("dial" + i, go.transform, i * 2 - 4, 0); var e = Add<ObjectClickEvents>(d).onClick;
             e.AddPersistentListener(k, "Click", d); e.AddPersistentListener(k, "StrelicePlus", i); return d; }).ToArray();
@@ -174,6 +174,84 @@ public class Job26_KeypadsAndCodeLocks : PuzzleWorld
         Engine.Seconds(2);
         Assert.True(k.zelenaLampicaScena.activeSelf); Assert.False(k.crvenaLampicaScena.activeSelf);
         Assert.False(front.GetComponent<Animator>().GetBool("Front"));
+        Assert.True(Level.doorOpened);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void TablicaMiniGame_BothLettersRight_LockOpensAfterClose()
+    {
+        var root = Obj("TablicaMini"); Add<BoxCollider>(root); Closer(root, 4);
+        var mid = Obj("Holder", root.transform); var go = Obj("Tablica", mid.transform); var t = Add<TablicaMiniGame>(go);
+        t.abc = Enumerable.Range(0, 4).Select(i => new Sprite { name = "L" + i }).ToArray(); t.finalLeft = 2; t.finalRight = 3; t.leftHintID = 0; t.rightHintID = 1;
+        GameObject Letter(string n) { var l = Obj(n, go.transform); Add<Animator>(l); for (int i = 0; i < 2; i++) Add<SpriteRenderer>(Obj("s" + i, l.transform)).gameObject.SetActive(true); l.SetActive(true); return l; }
+        t.leftLetter = Letter("left"); t.rightLetter = Letter("right");
+        t.openObj = Obj("OpenedBin"); t.pointer = Obj("pointer"); t.background = BackgroundController.instance;
+        var l = Key("leftBtn", go.transform, -2, -2, t, "ChangeLetter", true); var r = Key("rightBtn", go.transform, 2, -2, t, "ChangeLetter", false);
+        mid.SetActive(true); go.SetActive(true); root.SetActive(true); Engine.Frame();
+        Tap(l); Tap(l); Tap(r); Tap(r);
+        Assert.Equal("L2", t.leftLetter.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.False(t.openObj.activeSelf);
+        Tap(r);                                            // right letter reaches 3: solved
+        Assert.False(TouchController.interactable);
+        Engine.Seconds(2.5f);
+        Assert.True(t.openObj.activeSelf);
+        Assert.True(TouchController.interactable);
+        Assert.True(hint.stepsDone[0] && hint.stepsDone[1]);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void KalendarMiniGame_DaysMarkedInPattern_BoxShown()
+    {
+        var root3 = Obj("KalendarMini"); Closer(root3, 2);
+        var root2 = Obj("Front", root3.transform); Add<Animator>(root2).SetBool("Front", true); Add<SetAnimationBool>(root2);
+        var zoom = Add<ZoomAnimation>(root2); zoom.objectForFade = root2; zoom.isActive = true; zoom.alpha = 1;
+        var root1 = Obj("Days", root2.transform); var go = Obj("Kalendar", root1.transform); var k = Add<KalendarMiniGame>(go);
+        k.pressed = new bool[10]; k.box = Obj("Box"); k.pointerClick = Obj("pointer"); k.calendar = Obj("Calendar"); Closer(k.calendar, 9);
+        var days = Enumerable.Range(0, 10).Select(i => { var d = Key("day" + i, go.transform, i - 4.5f, 1, k, "Click", i); Add<SpriteRenderer>(d).enabled = false; return d; }).ToArray();
+        root1.SetActive(true); go.SetActive(true); root2.SetActive(true); root3.SetActive(true); Engine.Frame();
+        foreach (var d in new[] { 0, 3, 1, 5, 6, 9 }) Tap(days[d]);
+        Assert.True(days[1].GetComponent<SpriteRenderer>().enabled);
+        Engine.Seconds(3);
+        Assert.False(k.box.activeSelf);                     // day 1 is wrong
+        Tap(days[1]);                                      // taken off: the pattern is right
+        Engine.Seconds(3);
+        Assert.True(k.box.activeSelf);
+        Assert.False(root3.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Tasteri_SequenceWithMistakes_RestartsThenFinishesLevel()
+    {
+        Hints(6);
+        var t = Add<Tasteri>(level.gameObject); t.pointer = Obj("pointer"); t.redosled = new[] { 2, 1, 2, 3 };
+        var keys = Enumerable.Range(0, 5).Select(i => Key("taster" + i, null, i * 2 - 4, -2, t, "TasterPressed", i)).ToArray();
+        Engine.Frame();
+        foreach (var i in new[] { 2, 1, 3 }) Tap(keys[i]);   // wrong third key: back to the start
+        Tap(keys[2]); Tap(keys[2]);                          // wrong, but it is the first key: counts as one
+        Tap(keys[1]); Tap(keys[2]);
+        Assert.False(Level.doorOpened);
+        Tap(keys[3]);
+        Assert.True(Level.doorOpened);
+        Engine.Seconds(0.3f);
+        Assert.True(Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Taster_BothButtonsPressed_FinishesLevel()
+    {
+        GameObject Button(string n, float x, string method)
+        { var b = Obj(n, level.transform); Add<BoxCollider>(b); b.transform.position = new Vector3(x, 0, 0); Obj("cap", b.transform).SetActive(true);
+          var t = Add<Taster>(b); Add<ObjectClickEvents>(b).onClick.AddPersistentListener(t, method); b.SetActive(true); return b; }
+        var down = Button("TasterDown", -2, "PressDown"); var up = Button("TasterUp", 2, "PressUp");
+        Engine.Frame();
+        Tap(down); Tap(down);
+        Assert.Equal(0.4625f, down.transform.GetChild(0).localScale.y);
+        Assert.False(Level.doorOpened);
+        Tap(up);
         Assert.True(Level.doorOpened);
         Assert.Empty(Debug.errors);
     }

@@ -118,4 +118,96 @@ public class Job27_SafesAndDials : PuzzleWorld
             Object.Destroy(pad); Engine.Frame();
         }
     }
+
+    // --- Second wave ---
+
+    static MiniGameContrloller Closer(GameObject g, int n) { var m = Add<MiniGameContrloller>(g); for (int i = 0; i < n; i++) m.onClose.AddPersistentListener(g, "SetActive", true); return m; }
+
+    [Fact]
+    public void Spajalice_BothClipsTurnedToTheirAngles_SafeOpens()
+    {
+        Hints(9);
+        var front = Obj("SefFront"); Add<Animator>(front).SetBool("Front", true); Add<SetAnimationBool>(front);
+        var go = Obj("Spajalice", front.transform); var sp = Add<Spajalice>(go);
+        GameObject Clip(string n, float x)
+        {
+            var c = Obj(n, go.transform); c.transform.position = new Vector3(x, 0, 0); Add<BoxCollider>(c).size = new Vector3(3.5f, 0.4f, 0.1f);
+            var e = Add<ObjectClickEvents>(c); e.onPressedEvent.AddPersistentListener(sp, "Press", c); e.onDrag.AddPersistentListener(sp, "OnDrag", c);
+            e.onRelesedEvent.AddPersistentListener(sp, "Release", c); c.SetActive(true); return c;
+        }
+        sp.spajalicaOne = Clip("clipOne", -2); sp.spajalicaTwo = Clip("clipTwo", 2);
+        sp.sef = Obj("Sef"); Add<BoxCollider>(sp.sef); Closer(sp.sef, 3); sp.otvorenSef = Obj("OpenSef"); sp.background = Add<BoxCollider>(Obj("bgBox"));
+        go.SetActive(true); front.SetActive(true); Engine.Frame();
+        // Grab the clip's tip along its right axis and drag it round to the angle.
+        void Turn(GameObject c, float from, float to)
+        {
+            Vector3 At(float a) => cam.WorldToScreenPoint(c.transform.position + Quaternion.Euler(0, 0, a) * new Vector3(1.5f, 0, 0));
+            Input.mousePosition = At(from); Input.SetMouseButton(0, true); Engine.Frame();
+            for (int i = 1; i <= 10; i++) { Input.mousePosition = At(from + Mathf.DeltaAngle(from, to) * i / 10); Engine.Frame(); }
+            Input.SetMouseButton(0, false); Engine.Frame();
+        }
+        Turn(sp.spajalicaTwo, 0, 90);                      // clip two off its 114-121 window
+        Turn(sp.spajalicaOne, 0, 190);
+        Assert.True(sp.two); Assert.False(sp.one);
+        Engine.Seconds(3);
+        Assert.False(sp.otvorenSef.activeSelf);
+        Turn(sp.spajalicaTwo, 90, 117);
+        Engine.Seconds(2.5f);
+        Assert.True(sp.otvorenSef.activeSelf);
+        Assert.False(front.GetComponent<Animator>().GetBool("Front"));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Rotation_DotsLitInOrder_SafeAndKeyShown_WrongDotResets()
+    {
+        var root = Obj("SefRoom"); var r2 = Obj("r2", root.transform); var r1 = Obj("r1", r2.transform);
+        var mover = Obj("Pointer", r1.transform); var bc = Add<BoxCollider>(mover); bc.isTrigger = true; bc.size = new Vector3(0.5f, 0.5f, 1);
+        var rot = Add<Rotation>(mover); rot.light = new Sprite { name = "light" }; rot.dot = new Sprite { name = "dot" }; rot.sefSprite = new Sprite { name = "sefOpen" };
+        rot.parent = Obj("Dial"); Add<Animator>(rot.parent); rot.sef = Obj("Sef"); Add<SpriteRenderer>(rot.sef); Add<BoxCollider>(rot.sef); rot.key = Obj("Key");
+        rot.dots = Enumerable.Range(1, 8).Select(i => { var d = Box(i.ToString(), root.transform, i * 2 - 9, 3); Add<SpriteRenderer>(d).sprite = rot.dot; return d; }).ToList();
+        mover.transform.position = new Vector3(0, -3, 0);
+        mover.SetActive(true); r1.SetActive(true); r2.SetActive(true); root.SetActive(true); Engine.Frame();
+        var dots = rot.dots.ToArray();
+        void Touch(GameObject d) { mover.transform.position = d.transform.position; Engine.Seconds(1.2f); mover.transform.position = new Vector3(0, -3, 0); Engine.Frames(2); }
+        Touch(dots[0]); Touch(dots[1]);
+        Assert.Equal("light", dots[1].GetComponent<SpriteRenderer>().sprite.name);
+        Touch(dots[3]);                                   // out of order: all dots off again
+        Assert.All(dots, d => Assert.Equal("dot", d.GetComponent<SpriteRenderer>().sprite.name));
+        foreach (var d in dots) Touch(d);
+        Assert.True(rot.key.activeSelf); Assert.True(rot.sef.activeSelf);
+        Assert.Equal("sefOpen", rot.sef.GetComponent<SpriteRenderer>().sprite.name);
+        Engine.Seconds(1.2f);
+        Assert.False(root.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Katanac_MissResetsPins_FourPinsStoppedInTargetsOpenBox()
+    {
+        Hints(7);
+        var mini = Obj("KatanacMini", level.transform); Add<BoxCollider>(mini);
+        var holder = Obj("Holder", mini.transform); var go = Obj("Katanac", holder.transform); go.transform.position = new Vector3(0, -4, 0);
+        Add<BoxCollider>(go); var k = Add<Katanac>(go); Add<ObjectClickEvents>(go).onClick.AddPersistentListener(k, "Click");
+        k.defaultSpeed = k.speed = 2; k.anim = Add<Animator>(Obj("Lock")); k.kutija = Obj("OpenBox"); k.bc = BackgroundController.instance;
+        float[] xs = { -3, -1, 1, 3 };
+        k.pins = xs.Select((x, i) => { var p = Obj("pin" + i, holder.transform); p.transform.localPosition = new Vector3(x, -2.36f, 0);
+            Add<BoxCollider>(p).size = new Vector3(0.3f, 0.3f, 1); Add<OnTriggerEnterEvent>(p).otherName = "Target"; p.SetActive(true);
+            var t = Box("Target", null, x, 0.5f); t.GetComponent<BoxCollider>().size = new Vector3(1, 0.6f, 1); t.GetComponent<BoxCollider>().isTrigger = true; return p; }).ToArray();
+        k.positions = xs.SelectMany(x => new[] { -2.36f, 2f }.Select(y => { var t = Obj("pos").transform; t.position = new Vector3(x, y, 0); return t; })).ToArray();
+        holder.SetActive(true); go.SetActive(true); mini.SetActive(true); Engine.Frame();
+        var restarted = false; k.onRestartHint.AddListener(() => restarted = true);
+        Engine.Frames(5); Tap(go);                         // pin 0 still low: a miss
+        Assert.True(restarted); Assert.Equal(0, k.currentPin);
+        for (int i = 0; i < 4; i++)
+        {
+            var ev = k.pins[i].GetComponent<OnTriggerEnterEvent>();
+            Engine.RunUntil(() => ev.otherObj != null); Tap(go);
+        }
+        Assert.Equal(4, k.currentPin);
+        Assert.True(hint.stepsDone[6]);
+        Engine.Seconds(2.6f);
+        Assert.True(k.kutija.activeSelf); Assert.False(mini.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
 }

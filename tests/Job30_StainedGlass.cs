@@ -64,4 +64,40 @@ public class Job30_StainedGlass : PuzzleWorld
         Assert.True(dummy.activeSelf);                           // the mini-game closed
         Assert.Empty(Debug.errors);
     }
+
+    // The flower window: pieces sit in the wrong slots or turned; a tap selects, a tap on another
+    // piece swaps the two, a second tap on the selected piece turns it a quarter.
+    [Fact]
+    public void FlowerVitrazPiece_SwapAndTurnPiecesRight_WindowWholeAndLevelFinished()
+    {
+        Hints(12);
+        var pom = Obj("Pomesan"); var vp = Add<VitrazPomesan>(pom); vp.ceo = Obj("Ceo"); vp.background = Obj("bg"); Add<BoxCollider>(vp.background);
+        vp.pointerPokret = Obj("pokret"); vp.pointerKlik = Obj("klik"); pom.SetActive(true);
+        var window = Obj("FlowerWindow"); var mg = Add<MiniGameContrloller>(window); mg.onClose.AddPersistentListener(window, "SetActive", false);
+        var holder = Obj("Pieces", window.transform); holder.SetActive(true);
+        int[] at = { 1, 0, 2 }; float[] turn = { 0, 0, 270 };
+        var pieces = new FlowerVitrazPiece[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var g = Obj("Piece" + i, holder.transform); g.transform.position = new Vector3(at[i] * 2 - 2, 0, 0); g.transform.eulerAngles = new Vector3(0, 0, turn[i]);
+            Add<BoxCollider>(g); var f = pieces[i] = Add<FlowerVitrazPiece>(g); f.finalPosID = i; f.currentPosID = at[i]; f.posStep = 3 * i; f.angleStep = 3 * i + 1;
+            Add<ObjectClickEvents>(g).onClick.AddPersistentListener(f, "Click"); g.SetActive(true);
+        }
+        window.SetActive(true); Engine.Frame();
+        Assert.False(pieces[0].goodPlace);
+        Tap(pieces[0].gameObject); Engine.Frames(10);
+        Tap(pieces[1].gameObject); Engine.Frames(10);                       // swapped
+        Assert.True(pieces[0].goodPlace && pieces[1].goodPlace);
+        Assert.Equal(new Vector3(-2, 0, 0), pieces[0].transform.position);
+        Assert.False(vp.ceo.activeSelf);                                     // the third is still turned
+        Tap(pieces[2].gameObject); Engine.Frames(10);
+        Tap(pieces[2].gameObject); Engine.Frames(20);                       // a quarter turn: upright
+        Assert.Equal(0f, pieces[2].transform.localEulerAngles.z);
+        Assert.True(vp.ceo.activeSelf);
+        Assert.False(pom.activeSelf);
+        Engine.Seconds(3.5f);
+        Assert.False(window.activeSelf);
+        Assert.True(Level.doorOpened);
+        Assert.Empty(Debug.errors);
+    }
 }

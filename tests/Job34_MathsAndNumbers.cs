@@ -57,4 +57,180 @@ public class Job34_MathsAndNumbers : PairsRoom
         Assert.False(hint.stepsDone[8] || hint.stepsDone[10]);  // segment 0 is still untouched
         Assert.True(Playing(SoundsController.SOUND_IDS.SPIN_SOUND));   // not solved yet: digits reshuffled
     }
+
+    [Fact]
+    public void Job34_Signs_TapSignThenSlot_AllThreeRightFinishTheLevel()
+    {
+        Add<Animator>(level.gameObject); Level.instance = level;
+        var hint = Add<HintWithAssets>(Obj("Hint")); HintWithAssets.instance = hint;
+        hint.stepsDone = new bool[5]; hint.stepsHint = new int[5]; hint.stepObject = new GameObject[5];
+        var zc = Add<ZnakoviController>(Obj("Signs", level.transform));
+        var names = new[] { "plus", "jednako", "minus" };
+        var slots = new Pozicija[3]; var signs = new Znak_nov[3];
+        for (int i = 0; i < 3; i++)
+        {
+            slots[i] = Add<Pozicija>(Tappable("Slot" + i, zc.transform, new Vector3(i * 2 - 2, 2, 0), null, null));
+            slots[i].GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(slots[i], "onClick");
+            var s = Tappable("Sign" + i, zc.transform, new Vector3(i * 2 - 2, -2, 0), null, null); Add<Animator>(s);
+            Obj(names[i], s.transform).SetActive(true);
+            signs[i] = Add<Znak_nov>(s); signs[i].tacnaPozicija = slots[i];
+            s.GetComponent<ObjectClickEvents>().onPressedEvent.AddPersistentListener(signs[i], "OnPressed");
+            s.GetComponent<ObjectClickEvents>().onRelesedEvent.AddPersistentListener(signs[i], "OnRelese");
+        }
+        foreach (var p in slots) { p.pozicije = slots; p.gameObject.SetActive(true); }
+        foreach (var s in signs) s.gameObject.SetActive(true);
+        zc.znakovi = signs; Znak_nov.selected = null; zc.gameObject.SetActive(true); Engine.Frame(); Quiet();
+        Tap(signs[0].gameObject); Tap(slots[0].gameObject);
+        Assert.True(hint.stepsDone[1]);
+        Tap(signs[2].gameObject); Tap(slots[1].gameObject);        // minus on the equals' place: wrong
+        Assert.False(signs[2].tacno);
+        Tap(signs[1].gameObject); Tap(slots[1].gameObject);        // equals takes it, minus goes home
+        Assert.Equal(new Vector3(2, -2, 0), signs[2].transform.position);
+        Tap(signs[2].gameObject); Tap(slots[2].gameObject);
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Engine.Seconds(1f);
+        Assert.Equal(1, finished);
+    }
+
+    [Fact]
+    public void Job34_SignCombination_WrongOrderSendsHome_PlusEqualsMinusFinishes()
+    {
+        Add<Animator>(level.gameObject); LevelController.currentLevelID = 15;
+        var hint = Add<HintWithAssets>(Obj("Hint")); HintWithAssets.instance = hint;
+        hint.stepsDone = new bool[5]; hint.stepsHint = new int[5]; hint.stepObject = new GameObject[5];
+        var board = Obj("Tabla", level.transform); Add<BoxCollider>(board).enabled = false;
+        var comb = Add<CombinationMini>(Obj("Comb", level.transform)); comb.lvl = level; comb.tabla = board;
+        var names = new[] { "minus", "plus", "jednako" };
+        var pieces = new GameObject[3]; comb.places = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var home = Obj("Home" + i, comb.transform); home.transform.position = new Vector3(i * 2 - 2, -2, 0);
+            var p = pieces[i] = Tappable("Piece" + i, comb.transform, home.transform.position, null, null); Add<Animator>(p);
+            Obj(names[i], p.transform).SetActive(true);
+            Add<OnTriggerEnterEvent>(p); Add<TriggerEventTwo>(p);
+            var z = Add<Znakovi>(p); z.oldPlace = home.transform; z.comb = comb;
+            p.GetComponent<ObjectClickEvents>().onPressedEvent.AddPersistentListener(z, "Press");
+            p.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(z, "Click");
+            var place = comb.places[i] = Tappable("Place" + i, comb.transform, new Vector3(i * 2 - 2, 2, 0), null, null);
+            Add<TriggerEvent>(place); var pz = Add<Znakovi>(place); pz.comb = comb;
+            place.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(pz, "placeClicked");
+        }
+        comb.colliders = pieces.Select(p => p.GetComponent<BoxCollider>()).ToArray();
+        foreach (var g in pieces.Concat(comb.places)) g.SetActive(true);
+        Znakovi.clickedObj = null; comb.gameObject.SetActive(true); Engine.Frame(); Quiet();
+        void Put(int piece, int place) { Tap(pieces[piece]); Tap(comb.places[place]); Engine.Seconds(0.2f); }
+        for (int i = 0; i < 3; i++) Put(i, i);              // minus, plus, equals: wrong
+        Assert.True(hint.stepsDone[2] == false && hint.stepsDone[1] == false);
+        Engine.Seconds(0.8f);
+        Assert.True(Heard(SoundsController.SOUND_IDS.ERROR));
+        Assert.Equal(new Vector3(-2, -2, 0), pieces[0].transform.position);
+        Put(1, 0); Put(2, 1); Put(0, 2);
+        Assert.True(hint.stepsDone[1] && hint.stepsDone[2] && hint.stepsDone[3]);
+        Engine.Seconds(1.5f);
+        Assert.Equal(1, finished);
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        LevelController.currentLevelID = 0;
+    }
+
+    [Fact]
+    public void Job34_CircuitBoard_TilesColouredToTheThreeTotals_LightChipsAndCloseTheBoard()
+    {
+        var hint = Add<HintWithAssets>(Obj("Hint")); HintWithAssets.instance = hint;
+        hint.stepsDone = new bool[15]; hint.stepsHint = new int[15]; hint.stepObject = new GameObject[15];
+        var zoom = Obj("Zoom", level.transform); var za = Add<ZoomAnimation>(zoom); za.objectForFade = zoom; za.isActive = true; za.alpha = 1;
+        var pg = Obj("Ploca", zoom.transform); var p = Add<Ploca>(pg);
+        p.green = new Color(0, 1, 0); p.red = new Color(1, 0, 0); p.blue = new Color(0, 0, 1);
+        p.chipOne = Obj("chip1"); p.chipTwo = Obj("chip2"); p.chipThree = Obj("chip3"); p.error = Obj("error"); p.error.SetActive(true);
+        p.plocaTwo = Obj("plocaTwo"); p.pointer = Obj("pointer"); p.fan = Add<Animator>(Obj("fan")); p.fan.enabled = false;
+        p.ploca = Obj("board"); Add<BoxCollider>(p.ploca); var mg = Add<MiniGameContrloller>(p.ploca);
+        for (int i = 0; i < 7; i++) mg.onClose.AddPersistentListener(p.ploca, "SetActive", false);
+        p.ploca.SetActive(true);
+        p.srafciger = Obj("srafciger"); var amc = Add<AssetItemMouseController>(p.srafciger);
+        for (int i = 0; i < 11; i++) amc.onDestinationRelesed.AddPersistentListener(p.srafciger, "SetActive", true);
+        p.numbers = Enumerable.Range(0, 9).Select(i => { var t = Tappable("N" + i, pg.transform, new Vector3(i % 3 * 2 - 2, i / 3 * 2 - 2, 0), null, null);
+            Add<SpriteRenderer>(t); t.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(p, "Click", i); t.SetActive(true); return t; }).ToArray();
+        zoom.SetActive(true); pg.SetActive(true); Engine.Frame(); Quiet();
+        void Taps(int tile, int n) { for (int k = 0; k < n; k++) Tap(p.numbers[tile]); }
+        Taps(0, 1); Taps(1, 1); Taps(6, 1);                 // green: 23 + 12 + 13 = 48
+        Assert.True(p.chipOne.activeSelf && !p.chipTwo.activeSelf);
+        Taps(2, 2); Taps(5, 2); Taps(7, 2); Taps(8, 2);     // red: 1 + 8 + 15 + 3 = 27
+        Taps(3, 4);                                         // a full cycle puts a tile back to white
+        Assert.False(p.chipThree.activeSelf);
+        Taps(3, 3); Taps(4, 3);                             // blue: 14 + 21 = 35
+        Assert.True(p.chipOne.activeSelf && p.chipTwo.activeSelf && p.chipThree.activeSelf);
+        Assert.True(p.plocaTwo.activeSelf && !p.error.activeSelf && p.fan.enabled && hint.stepsDone[12]);
+        Engine.Seconds(2f);
+        Assert.False(p.ploca.activeSelf);
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+    }
+
+    void Quiet() { foreach (var s in snd.GameSounds) s.Clip.Stop(); }   // sources play on awake
+    bool Heard(SoundsController.SOUND_IDS id) { return snd.GameSounds.First(x => x.SoundID == id).Clip.isPlaying; }
+
+    [Fact]
+    public void Job34_ThreeLines_SwapTilesUntilEachLineMakes20_FinishTheLevel()
+    {
+        var go = Obj("ThreeLines", level.transform); var t = Add<ThreeLineCalculate>(go);
+        t.level = level.gameObject; Add<Animator>(level.gameObject); t.tabla = Obj("Tabla"); Add<BoxCollider>(t.tabla);
+        t.Matematika = Add<Animator>(go); t.Matematika.SetBool("Front", true); t.boxcolider = true; t.pos = new Vector3[9];
+        int[] start = { 8, 3, 9, 2, 1, 7, 5, 6, 4 };      // solved by 8,1,9,2,3,4,5,6,7 in slots 0..8
+        Vector3 At(int k) { return new Vector3(k % 3 * 2 - 2, k / 3 * 2 - 2, 0); }
+        var slots = Enumerable.Range(0, 9).Select(k => { var s = Obj("Slot" + k, go.transform); s.transform.position = At(k);
+            Add<BoxCollider>(s).isTrigger = true; var o = Add<OnTriggerEnterEvent>(s); o.otherName = "broj"; o.useOnTriggerStayOnly = true; s.SetActive(true); return s; }).ToArray();
+        Jednacina.clickedObj = null;
+        var tiles = Enumerable.Range(0, 9).Select(k => { var p = Tappable("broj", go.transform, At(k) + Vector3.back * 0.1f, null, null);
+            Add<SpriteRenderer>(p).sprite = new Sprite { name = start[k].ToString() }; Add<Animator>(p); Add<OnTriggerEnterEvent>(p).otherName = "";
+            Add<TriggerEvent>(p); var j = Add<Jednacina>(p); j.tlc = t; p.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(j, "GetClickTriangle");
+            p.SetActive(true); return p; }).ToArray();
+        t.colliders = slots.Concat(tiles).Select(x => x.GetComponent<BoxCollider>()).ToArray();
+        t.otee = slots.Select(x => x.GetComponent<OnTriggerEnterEvent>()).ToArray();
+        go.SetActive(true); Engine.Frames(3); Quiet();
+        Tap(tiles[2]); Tap(tiles[5]); Engine.Seconds(2f);   // a swap that leaves the lines off 20
+        Assert.Equal(0, finished);
+        Tap(tiles[2]); Tap(tiles[5]);                       // swapped back
+        Tap(tiles[1]); Tap(tiles[4]); Engine.Frames(5);     // 1 and 3 swapped
+        Tap(tiles[5]); Tap(tiles[8]); Engine.Seconds(2f);   // 7 and 4 swapped: solved
+        Assert.Equal(new[] { 20, 20, 20 }, new[] { t.line1, t.line2, t.line3 });
+        Assert.Equal(1, finished);
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+    }
+
+    [Fact]
+    public void Job34_BookShelves_OnlyTopBookMovesOntoASmallerOne_SortedMainShelfFinishes()
+    {
+        var board = Obj("Board", Obj("Room", level.transform).transform);
+        var shelves = new Plocice5_3[3];
+        for (int s = 0; s < 3; s++) { shelves[s] = Add<Plocice5_3>(Obj("Shelf" + s, board.transform)); shelves[s].positionXForLocalBooks = s * 3 - 3; }
+        shelves[2].glavnaPloca = true;
+        var books = new GameObject[7];
+        for (int v = 1; v <= 6; v++)
+        {
+            int shelf = v <= 3 ? 2 : 0, slot = (v - 1) % 3;
+            var b = books[v] = Obj("Book" + v, board.transform); b.transform.localPosition = new Vector3(shelf * 3 - 3, Plocice5_3.positionsY[slot], 0);
+            Add<BoxCollider>(b).size = new Vector3(1, 0.3f, 1); Add<SpriteRenderer>(b);
+            var ev = Add<ObjectClickEvents>(b);
+            var k = Add<Book5_3>(b); k.velicina = v; k.ploca1 = shelves[0].gameObject; k.ploca2 = shelves[1].gameObject; k.ploca3 = shelves[2].gameObject;
+            k.currnetPloca = shelves[shelf].gameObject; shelves[shelf].positionsTaken[slot] = b;
+            ev.onPressedEvent.AddPersistentListener(k, "Press"); ev.onDrag.AddPersistentListener(k, "Drag"); ev.onRelesedEvent.AddPersistentListener(k, "MouseUp");
+        }
+        foreach (var x in board.GetComponentsInChildren<Transform>(true)) x.gameObject.SetActive(true);
+        board.transform.parent.gameObject.SetActive(true); Engine.Frame(); Quiet();
+        bool Move(int book, int to)
+        {
+            var from = books[book].transform.position;
+            Input.mousePosition = cam.WorldToScreenPoint(from); Input.SetMouseButton(0, true); Engine.Frame();
+            Input.mousePosition = cam.WorldToScreenPoint(new Vector3(to * 3 - 3, 1, 0)); Engine.Frame();
+            Input.SetMouseButton(0, false); Engine.Frame();
+            return books[book].transform.position != from;
+        }
+        Assert.False(Move(5, 1));                          // not the top book: it does not move
+        Assert.True(Move(6, 2));                           // 6 onto 3
+        Assert.False(Move(5, 2));                          // 5 onto 6: refused, back on its shelf
+        Assert.Equal(shelves[0].gameObject, books[5].GetComponent<Book5_3>().currnetPloca);
+        Assert.True(Move(5, 1) && Move(6, 1) && Move(4, 2) && Move(6, 0) && Move(5, 2));
+        Assert.Equal(0, finished);
+        Assert.True(Move(6, 2));
+        Assert.Equal(1, finished);
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+    }
 }

@@ -70,4 +70,378 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Null(mini.GetComponent<BoxCollider>());
         Assert.Empty(Debug.errors);
     }
+
+    // ---- hW7 (second wave): pill bottles (Skalamerija), pot lid (Serpa), plant heights (VineCounter/
+    // VineGenerator), ball slide (Kuglice/KuglicaPiece), insect catching (MuvaChecker/Muva). ----
+    static AssetBar W7Bar(int n, params int[] hidden)
+    {
+        var bar = Obj("bar"); var ab = Add<AssetBar>(bar); ab.enabled = false;
+        ab.assets = new GameObject[n]; ab.assetsOnScene = new GameObject[n];
+        for (int i = 0; i < n; i++)
+        {
+            ab.assets[i] = Child("slot" + i, bar.transform, Vector3.zero); Add<UnityEngine.UI.Image>(ab.assets[i]);
+            ab.assetsOnScene[i] = Obj("scene" + i); Add<SpriteRenderer>(ab.assetsOnScene[i]);
+            Add<AssetToAssetbar>(ab.assetsOnScene[i]).objInAssets = ab.assets[i];
+        }
+        foreach (var h in hidden) ab.assets[h].SetActive(false);
+        bar.SetActive(true); AssetBar.instance = ab; AssetBar.selected = null;
+        var st = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        typeof(AssetBar).GetField("takenAssetSpace", st).SetValue(null, new bool[n]);
+        typeof(AssetBar).GetField("lastSibling", st).SetValue(null, n - 1);
+        return ab;
+    }
+    void W7Hints(int n) { hints.stepsHint = new int[n]; hints.stepsDone = new bool[n]; hints.stepObject = new GameObject[n]; }
+    // A bar slot with its item (AssetBarItem), and the room's BackgroundController with `opened` open.
+    static AssetBarItem W7Item(string name, GameObject opened = null, Transform slotOfBar = null)
+    {
+        if (LevelController.instance.SelectStatePrefab == null)
+        {
+            var sel = Obj("selectState"); Add<UnityEngine.UI.Image>(sel); LevelController.instance.SelectStatePrefab = sel;
+            var bgo = Obj("background"); var bc = Add<BackgroundController>(bgo); bc.enabled = false; bc.miniGames = new GameObject[0]; bgo.SetActive(true);
+            BackgroundController.instance = bc; Add<ArrowToHelp>(bgo).enabled = false;
+        }
+        BackgroundController.instance.opened = opened;
+        if (opened != null) BackgroundController.instance.miniGames = new[] { opened };
+        var slot = slotOfBar != null ? slotOfBar.gameObject : Child(name + "Slot", null, Vector3.zero);
+        if (slotOfBar == null) Add<UnityEngine.UI.Image>(slot);
+        var go = Obj(name, slot.transform); Add<UnityEngine.UI.Image>(go); Add<FadeInImage>(go);
+        var it = Add<AssetBarItem>(go); it.connectWithOtherAsset = new GameObject[0]; it.sameTimeWithMinigame = true; go.SetActive(true);
+        return it;
+    }
+    static bool W7Playing(SoundsController.SOUND_IDS id) { return GameObject.Find(id.ToString()).GetComponent<AudioSource>().isPlaying; }
+
+    [Fact]
+    public void Job38_PotLid_GloveReleasedOverLid_SteamRisesAndKeySlidesToItsPlace()
+    {
+        BuildRoom(); W7Hints(10);
+        var glove = W7Item("Rukavica");
+        var pot = Child("pot", root.transform, Vector3.zero); var steamHolder = Child("steamHolder", pot.transform, Vector3.zero);
+        var lid = Child("lid", pot.transform, Vector3.zero); Add<SpriteRenderer>(lid); Add<BoxCollider>(lid);
+        var serpa = Add<Serpa>(lid); serpa.speed = 0.1f; serpa.rukavicaUAssetBaru = glove.gameObject;
+        serpa.SerpaCol = Add<BoxCollider>(Child("handle", pot.transform, new Vector3(0, 0.5f, 1)));
+        serpa.steamParticle = Obj("steam"); Engine.Prefab(serpa.steamParticle);
+        serpa.Kljuc = Child("key", root.transform, new Vector3(2, -1, 0)); Add<BoxCollider>(serpa.Kljuc).enabled = false;
+        serpa.KljucPos = Child("keyPos", root.transform, new Vector3(0, -2, 8)).transform;
+        Open();
+        glove.Select();
+        Assert.Same(glove.gameObject, AssetBar.selected);
+        Tap(lid);
+        Assert.Equal(1, steamHolder.transform.childCount);
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.POT_LID_OPENED));
+        Assert.False(lid.GetComponent<BoxCollider>().enabled);
+        Engine.Seconds(1.5f);
+        Assert.Equal(serpa.KljucPos.position, serpa.Kljuc.transform.position);
+        Assert.True(serpa.Kljuc.GetComponent<BoxCollider>().enabled);
+        Assert.True(lid.GetComponent<SpriteRenderer>().color.a <= 0);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_PlantHeights_CansBringEveryPlantToItsMark_KeyFlowerGrows_TrimAtZeroRefused()
+    {
+        BuildRoom(); W7Hints(10);
+        var mini = Obj("plants(Clone)"); Add<MiniGameContrloller>(mini); mini.SetActive(true);
+        var up = W7Item("14.AB-kanticaUp", mini); var down = W7Item("14.AB-kanticaDown", mini);
+        var vc = Add<VineCounter>(Child("plants", root.transform, Vector3.zero));
+        vc.bc = BackgroundController.instance; vc.background = BackgroundController.instance.gameObject.AddComponent<BoxCollider>();
+        vc.papir = Add<BoxCollider>(Child("papir", root.transform, Vector3.zero));
+        vc.can1 = Child("can1", root.transform, Vector3.zero); vc.can2 = Child("can2", root.transform, Vector3.zero);
+        vc.asset1 = Child("asset1", root.transform, Vector3.zero); vc.asset2 = Obj("asset2", root.transform);
+        vc.wateringCan = Obj("wateringCan", root.transform); Add<Animator>(vc.wateringCan);
+        var wc0 = Child("w0", vc.wateringCan.transform, Vector3.zero); for (int i = 0; i < 3; i++) Obj("w" + i, wc0.transform);
+        VineGenerator Plant(string n, int count, int right)
+        {
+            var g = Child(n, vc.transform, Vector3.zero); Add<BoxCollider>(g);
+            var vg = Add<VineGenerator>(g); vg.vineCount = count; vg.rightPlace = right; vg.background = vc.background;
+            vg.wateringCanPos = Child("canPos", g.transform, new Vector3(1, 2, 0)); vg.dragPointer = Child("ptr", g.transform, Vector3.zero);
+            vg.finalFlower = Obj("flower", g.transform); Add<Animator>(vg.finalFlower);
+            vg.vines = new GameObject[6];
+            for (int i = 0; i < 6; i++)
+            {
+                vg.vines[i] = Obj("vine" + i, g.transform); if (i < count) vg.vines[i].SetActive(true);
+                for (int c = 0; c < 2; c++) Add<Animator>(Child("part" + c, vg.vines[i].transform, Vector3.zero));
+            }
+            return vg;
+        }
+        var a = Plant("a", 2, 4); var b = Plant("b", 1, 0);
+        vc.vineObjs = new[] { a, b };
+        Open();
+        vc.SetGrowBool(true); vc.SetRemoveBool(true);
+
+        down.Select(); vc.ClickOnPlant(b);
+        Engine.Seconds(3f);
+        Assert.Equal(0, b.vineCount); Assert.True(b.goodPlace);
+        Assert.True(a.GetComponent<BoxCollider>().enabled);           // not done yet: the plants take taps again
+        Assert.Same(down.gameObject, AssetBar.selected);
+        vc.ClickOnPlant(b);                                            // nothing left to trim
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.ERROR));
+        Assert.Equal(0, b.vineCount);
+
+        up.Select(); vc.ClickOnPlant(a);
+        Engine.Seconds(2.1f);
+        Assert.Equal(4, a.vineCount); Assert.True(a.vines[3].activeSelf);
+        Assert.False(vc.can1.activeSelf); Assert.True(vc.asset2.activeSelf); Assert.Null(AssetBar.selected);
+        Engine.Seconds(2.5f);
+        Assert.True(a.finalFlower.activeSelf);
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.Null(BackgroundController.instance.opened);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_PillBottles_OrangeFilledRight_ItsFinalBottleSlotShows_WrongGreenMixIsRefused()
+    {
+        BuildRoom(); W7Hints(50);
+        // Final-bottle slots 3 (orange) and 4 (rose) wait hidden in the bar, as the rose branch shows them.
+        var ab = W7Bar(6, 3, 4);
+        var sk = Add<Skalamerija>(Child("skalamerija", root.transform, Vector3.zero)); Skalamerija.selected = null;
+        GameObject Bottle(string n)
+        {
+            var b = Child(n, root.transform, Vector3.zero); Add<BoxCollider>(b); Add<Animator>(b);
+            Add<OnTriggerEnterEvent>(b); Add<OnTriggerEnterEvenLvl1>(b);
+            for (int i = 0; i < 5; i++) Obj("c" + i, b.transform);
+            return b;
+        }
+        sk.orangeBottleObj = Bottle("orange"); sk.greenBottleObj = Bottle("green"); sk.roseBottleObj = Bottle("rose");
+        sk.positions = new Transform[3]; sk.tablete = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var p = Child("pos" + i, root.transform, new Vector3(2 * i, 0, 0)); Add<BoxCollider>(p); sk.positions[i] = p.transform;
+            var t = Obj("t" + i); Add<Animator>(t); Add<ObjectFunctions>(t); sk.tablete[i] = t; Engine.Prefab(t);
+        }
+        sk.places = new[] { sk.orangeBottleObj, null, sk.greenBottleObj };
+        sk.orangeBottleObj.transform.position = sk.positions[0].position; sk.positions[0].gameObject.SetActive(false);
+        sk.orangeBottleFinal = new List<GameObject> { sk.tablete[1], sk.tablete[0], sk.tablete[1], sk.tablete[0], sk.tablete[0] };
+        sk.greenBottleFinal = new List<GameObject> { sk.tablete[0], sk.tablete[0], sk.tablete[0], sk.tablete[0], sk.tablete[0] };
+        sk.items = new GameObject[19];
+        for (int i = 0; i < 19; i++) sk.items[i] = Obj("item" + i);
+        Add<BoxCollider>(sk.items[14]);
+        var oce = Add<ObjectClickEvents>(sk.items[16]); var mgc = Add<MiniGameContrloller>(sk.items[16]);
+        for (int i = 0; i < 14; i++) { oce.onClick.AddPersistentListener(sk.items[0], "SetActive", true); mgc.onClose.AddPersistentListener(sk.items[0], "SetActive", true); }
+        Open();
+
+        // Three pills from spot 0, the bottle moved to spot 1, two pills there; green gets five wrong ones.
+        for (int i = 0; i < 3; i++) sk.ClickTablet(0);
+        sk.Click(sk.orangeBottleObj); sk.ClickOnPosition(1);
+        Assert.Same(sk.orangeBottleObj, sk.places[1]); Assert.True(sk.positions[0].gameObject.activeSelf);
+        for (int i = 0; i < 2; i++) sk.ClickTablet(1);
+        for (int i = 0; i < 5; i++) sk.ClickTablet(2);
+        Engine.Seconds(3f);
+        Assert.True(sk.orangeBottleObj.transform.GetChild(4).gameObject.activeSelf);
+        Assert.True(ab.assets[3].activeSelf);                 // the orange final bottle can be taken to the box
+        Assert.False(ab.assets[4].activeSelf);
+        Assert.Same(ab.assets[3], ab.transform.GetChild(0).gameObject);
+        Assert.False(sk.greenBottleObj.transform.GetChild(4).gameObject.activeSelf);
+        Assert.NotNull(sk.greenBottleObj.GetComponent<BoxCollider>());
+        Assert.True(TouchController.interactable);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_BallSlide_InsertTwoBallsAndSlideIntoOrder_BoxOpens_NonAdjacentSlotRefused()
+    {
+        BuildRoom(); W7Hints(12);
+        var ab = W7Bar(5);
+        var k2 = W7Item("13.1.AB-Kuglica", null, ab.assets[2].transform); var k5 = W7Item("13.1.AB-Kuglica2", null, ab.assets[4].transform);
+        var front = Child("front", root.transform, Vector3.zero); Add<Animator>(front).SetBool("Front", true);
+        Add<SetAnimationBool>(front); Add<ZoomAnimation>(front).objectForFade = Obj("fade");
+        var kgo = Obj("kuglice", front.transform); var ku = Add<Kuglice>(kgo);
+        Add<SpriteRenderer>(Child("table", kgo.transform, Vector3.zero));
+        ku.triggers = Obj("triggers"); ku.brojke = Obj("brojke"); ku.kutijaOtvorena = Obj("boxOpen");
+        ku.background = Add<BoxCollider>(Child("bg", root.transform, new Vector3(0, 0, 9)));
+        var box = Child("boxClosed", root.transform, new Vector3(0, 3, 0)); ku.kutijaZatvorena = Add<BoxCollider>(box);
+        var mgc = Add<MiniGameContrloller>(box); for (int i = 0; i < 11; i++) mgc.onClose.AddPersistentListener(box, "SetActive", true);
+        ku.positions = new GameObject[6]; ku.places = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            var slot = Child("slot" + (i + 1), kgo.transform, new Vector3(-2.5f + i, 0, 0)); Add<BoxCollider>(slot);
+            var kp = Add<KuglicaPiece>(slot); kp.kuglice = ku; kp.positionID = i + 1; kp.pointer = Obj("pointer"); kp.brojke = ku.brojke;
+            kp.availablePositionsID = new List<int> { i, i + 2 };
+            Add<ObjectClickEvents>(slot).onClick.AddPersistentListener(kp, "EmptyPos");
+            ku.positions[i] = slot;
+        }
+        GameObject Ball(string n, int at)
+        {
+            var b = Obj(n, kgo.transform); b.transform.position = new Vector3(-3.5f + at, 0, 0); Add<BoxCollider>(b); Add<Animator>(b);
+            var kp = Add<KuglicaPiece>(b); kp.kuglice = ku; kp.positionID = kp.resetID = at;
+            var e = Add<ObjectClickEvents>(b); e.onPressedEvent.AddPersistentListener(kp, "Click"); e.onRelesedEvent.AddPersistentListener(kp, "Release");
+            if (at > 0) { b.SetActive(true); ku.places[at - 1] = b; ku.positions[at - 1].SetActive(false); }
+            return b;
+        }
+        var b1 = Ball("1", 2); Ball("3", 3); var b4 = Ball("4", 4);
+        ku.kuglicaTwo = Ball("2", 0); ku.kuglicaFive = Ball("5", 0);
+        kgo.SetActive(true);
+        Open();
+        ku.ClearTable();
+
+        Tap(b4); Tap(ku.positions[5]);                                 // slot 6 is not next to slot 4
+        Engine.Seconds(0.5f);
+        Assert.Equal(new Vector3(0.5f, 0, 0), b4.transform.position); Assert.True(ku.positions[5].activeSelf);
+        Tap(b1); Assert.True(b1.GetComponent<Animator>().GetBool("pulse"));
+        Tap(ku.positions[0]);
+        Engine.Seconds(0.5f);
+        Assert.Equal(ku.positions[0].transform.position, b1.transform.position); Assert.Same(b1, ku.places[0]); Assert.Null(ku.places[1]);
+        k2.Select(); Tap(ku.positions[1]);
+        k5.Select(); Tap(ku.positions[4]);
+        Assert.Equal(new Vector3(-1.5f, 0, 0), ku.kuglicaTwo.transform.position); Assert.True(ku.kuglicaFive.activeSelf);
+        Assert.True(ku.brojke.activeSelf);
+        Assert.False(ku.background.enabled);
+        Engine.Seconds(2.6f);
+        Assert.False(front.GetComponent<Animator>().GetBool("Front"));
+        Assert.True(ku.kutijaOtvorena.activeSelf);
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.OTVARANJE_METALNE_KUTIJE));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_Flies_SwatterCatchesEveryFly_LevelFinished_NoSwatterNoCatch()
+    {
+        BuildRoom(); W7Hints(10);
+        var net = W7Item("14.4.AB-Mrezica");
+        var mc = Add<MuvaChecker>(Child("checker", root.transform, Vector3.zero));
+        mc.lvl = level; mc.muhotepAsset = net.gameObject; mc.muhotepMove = Obj("netMove");
+        mc.OnFinished.AddPersistentListener(level, "FinishLevel");
+        mc.muve = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var f = Child("fly" + i, root.transform, new Vector3(-2 + 4 * i, 0, 0)); Add<SpriteRenderer>(f); Add<BoxCollider>(f);
+            var m = Add<Muva>(f); m.speed = 0.5f; m.range = 1; m.minX = -4; m.maxX = 4; m.minY = -2; m.maxY = 2; m.hintOrder = i + 1;
+            Obj("caught", f.transform);
+            Add<ObjectClickEvents>(f).onClick.AddPersistentListener(mc, "CheckIfMrezica", f);
+            mc.muve[i] = f;
+        }
+        Open();
+        Tap(mc.muve[0]);                                              // no swatter in hand
+        Engine.Seconds(0.5f);
+        Assert.True(mc.muve[0].activeSelf);
+        net.Select();
+        foreach (var f in mc.muve) { Tap(f); Engine.Seconds(0.5f); Assert.False(f.activeSelf); Assert.Same(net.gameObject, AssetBar.selected); }
+        Assert.True(hints.stepsDone[1] && hints.stepsDone[2]);
+        Assert.True(Finished);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_Screws_ScrewdriverUndoesAllSix_BoxOpens_OneAtATime()
+    {
+        BuildRoom(); W7Hints(12);
+        var ab = W7Bar(4);
+        var driver = W7Item("13.AB-odvijac", null, ab.assets[1].transform); W7Item("t2", null, ab.assets[2].transform); W7Item("t3", null, ab.assets[3].transform);
+        var front = Child("front", root.transform, Vector3.zero); Add<Animator>(front).SetBool("Front", true); Add<SetAnimationBool>(front);
+        var holder = Child("c", Child("b", Child("a", front.transform, Vector3.zero).transform, Vector3.zero).transform, Vector3.zero);
+        var mini = Child("box", root.transform, new Vector3(0, 0, 5)); var mgc = Add<MiniGameContrloller>(mini); Add<BoxCollider>(mini);
+        for (int i = 0; i < 2; i++) mgc.onClose.AddPersistentListener(mini, "SetActive", true);
+        var zoom = Add<ZoomAnimation>(front); zoom.objectForFade = Obj("fade");
+        GameObject closed = Child("closed", root.transform, Vector3.zero), open = Obj("open", root.transform), pointer = Child("pointer", root.transform, Vector3.zero);
+        var screws = new Srafovi[6];
+        for (int i = 0; i < 6; i++)
+        {
+            var g = Child("screw" + i, holder.transform, new Vector3(-2.5f + i, 0, 0)); Add<SpriteRenderer>(g); Add<Animator>(g); Add<BoxCollider>(g);
+            var sr = screws[i] = Add<Srafovi>(g); sr.AssetName = driver.name; sr.hintID = i + 1; sr.assetID = 1; sr.zoom = zoom; sr.mgc = mgc;
+            sr.zatvorenaKutija = closed; sr.otvorenaKutija = open; sr.pointer = pointer; sr.overlay = Child("overlay", root.transform, new Vector3(9, 9, 0));
+            Add<ObjectClickEvents>(g).onClick.AddPersistentListener(sr, "Rotate");
+        }
+        Open();
+        Tap(screws[0].gameObject);                                   // no screwdriver: nothing turns
+        Assert.NotNull(screws[0].GetComponent<BoxCollider>());
+        driver.Select();
+        Tap(screws[0].gameObject); Tap(screws[1].gameObject);        // the second waits until the first has faded
+        Assert.Null(screws[0].GetComponent<BoxCollider>()); Assert.NotNull(screws[1].GetComponent<BoxCollider>());
+        Assert.Equal(1, Srafovi.counter);
+        for (int i = 1; i < 6; i++) { Engine.Seconds(1f); Tap(screws[i].gameObject); Assert.Equal(i + 1, Srafovi.counter); }
+        Engine.Seconds(1.5f);
+        Assert.False(closed.activeSelf); Assert.True(open.activeSelf);
+        Assert.False(front.GetComponent<Animator>().GetBool("Front"));
+        Assert.Null(mini.GetComponent<BoxCollider>());
+        Assert.Null(AssetBar.selected);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_Compressor_HoseWheelAndPatches_TyrePumped_WithoutPatchesItGoesFlatAgain()
+    {
+        BuildRoom(); W7Hints(10);
+        var k = Child("kompresor", root.transform, Vector3.zero); Add<BoxCollider>(k);
+        var ko = Add<Kompresor>(k); for (int i = 0; i < 4; i++) Obj("child" + i, k.transform);
+        GameObject Tyre(string n, bool on) { var t = Obj(n, root.transform); Add<SpriteRenderer>(t); Add<FadeInSpriteBetter>(t); t.SetActive(on); return t; }
+        ko.napumpana = Tyre("pumped", false); ko.ispumpana = Tyre("flat", true);
+        Add<ObjectClickEvents>(k).onClick.AddPersistentListener(ko, "Click");
+        Open();
+        ko.SetCrevo(); Tap(k);                                        // hose only: air goes nowhere
+        Assert.True(k.transform.GetChild(1).gameObject.activeSelf); Assert.False(ko.napumpana.activeSelf);
+        ko.SetTocak(); Tap(k);
+        Assert.True(ko.napumpana.activeSelf); Assert.False(TouchController.interactable);
+        Engine.Seconds(3f);
+        Assert.True(ko.ispumpana.activeSelf); Assert.True(k.transform.GetChild(2).gameObject.activeSelf); Assert.True(TouchController.interactable);
+        ko.SetFlekice(); Tap(k);
+        Assert.True(ko.napumpana.activeSelf); Assert.True(hints.stepsDone[7]);
+        Engine.Frame();
+        Assert.Null(k.GetComponent<BoxCollider>());
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_Crossbow_ArrowsLoadedShotAtRope_RopeCutAndFalls_NoArrowsNoShot()
+    {
+        BuildRoom(); W7Hints(40);
+        var ab = W7Bar(5); var bow = W7Item("Samostrel", null, ab.assets[4].transform);
+        var cbGo = Child("crossbow", root.transform, new Vector3(-4, 0, 0)); Add<SpriteRenderer>(cbGo);
+        Child("spawn", cbGo.transform, new Vector3(-3.5f, 0, 0)); Add<SpriteRenderer>(Child("loaded", cbGo.transform, new Vector3(-4, 0, 0))); Add<SpriteRenderer>(Obj("empty", cbGo.transform));
+        var cb = Add<Crossbow>(cbGo);
+        cb.walls = new[] { Obj("wall", root.transform), Obj("wall", root.transform) };
+        foreach (var w in cb.walls) { w.transform.position = new Vector3(0, 4, 0); Box<BoxCollider>(w); }
+        cb.rope = Child("Rope", root.transform, new Vector3(2, 0, 0)); Box<BoxCollider>(cb.rope);
+        var rb = Add<Rigidbody>(cb.rope); rb.isKinematic = true; rb.useGravity = false; Add<ConstantForce>(cb.rope).enabled = false;
+        var arrow = Obj("arrow"); Add<SpriteRenderer>(arrow); Box<BoxCollider>(arrow).size = new Vector3(0.5f, 0.1f, 0.1f); Add<Arrow>(arrow); Add<FadeInSprite>(arrow);
+        cb.arrowPrefab = arrow; Engine.Prefab(arrow);
+        Open();
+        bow.Select();
+        void Shoot()
+        {
+            Input.mousePosition = Screen(cb.rope); Input.SetMouseButton(0, true); Engine.Frame(); Engine.Frame();
+            Input.SetMouseButton(0, false); Engine.Frame();
+        }
+        Shoot();                                                    // no arrows yet
+        Assert.Equal(3, cbGo.transform.childCount); Assert.True(cb.rope.GetComponent<BoxCollider>().enabled);
+        cb.EquipArrows();
+        Assert.True(cb.walls[0].activeSelf);
+        Shoot();
+        Engine.Seconds(0.5f);
+        Assert.False(cb.rope.GetComponent<BoxCollider>().enabled);
+        Assert.False(rb.isKinematic); Assert.True(rb.useGravity); Assert.True(cb.rope.GetComponent<ConstantForce>().enabled);
+        Assert.False(cbGo.activeSelf); Assert.True(cb.walls[0] == null);
+        Assert.True(hints.stepsDone[38] && hints.stepsDone[39]);
+        Assert.Null(AssetBar.selected);
+        Engine.Seconds(0.5f);
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.STAVLJANJE_CEVI_NA_USISIVAC));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_Mower_FuelledMowerPassesThreeTimes_SignShows_UnfuelledMowsNothing()
+    {
+        BuildRoom(); W7Hints(10);
+        var fuel = W7Item("FuelAsset");
+        var mGo = Child("mower", root.transform, new Vector3(1.5f, -2.06f, 0)); Box<BoxCollider>(mGo);
+        var ko = Add<Kosilica>(mGo); ko.leaf = Obj("leaf"); Engine.Prefab(ko.leaf);
+        ko.Natpis = Add<SpriteRenderer>(Child("sign", root.transform, new Vector3(0, 3, 0))); ko.Natpis.color = new Color(1, 1, 1, 0);
+        ko.kosilicaTrigger = Box<BoxCollider>(Child("KosilicaTrigger", root.transform, new Vector3(3, -2.06f, 0))); ko.kosilicaTrigger.enabled = false;
+        ko.aimc = Add<AssetItemMouseController>(Obj("fuelOnScene")); ko.aimc.onDestinationRelesed.AddPersistentListener(ko, "Fuel");
+        Add<ObjectClickEvents>(mGo).onClick.AddPersistentListener(ko, "Click");
+        Open();
+        int Leaves() { int n = 0; foreach (Transform t in root.transform) if (t.name.StartsWith("leaf")) n++; return n; }
+        void Pass(float x) { mGo.transform.position = new Vector3(3, -2.06f, 0); Engine.Frames(2); mGo.transform.position = new Vector3(x, -2.06f, 0); Engine.Frames(2); }
+        Pass(4.7f);                                                 // no fuel: the grass is not cut
+        Assert.Equal(0f, ko.Natpis.color.a); Assert.Equal(0, Leaves());
+        fuel.Select(); Tap(mGo);
+        Assert.True(ko.kosilicaTrigger.enabled);
+        Pass(1.5f); Pass(4.7f);
+        Assert.Equal(0.7f, ko.Natpis.color.a, 3);
+        Pass(6f);
+        Assert.True(ko.Natpis.color.a >= 1); Assert.False(ko.kosilicaTrigger.enabled);
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.Equal(3, Leaves());
+        Assert.Equal(4.787f, mGo.transform.localPosition.x, 3);
+        Assert.Empty(Debug.errors);
+    }
 }
