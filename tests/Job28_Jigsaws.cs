@@ -250,4 +250,35 @@ public class Job28_Jigsaws : PuzzleWorld
         Assert.True(Level.doorOpened);
         Assert.Empty(Debug.errors);
     }
+
+    // Two new-style pieces whose edge triggers meet join through OtherPieceConnector into A's
+    // group at their solved offset; the group laid on A's place counts both.
+    [Fact]
+    public void OtherPieceConnector_EdgesMeetJoinTheGroup_GroupOnItsPlaceCountsBoth()
+    {
+        Board(2);
+        var a = Piece("A", -4, -2, 1, 1, 0); var b = Piece("B", 4, -2, 2, 1, 0);
+        var finals = new[] { Obj("A"), Obj("B") }; finals[1].transform.position = new Vector3(1, 0, 0);
+        var joined = Obj("joined");                                          // the level's onCorrectPlace: its listener 4 plays on a join
+        foreach (var p in new[] { a, b }) for (int i = 2; i < 5; i++) p.onCorrectPlace.AddPersistentListener(joined, "SetActive", i == 4);
+        foreach (var (p, side, other) in new[] { (a, 1, "BL"), (b, -1, "AR") })
+        {
+            var t = Obj(p.name + (side > 0 ? "R" : "L"), p.transform.GetChild(0)); t.transform.localPosition = new Vector3(side * 0.5f, 0, 0);
+            var c = Add<BoxCollider>(t); c.isTrigger = true; c.size = new Vector3(0.2f, 0.2f, 0.2f);
+            var con = Add<OtherPieceConnector>(t); con.FinalPieces = finals;
+            var o = Add<OnTriggerEnterEvent>(t); o.otherName = other; o.onOtherEnter.AddPersistentListener(con, "ConnectToOtherPiece");
+            t.SetActive(true);
+        }
+        Drag(b.gameObject, a.transform.position + new Vector3(1.05f, 0.05f, 0));
+        Assert.Same(a.transform, b.transform.parent);
+        Assert.Equal(1f, b.transform.localPosition.x, 3);
+        Assert.Contains(b.gameObject, a.connectedPieces);
+        Assert.True(joined.activeSelf);
+        Assert.Equal(0, count.counter);
+        Drag(a.gameObject, new Vector3(1, 1, 8));
+        Assert.Equal(2, count.counter);
+        Engine.Seconds(1f);
+        Assert.True(Level.doorOpened);
+        Assert.Empty(Debug.errors);
+    }
 }

@@ -408,4 +408,33 @@ public class Job29_SwapAndRotatePuzzles : PuzzleWorld
         Assert.True(Level.doorOpened);
         Assert.Empty(Debug.errors);
     }
+
+    [Fact]
+    public void Job29_StitHintHelper_HintAlignsSmallThenMiddleRing_MarksStepDone()
+    {
+        var st = Shields(Add<Counter>(Obj("counter")));
+        Hints(5); for (int i = 0; i < 5; i++) hint.steps[i] = new UnityEngine.Events.UnityEvent();
+        hint.playHint = true; HintWithAssets.currentStep = 3;
+        var hg = Obj("StitHint"); var h = Add<StitHintHelper>(hg);
+        h.stitMali = st[0].gameObject; h.stitSrednji = st[1].gameObject; h.stitVeliki = st[2].gameObject;
+        PointerRotate Pointer() { var g = Obj("pointer"); Add<Animator>(g); Add<SpriteRenderer>(g); return Add<PointerRotate>(g); }
+        h.pointerZaNajmanji = Pointer(); h.pointerZaSrednji = Pointer(); h.pointerZaVeliki = Pointer();
+        st[0].tacanZ = 233.062f; st[1].tacanZ = 90.647f; st[0].offset = st[1].offset = 5;
+        hg.SetActive(true); Engine.Frame();
+
+        h.UkljuciHint();                                   // rings to their hint start: small 143.062, middle 90.647
+        Assert.True(h.pointerZaNajmanji.gameObject.activeSelf);
+        Turn(new Vector3(1.5f, 0, 0), new Vector3(0, 1.5f, 0));         // the middle ring is locked for now
+        Assert.Equal(90.647f, st[1].transform.eulerAngles.z, 1);
+        Turn(new Vector3(0.5f, 0, 0), new Vector3(0, 0.5f, 0));         // small ring a quarter turn: snaps, middle's turn
+        Assert.Equal(233.062f, st[0].transform.eulerAngles.z, 1);
+        Assert.False(h.pointerZaNajmanji.gameObject.activeSelf);
+        Assert.True(h.pointerZaSrednji.gameObject.activeSelf);
+        Assert.False(hint.stepsDone[3]);
+        Turn(new Vector3(1.5f, 0, 0), new Vector3(0, 1.5f, 0));         // middle back from 0.647 to its place
+        Assert.Equal(90.647f, st[1].transform.eulerAngles.z, 1);
+        Assert.False(h.pointerZaSrednji.gameObject.activeSelf);
+        Assert.True(hint.stepsDone[3]);
+        Assert.Empty(Debug.errors);
+    }
 }

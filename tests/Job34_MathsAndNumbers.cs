@@ -161,7 +161,7 @@ public class Job34_MathsAndNumbers : PairsRoom
         Assert.True(p.plocaTwo.activeSelf && !p.error.activeSelf && p.fan.enabled && hint.stepsDone[12]);
         Engine.Seconds(2f);
         Assert.False(p.ploca.activeSelf);
-        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT)); Assert.Empty(Debug.errors);
     }
 
     void Quiet() { foreach (var s in snd.GameSounds) s.Clip.Stop(); }   // sources play on awake

@@ -444,4 +444,195 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Equal(4.787f, mGo.transform.localPosition.x, 3);
         Assert.Empty(Debug.errors);
     }
+
+    [Fact]
+    public void Job38_MetalBar_KeyUndoesBothSides_CounterCounts_SecondSideWaitsForFirstClip()
+    {
+        BuildRoom(); W7Hints(10);
+        var ab = W7Bar(1); var key = W7Item("13.8.AB-kljuc", null, ab.assets[0].transform);
+        var spine = Obj("bar", root.transform); Add<Spine.Unity.SkeletonAnimation>(spine); var sh = Add<SpineHelper>(spine); spine.SetActive(true);
+        var mb = Add<MetalBar>(Child("metalBar", root.transform, Vector3.zero)); mb.sh = sh; mb.pointerDrag = Child("ptr", root.transform, Vector3.zero);
+        mb.co = Add<Counter>(Child("counter", root.transform, Vector3.zero)); mb.co.finishCounter = 2;
+        mb.leftObj = Child("left", root.transform, new Vector3(-2, 0, 0)); mb.rightObj = Child("right", root.transform, new Vector3(2, 0, 0));
+        Add<BoxCollider>(mb.leftObj); Add<ObjectClickEvents>(mb.leftObj).onClick.AddPersistentListener(mb, "LeftClick");
+        Add<BoxCollider>(mb.rightObj); Add<ObjectClickEvents>(mb.rightObj).onClick.AddPersistentListener(mb, "RightClick");
+        Open();
+        Tap(mb.leftObj);                                            // no key in hand
+        Assert.False(mb.left);
+        key.Select();
+        Tap(mb.leftObj); Engine.Frame(); Tap(mb.rightObj);          // the right side waits for the left clip
+        Assert.True(mb.left); Assert.False(mb.right); Assert.True(mb.leftObj == null);
+        Assert.Equal("animation", spine.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName);
+        Assert.Same(key.gameObject, AssetBar.selected);
+        Engine.Seconds(3.6f);
+        Tap(mb.rightObj);
+        Assert.True(mb.right);
+        Assert.Equal("animation1.2", spine.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName);
+        Assert.Equal(1, mb.co.counter); Assert.False(mb.gameObject.activeSelf); Assert.Null(AssetBar.selected);
+        Assert.True(hints.stepsDone[7] && hints.stepsDone[8]);
+        Assert.Empty(Debug.errors);
+    }
+
+    // hW8 (second wave): tilt ladder and desk, drag props, the colouring brush, tools from the bar.
+    // The mirrored ladder (the one on the right) must be pushed left, towards its place, by a left tilt.
+    [Fact]
+    public void Job38_TiltLadder_MirrorLadderTiltedTowardsItsPlace_LocksThere()
+    {
+        BuildRoom(); LevelController.instance.LevelUI.SetActive(true);
+        var lad = Child("ladder", root.transform, new Vector3(5.6f, 0, 0));
+        var rb = Add<Rigidbody>(lad); Add<SpriteRenderer>(lad).enabled = false; Add<BoxCollider>(lad);
+        var al = Add<AccelerometerLadder>(lad); al.mirror = true; al.ladderPos = Child("pos", root.transform, new Vector3(4.8f, 0, 0));
+        int found = 0; al.ladderDiscovered.AddListener(() => found++);
+        Open();
+        Input.acceleration = new Vector3(-0.6f, 0, 0); Engine.Frames(5);
+        Assert.True(rb.velocity.x < 0);
+        lad.transform.position = new Vector3(4.7f, 0, 0); Engine.Frame();   // where the push brings it (no force simulation here)
+        Assert.Equal(1, found); Assert.Equal(al.ladderPos.transform.position, lad.transform.position);
+        Assert.True(lad.GetComponent<SpriteRenderer>().enabled);
+        Engine.Seconds(0.1f);
+        Assert.True(lad.GetComponent<BoxCollider>().enabled);
+        Assert.Empty(Debug.errors);
+    }
+
+    // Two obstacles pushed off the desk's path (each only over its own edge) free the desk for the tilt.
+    [Fact]
+    public void Job38_TiltDesk_BothObstaclesPushedOut_DeskRollsWithTheTilt()
+    {
+        BuildRoom();
+        var sto = Child("sto", root.transform, new Vector3(0, -2, 0)); var rb = Add<Rigidbody>(sto);
+        var ad = Add<AccelerometerDesk>(sto); ad.speed = 20; ad.leftWheel = Obj("lw"); ad.rightWheel = Obj("rw");
+        DeskMove5_1 Ob(float x, bool left)
+        {
+            var o = Child("ob", root.transform, new Vector3(x, 0, 0)); Box<BoxCollider>(o, false);
+            var dm = Add<DeskMove5_1>(o); dm.minX = -3; dm.maxX = 3; dm.toLeft = left; dm.sto = sto;
+            Add<ObjectClickEvents>(o).onDrag.AddPersistentListener(dm, "OnMove"); return dm;
+        }
+        var a = Ob(-1, true); var b = Ob(1, false);
+        Open();
+        Drag(a.gameObject, new Vector3(4, 0, 0));
+        Assert.Equal(3f, a.transform.position.x, 3);
+        Drag(a.gameObject, new Vector3(-4, 0, 0));
+        Assert.True(a == null);
+        Input.acceleration = new Vector3(0.8f, 0, 0); Engine.Frames(5);
+        Assert.Equal(0f, rb.velocity.x);
+        Drag(b.gameObject, new Vector3(4, 0, 0)); Engine.Frames(30);
+        Assert.True(rb.velocity.x > 0.2f);
+        Assert.True(Playing(SoundsController.SOUND_IDS.KOLICA));
+        Assert.Empty(Debug.errors);
+    }
+
+    // Three drag props that each finish their level: the globe onto its stand, the key onto the door, the plank up.
+    [Fact]
+    public void Job38_DragProps_GlobeKeyAndPlank_EachFinishesTheLevel()
+    {
+        BuildRoom();
+        var globe = Child("Globus", root.transform, new Vector3(-2, 2, 0)); Box<BoxCollider>(globe, false); Add<Rigidbody>(globe);
+        var mg = Add<MoveGlobus>(globe); mg.minX = -3; mg.maxX = 3;
+        Add<ObjectClickEvents>(globe).onDrag.AddPersistentListener(mg, "Drag");
+        Box<BoxCollider>(Child("Globus", Child("stand", root.transform, Vector3.zero).transform, new Vector3(2, 2, 0)));
+        var key = Child("key", root.transform, new Vector3(-2, 0, 0)); Box<BoxCollider>(key, false); Add<Rigidbody>(key);
+        var mk = Add<MoveKey>(key); mk.finish = root; mk.key1 = Obj("k1"); mk.key2 = Obj("k2");
+        Add<ObjectClickEvents>(key).onDrag.AddPersistentListener(mk, "Drag");
+        var door = Child("ArtRoomDoor", root.transform, new Vector3(2, 0.5f, 0)); Box<BoxCollider>(door);
+        var pl = Child("plank", root.transform, new Vector3(0, -2, 0)); Box<BoxCollider>(pl, false); Add<Animator>(pl);
+        var d = Add<Daska>(pl); d.triggerY = -1.5f; d.finishLevelDelay = 1;
+        var e = Add<ObjectClickEvents>(pl); e.onDrag.AddPersistentListener(d, "MoveUp"); e.onRelesedEvent.AddPersistentListener(d, "onRelese");
+        Open();
+        Drag(globe, new Vector3(5, 3, 0)); Engine.Frames(2);
+        Assert.Equal(new Vector3(3, 2, 0), globe.transform.position);
+        Assert.True(Finished);
+        Level.doorOpened = false;
+        Drag(key, door.transform.position); Engine.Frames(2);
+        Assert.True(Finished); Assert.False(key.activeSelf);
+        Level.doorOpened = false;
+        Drag(pl, new Vector3(0, -1.8f, 0));                                   // not high enough: back down
+        Assert.Equal(-2f, pl.transform.position.y, 3);
+        Drag(pl, new Vector3(3, -1, 0));
+        Assert.Equal(0f, pl.transform.position.x, 3);
+        Engine.Seconds(1.2f);
+        Assert.True(Finished);
+        Assert.Empty(Debug.errors);
+    }
+
+    // The colouring page: palette colour, then fields; a wrong colour undoes the field's step, all right finishes.
+    [Fact]
+    public void Job38_ColouringBrush_EveryFieldInItsColour_Finishes_WrongColourUndoesStep()
+    {
+        BuildRoom(); hints.stepsDone = new bool[22]; hints.stepsHint = new int[22]; hints.stepObject = new GameObject[22];
+        var br = Child("brush", root.transform, new Vector3(3, -3, 0)); Box<BoxCollider>(br, false);
+        var c = Add<Cetkica>(br); c.vrh = Add<SpriteRenderer>(Child("vrh", br.transform, br.transform.position));
+        c.vrhovi = new Sprite[6]; c.bojeVrhova = new[] { Color.red, Color.green, Color.blue, Color.yellow, Color.cyan, Color.magenta };
+        var mini = Child("bojanka", root.transform, new Vector3(0, 0, 5)); Add<BoxCollider>(mini); c.bojanka = Add<MiniGameContrloller>(mini);
+        c.Leptir = Child("leptir", root.transform, Vector3.zero);
+        var f = new SpriteRenderer[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var go = Child("field" + i, c.Leptir.transform, new Vector3(-2 + 3 * i, 1, 0)); f[i] = Add<SpriteRenderer>(go); Box<BoxCollider>(go, false); Add<PolygonCollider2D>(go);
+            Add<ObjectClickEvents>(go).onClick.AddPersistentListener(c, "ClickOnField", go);
+        }
+        c.poljaZaBojenje = f; c.ispravneBojeZaPolja = new[] { Color.green, Color.cyan }; c.stepIDzaPolja = new[] { 7, 2 }; c.stepZaOdabirBoja = new[] { 6, 1 };
+        var pal = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            pal[i] = Child("pal" + i, root.transform, new Vector3(-3 + i, -2, 0)); Box<BoxCollider>(pal[i], false).size = new Vector3(0.5f, 0.5f, 1);
+            Add<ObjectClickEvents>(pal[i]).onClick.AddPersistentListener(c, "ClickOnPalleteColor", i);
+        }
+        Open();
+        Tap(pal[1]); Tap(f[0].gameObject); Engine.Seconds(0.2f);
+        Assert.Equal(Color.green, f[0].color); Assert.True(hints.stepsDone[6] && hints.stepsDone[7]);
+        Tap(pal[4]); Tap(f[0].gameObject); Engine.Seconds(0.2f);
+        Assert.False(hints.stepsDone[7]); Assert.False(Finished);
+        Tap(pal[1]); Tap(f[0].gameObject); Engine.Seconds(0.2f);
+        Tap(pal[4]); Tap(f[1].gameObject); Engine.Seconds(2.5f);
+        Assert.True(Finished);
+        Assert.False(f[0].GetComponent<PolygonCollider2D>().enabled);
+        Assert.Empty(Debug.errors);
+    }
+
+    // Tools taken from the inventory bar: the hammer breaks the wall on its second hit, the broom sweeps and finishes.
+    [Fact]
+    public void Job38_ToolsFromTheBar_HammerBreaksWallOnSecondHit_BroomSweepsAndFinishes()
+    {
+        BuildRoom(); hints.stepsDone = new bool[5]; hints.stepsHint = new int[5]; hints.stepObject = new GameObject[5];
+        BackgroundController.instance = Add<BackgroundController>(Obj("bgc"));
+        var sel = Obj("selectState"); Add<UnityEngine.UI.Image>(sel); LevelController.instance.SelectStatePrefab = sel;
+        var canvas = Obj("canvas"); Add<Canvas>(canvas);
+        var bar = Obj("bar", canvas.transform); Add<UnityEngine.UI.VerticalLayoutGroup>(bar);
+        var names = new[] { "Cekic", "Metla" }; var items = new AssetBarItem[2]; var slots = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            slots[i] = Obj("slot" + i, bar.transform); Add<UnityEngine.UI.Image>(slots[i]); slots[i].transform.position = new Vector3(4, 2 - i, 0);
+            var go = Obj(names[i], slots[i].transform); Add<UnityEngine.UI.Image>(go); Add<FadeInImage>(go);
+            items[i] = Add<AssetBarItem>(go); items[i].connectWithOtherAsset = new GameObject[0];
+            Add<UIObjectClickEvents>(go).onPointerClick.AddPersistentListener(items[i], "Select");
+            var onScene = Obj(names[i] + "OnScene", root.transform); onScene.transform.position = new Vector3(0, -4, 0);
+            Add<SpriteRenderer>(onScene); Add<BoxCollider>(onScene); Add<AssetItemMouseController>(onScene).asset = go; items[i].item = onScene;
+            slots[i].SetActive(true); go.SetActive(true);
+        }
+        var ab = Add<AssetBar>(bar); ab.assets = slots; ab.assetsOnScene = new GameObject[0];
+        canvas.SetActive(true); bar.SetActive(true);
+        var wall = Child("wall", root.transform, new Vector3(0, 1, 0)); Add<BoxCollider>(wall);
+        for (int i = 0; i < 3; i++) Obj("crack" + i, wall.transform);
+        var pk = Add<Pukotine_13_1>(wall); pk.pointer = Obj("ptr"); pk.ps = Obj("ps"); Add<ParticleSystem>(pk.ps);
+        var dj = Child("djubre", root.transform, Vector3.zero); Add<SpriteRenderer>(dj);
+        var d = Add<Djubre>(dj); d.lvl = level; d.lopatica = Obj("lopatica");
+        d.lopaticaSaHranom = Child("pan", root.transform, Vector3.zero); Add<SpriteRenderer>(d.lopaticaSaHranom).color = new Color(1, 1, 1, 0);
+        d.metla = items[1].item; d.metlaAsset = items[1].gameObject;
+        Open();
+        Press(items[0].gameObject);
+        pk.Udari(); Engine.Seconds(2);
+        Assert.True(wall.transform.GetChild(1).gameObject.activeSelf && wall.GetComponent<BoxCollider>().enabled);
+        pk.Udari(); Engine.Seconds(2);
+        Assert.True(wall.transform.GetChild(2).gameObject.activeSelf);
+        Assert.Null(wall.GetComponent<BoxCollider>()); Assert.True(hints.stepsDone[3]);
+        Assert.False(items[0].gameObject.activeSelf);
+        Press(items[1].gameObject);
+        d.CleanExit(); Assert.Equal(0f, d.lopaticaSaHranom.GetComponent<SpriteRenderer>().color.a);   // no dustpan yet
+        d.lopatica.SetActive(true);
+        for (int i = 0; i < 7; i++) { d.CleanExit(); Engine.Frame(); }
+        Engine.Seconds(2);
+        Assert.True(Finished);
+        Assert.True(items[1].item == null);
+        Assert.Empty(Debug.errors);
+    }
 }
