@@ -33,11 +33,11 @@ public class Job28_Jigsaws : PuzzleWorld
         return p;
     }
 
-    void Drag(GameObject g, Vector3 to)
+    void Drag(GameObject g, Vector3 to, int steps = 10)
     {
         Vector3 a = cam.WorldToScreenPoint(g.transform.position), b = cam.WorldToScreenPoint(to);
         Input.mousePosition = a; Input.SetMouseButton(0, true); Engine.Frame();
-        for (int i = 1; i <= 10; i++) { Input.mousePosition = Vector3.Lerp(a, b, i / 10f); Engine.Frame(); }
+        for (int i = 1; i <= steps; i++) { Input.mousePosition = Vector3.Lerp(a, b, i / (float)steps); Engine.Frame(); }
         Input.SetMouseButton(0, false); Engine.Frame(); Engine.Frames(2);
     }
 
@@ -156,7 +156,7 @@ public class Job28_Jigsaws : PuzzleWorld
         Drag(pieces[0], new Vector3(4, 4, 8));                               // wrong place: stays loose
         Assert.NotNull(pieces[0].GetComponent<BoxCollider>());
         Assert.False(hint.stepsDone[0]);
-        for (int i = 0; i < 13; i++) Drag(pieces[i], board.transform.GetChild(2 * i).position);
+        for (int i = 0; i < 13; i++) Drag(pieces[i], board.transform.GetChild(2 * i).position, 3);
         Assert.All(pieces, p => Assert.Null(p.GetComponent<BoxCollider>()));
         Assert.All(hint.stepsDone, Assert.True);
         Assert.True(oc.odraz.activeSelf);
@@ -220,7 +220,7 @@ public class Job28_Jigsaws : PuzzleWorld
     public void PuzzlePiece_JoinedPairLaidOnItsPlaceCountsBothPieces()
     {
         Board(2);
-        GameObject[] go = new GameObject[2]; var pp = new PuzzlePiece[2];
+        GameObject[] go = new GameObject[2]; var pp = new PuzzlePiece[2]; var front = Add<PuzzleFrontPiece>(board);
         for (int i = 0; i < 2; i++)
         {
             var place = Obj("Place" + i, board.transform); place.transform.position = new Vector3(1 + i, 1, 0);
@@ -231,6 +231,7 @@ public class Job28_Jigsaws : PuzzleWorld
             p.onCorrectPlace.AddPersistentListener(count, "IncriseCounter");
             var ev = Add<ObjectClickEvents>(g);
             ev.onPressedEvent.AddPersistentListener(p, "OnPressed"); ev.onDrag.AddPersistentListener(p, "OnDragging"); ev.onRelesedEvent.AddPersistentListener(p, "OnRelesed");
+            Add<SpriteRenderer>(g); ev.onPressedEvent.AddPersistentListener(front, "PieceToFront", g);
             Obj("edges", g.transform).SetActive(true);
         }
         pp[0].otherPieces = new GameObject[] { null, null, null, go[1] };
@@ -244,6 +245,7 @@ public class Job28_Jigsaws : PuzzleWorld
         Assert.Same(go[0].transform, go[1].transform.parent);
         Assert.Equal(new Vector3(1, 0, 0), go[1].transform.localPosition);
         Drag(go[0], new Vector3(1, 1, 0));
+        Assert.Equal(new[] { 1, 0 }, new[] { go[0].GetComponent<SpriteRenderer>().sortingOrder, go[1].GetComponent<SpriteRenderer>().sortingOrder });   // only the last picked is raised
         Assert.True(Vector3.Distance(new Vector3(2, 1, 0), go[1].transform.position) < 0.001f);
         Assert.Equal(2, count.counter);
         Engine.Seconds(1f);

@@ -1,6 +1,7 @@
 // Job 30: stained glass. Coloured pieces are dragged from the tray onto the window's slots; a
 // slot shows the colour it holds; with every slot holding its own colour the window is whole.
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class Job30_StainedGlass : PuzzleWorld
@@ -70,7 +71,7 @@ public class Job30_StainedGlass : PuzzleWorld
     [Fact]
     public void FlowerVitrazPiece_SwapAndTurnPiecesRight_WindowWholeAndLevelFinished()
     {
-        Hints(12);
+        Hints(12); FlowerVitrazPiece.selected = null; AssetBar.selected = null;
         var pom = Obj("Pomesan"); var vp = Add<VitrazPomesan>(pom); vp.ceo = Obj("Ceo"); vp.background = Obj("bg"); Add<BoxCollider>(vp.background);
         vp.pointerPokret = Obj("pokret"); vp.pointerKlik = Obj("klik"); pom.SetActive(true);
         var window = Obj("FlowerWindow"); var mg = Add<MiniGameContrloller>(window); mg.onClose.AddPersistentListener(window, "SetActive", false);
@@ -98,6 +99,39 @@ public class Job30_StainedGlass : PuzzleWorld
         Engine.Seconds(3.5f);
         Assert.False(window.activeSelf);
         Assert.True(Level.doorOpened);
+        Assert.Empty(Debug.errors);
+    }
+
+    // The broken window in the room takes the four missing pieces from the inventory bar, one
+    // tap with each piece selected; the fourth completes it.
+    [Fact]
+    public void VitrazPomesan_FourPiecesFromTheBarMendTheBrokenWindowOnce()
+    {
+        Hints(12); AssetBar.selected = null;
+        var sel = Obj("selectState"); Add<Image>(sel); LevelController.instance.SelectStatePrefab = sel;
+        var canvas = Obj("AssetCanvas"); Add<Canvas>(canvas); var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo);
+        string[] names = { "14.6.AB-vitraz-deo4", "14.6.AB-vitraz-deo7", "14.6.AB-vitraz-deo10", "14.6.AB-vitraz-deo15" };
+        var items = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var slot = Obj("slot" + i, barGo.transform); Add<Image>(slot);
+            var it = items[i] = Obj(names[i], slot.transform); Add<Image>(it); Add<FadeInImage>(it);
+            var abi = Add<AssetBarItem>(it); abi.connectWithOtherAsset = new GameObject[0];
+            Add<UIObjectClickEvents>(it).onPointerClick.AddPersistentListener(abi, "Select");
+            it.SetActive(true); slot.SetActive(true);
+        }
+        var ab = Add<AssetBar>(barGo); ab.assets = new GameObject[0];
+        var broken = Box("Broken", null, 0, 0); var vp = Add<VitrazPomesan>(broken); vp.ab = ab; vp.pointerPokret = Obj("pokret");
+        for (int i = 0; i < 4; i++) Obj("deo" + i, broken.transform);
+        Add<ObjectClickEvents>(broken).onClick.AddPersistentListener(vp, "AddPieceClick");
+        int mended = 0; vp.onAllPieces.AddListener(() => mended++);
+        canvas.SetActive(true); barGo.SetActive(true); Engine.Frame();
+        Tap(broken);                                                         // nothing selected: nothing happens
+        Assert.False(broken.transform.GetChild(0).gameObject.activeSelf);
+        for (int i = 0; i < 4; i++) { Press(items[i]); Tap(broken); Assert.False(items[i].activeSelf); }
+        Assert.All(new[] { 0, 1, 2, 3 }, c => Assert.True(broken.transform.GetChild(c).gameObject.activeSelf));
+        Assert.True(hint.stepsDone[6] && hint.stepsDone[7] && hint.stepsDone[8] && hint.stepsDone[9]);
+        Assert.Equal(1, mended);
         Assert.Empty(Debug.errors);
     }
 }

@@ -162,44 +162,43 @@ public class Job31_MemoryAndPairs : PairsRoom
         Tap(t[0]); Tap(t[0]); Assert.False(Up(0));            // the same tile twice: face down again
         Tap(t[0]); Tap(t[1]); Assert.True(Up(0) && Up(1));     // a pair stays up
         Tap(t[2]); Tap(t[4]);                                  // a mistake: taps blocked, then all face down
-        Assert.False(t[6].GetComponent<BoxCollider>().enabled && bg.GetComponent<BoxCollider>().enabled);
+        Assert.False(t[6].GetComponent<BoxCollider>().enabled || bg.GetComponent<BoxCollider>().enabled);
         Engine.Seconds(1.2f);
         Assert.True(!Up(0) && !Up(1) && !Up(2) && !Up(4) && t[6].GetComponent<BoxCollider>().enabled);
         for (int i = 0; i < 16; i += 2) { Tap(t[i]); Tap(t[i + 1]); }
         Assert.Equal(0, finished);
         Engine.Seconds(1.5f);
         Assert.Equal(1, finished); Assert.True(Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.Empty(Debug.errors);
     }
 
     [Fact]
     public void Job31_PicturePairs_AMistakeResetsEveryPiece_AllPairsRaiseAllCorrect()
     {
         var h = Add<HintWithAssets>(Obj("Hint")); h.enabled = false; h.gameObject.SetActive(true); HintWithAssets.useHintBtn = Add<UnityEngine.UI.Button>(Obj("hintBtn"));
-        h.stepsDone = new bool[5]; h.stepsHint = new int[5]; h.stepObject = new GameObject[5]; h.steps = new UnityEvent[5];
-        var sel = Add<SelectionController>(Obj("Pairs", level.transform)); sel.numOfPairs = 2; int all = 0; sel.onAllCorrect.AddListener(() => all++);
+        h.stepsDone = new bool[7]; h.stepsHint = new int[7]; h.stepObject = new GameObject[7]; h.steps = new UnityEvent[7];
+        var sel = Add<SelectionController>(Obj("Pairs", level.transform)); sel.numOfPairs = 3; int all = 0; sel.onAllCorrect.AddListener(() => all++);
         var row = Obj("Row", sel.transform);
-        var p = new MatchPair[4];
-        for (int i = 0; i < 4; i++)
+        var p = new MatchPair[6];
+        for (int i = 0; i < 6; i++)
         {
-            var go = Tappable("Pic" + i, row.transform, new Vector3(i * 2 - 3, 0, 0), null, null); go.tag = "pair";
+            var go = Tappable("Pic" + i, row.transform, new Vector3(i * 2 - 5, 0, 0), null, null); go.tag = "pair";
             Add<SpriteRenderer>(go); p[i] = Add<MatchPair>(go); p[i].IDstep = i;
             go.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(p[i], "Select"); go.SetActive(true);
         }
-        for (int i = 0; i < 4; i++) p[i].matchPairObject = p[i ^ 1].gameObject;
+        for (int i = 0; i < 6; i++) p[i].matchPairObject = p[i ^ 1].gameObject;
         sel.gameObject.SetActive(true); row.SetActive(true); Engine.Frame();
         Tap(p[0].gameObject); Tap(p[1].gameObject);             // pair 0 matched: both switched off
         Assert.False(p[0].GetComponent<BoxCollider>().enabled || p[1].GetComponent<BoxCollider>().enabled);
         Tap(p[2].gameObject); Tap(p[0].gameObject);             // a switched-off piece cannot be picked
         Assert.Equal(p[2].gameObject, sel.firstSelected);
         Tap(p[2].gameObject); Assert.Null(sel.firstSelected); // picked again: deselected
-        Tap(p[3].gameObject); Tap(p[2].gameObject); Assert.Equal(1, all);
-        // a new round after a mistake
-        sel.Mistake(); Assert.True(p.All(x => x.GetComponent<BoxCollider>().enabled) && sel.connectedPairs == 0);
-        Tap(p[0].gameObject); Tap(p[2].gameObject);             // a wrong second pick
+        Tap(p[2].gameObject); Tap(p[4].gameObject);             // a wrong pair: every piece back, the count restarts
         Engine.Frame(); Assert.True(Playing(SoundsController.SOUND_IDS.PLOCICE_GRESKA_RESTART));
-        Assert.Null(sel.firstSelected); Assert.Equal(p[0].GetComponent<SpriteRenderer>().color, Color.white);
-        Tap(p[1].gameObject); Tap(p[0].gameObject); Tap(p[2].gameObject); Tap(p[3].gameObject);
-        Assert.Equal(2, all); Engine.Seconds(0.5f); Assert.True(Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.True(p.All(x => x.GetComponent<BoxCollider>().enabled) && sel.connectedPairs == 0 && sel.firstSelected == null);
+        Assert.Equal(Color.white, p[2].GetComponent<SpriteRenderer>().color);
+        for (int i = 0; i < 6; i += 2) { Tap(p[i + 1].gameObject); Tap(p[i].gameObject); }
+        Assert.Equal(1, all); Engine.Seconds(0.5f); Assert.True(Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
         Assert.Empty(Debug.errors);
     }
 }

@@ -200,6 +200,7 @@ public class Job38_OtherRoomProps : LevelRig
             var b = Child(n, root.transform, Vector3.zero); Add<BoxCollider>(b); Add<Animator>(b);
             Add<OnTriggerEnterEvent>(b); Add<OnTriggerEnterEvenLvl1>(b);
             for (int i = 0; i < 5; i++) Obj("c" + i, b.transform);
+            for (int i = 0; i < 3; i++) { var r = Obj("t" + i, b.transform.GetChild(3)); Add<Animator>(r); Add<ObjectFunctions>(r); }
             return b;
         }
         sk.orangeBottleObj = Bottle("orange"); sk.greenBottleObj = Bottle("green"); sk.roseBottleObj = Bottle("rose");
@@ -218,6 +219,9 @@ public class Job38_OtherRoomProps : LevelRig
         Add<BoxCollider>(sk.items[14]);
         var oce = Add<ObjectClickEvents>(sk.items[16]); var mgc = Add<MiniGameContrloller>(sk.items[16]);
         for (int i = 0; i < 14; i++) { oce.onClick.AddPersistentListener(sk.items[0], "SetActive", true); mgc.onClose.AddPersistentListener(sk.items[0], "SetActive", true); }
+        var lever = Child("lever", root.transform, new Vector3(4, 1, 0)); Add<BoxCollider>(lever);   // pulled down, it empties the bottles
+        var odd = Add<OnDragDown>(lever); odd.skalamerija = sk; odd.anim = Add<Animator>(lever);
+        var le = Add<ObjectClickEvents>(lever); le.onPressedEvent.AddPersistentListener(odd, "OnPress"); le.onDrag.AddPersistentListener(odd, "OnDrag"); le.onClick.AddPersistentListener(odd, "Click");
         Open();
 
         // Three pills from spot 0, the bottle moved to spot 1, two pills there; green gets five wrong ones.
@@ -234,6 +238,13 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.False(sk.greenBottleObj.transform.GetChild(4).gameObject.activeSelf);
         Assert.NotNull(sk.greenBottleObj.GetComponent<BoxCollider>());
         Assert.True(TouchController.interactable);
+        Drag(lever, new Vector3(4, -3, 0));
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.KLOCNA)); Assert.False(sk.positions[0].GetComponent<BoxCollider>().enabled);
+        Engine.Seconds(0.7f);
+        Assert.Empty(sk.greenBottle); Assert.Equal(3 + 5, sk.greenBottleObj.transform.GetChild(3).childCount);
+        Assert.True(sk.positions[0].GetComponent<BoxCollider>().enabled);
+        for (int i = 0; i < 5; i++) sk.ClickTablet(2);
+        Assert.Equal(5, sk.greenBottle.Count);
         Assert.Empty(Debug.errors);
     }
 
@@ -470,6 +481,29 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Equal("animation1.2", spine.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName);
         Assert.Equal(1, mb.co.counter); Assert.False(mb.gameObject.activeSelf); Assert.Null(AssetBar.selected);
         Assert.True(hints.stepsDone[7] && hints.stepsDone[8]);
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job38_UVLamp_BothBatteriesCombinedWithLamp_LampLights()
+    {
+        BuildRoom(); W7Hints(10);
+        var ab = W7Bar(3); var uv = Add<UVLampa>(ab.gameObject);
+        var lamp = W7Item("16.1.AB-UV Lampa", null, ab.assets[0].transform); Add<OnTriggerEnterEvent>(lamp.gameObject);
+        var b1 = W7Item("16.2.AB-baterija", null, ab.assets[1].transform); var b2 = W7Item("16.2.AB-baterija", null, ab.assets[2].transform);
+        uv.battery1 = b1.gameObject; uv.battery2 = b2.gameObject; uv.PointerPokret = Child("ptr", root.transform, Vector3.zero);
+        uv.off = Child("off", root.transform, Vector3.zero); uv.ugasena = Child("dark", root.transform, Vector3.zero);
+        uv.on = Obj("on", root.transform); uv.upaljena = Obj("lit", root.transform); uv.trigger = Obj("trigger", root.transform);
+        Open();
+        b1.Select(); uv.CheckBatery(lamp.gameObject);                // battery dropped on the lamp
+        Assert.False(b1.gameObject.activeSelf); Assert.True(hints.stepsDone[5]); Assert.False(uv.on.activeSelf);
+        Engine.Seconds(0.1f);
+        lamp.Select(); uv.CheckUVLight(b2.gameObject);               // lamp used on the other battery
+        Engine.Seconds(0.1f);
+        Assert.False(b2.gameObject.activeSelf); Assert.True(hints.stepsDone[6]);
+        Assert.True(uv.on.activeSelf && uv.upaljena.activeSelf && uv.trigger.activeSelf);
+        Assert.False(uv.off.activeSelf || uv.ugasena.activeSelf);
+        Assert.Null(AssetBar.selected);
         Assert.Empty(Debug.errors);
     }
 
