@@ -459,7 +459,7 @@ public class BusTicketMachine : MonoBehaviour
         {
             checkAfterScaleUp = true;
         }
-        else if (Input.GetMouseButtonUp(0) && started)
+        else if (Input.GetMouseButtonUp(0) && started && !canCheckCombo)
         {
             CheckCombo();
             Restart();
@@ -479,7 +479,7 @@ public class BusTicketMachine : MonoBehaviour
     {
         if(checkAfterScaleUp)
         {
-            if (started)
+            if (started && !canCheckCombo)
             {
                 CheckCombo();
                 Restart();

@@ -101,7 +101,7 @@ public class Job28_Jigsaws : PuzzleWorld
         var opener = Box("XPuzzle", null, 0, 3.5f); Add<XGamePuzzle>(opener).background = bgGo;
         Tap(opener);
         Assert.True(bgGo.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("XPazzleAnimation"));
-        var pieces = new GameObject[2]; var moves = new XGameMovePeaces[2];
+        var pieces = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
             var slot = Box("X" + i, bgGo.transform, i * 3 - 1.5f, 1.5f); slot.transform.position += new Vector3(0, 0, 0.5f); slot.GetComponent<BoxCollider>().isTrigger = true;
@@ -110,7 +110,7 @@ public class Job28_Jigsaws : PuzzleWorld
         }
         for (int i = 0; i < 2; i++)
         {
-            var m = moves[i] = Add<XGameMovePeaces>(pieces[i]); m.pieces = pieces; m.peaces = 2; m.finish = level.gameObject; m.puzzleBackground = bgGo;
+            var m = Add<XGameMovePeaces>(pieces[i]); m.pieces = pieces; m.peaces = 2; m.finish = level.gameObject; m.puzzleBackground = bgGo;   // each piece its own mover
             var ev = Add<ObjectClickEvents>(pieces[i]);
             ev.onPressedEvent.AddPersistentListener(m, "MouseDown", i); ev.onRelesedEvent.AddPersistentListener(m, "MouseUp"); ev.onDrag.AddPersistentListener(m, "MouseDrag");
         }
@@ -172,7 +172,7 @@ public class Job28_Jigsaws : PuzzleWorld
     {
         Hints(9);
         var mini = Obj("Mini", Obj("X", level.transform).transform); Add<Animator>(mini); Add<SetAnimationBool>(mini);
-        var board = Obj("Board", mini.transform); var tabla = Add<BoxCollider>(Box("Tabla", board.transform, 0, 0).gameObject); tabla.transform.position = new Vector3(0, 0, 2);
+        var board = Obj("Board", mini.transform); var tabla = Box("Tabla", board.transform, 0, 0).GetComponent<BoxCollider>(); tabla.transform.position = new Vector3(0, 0, 2);
         var pd = Obj("pointerDrag"); pd.SetActive(true); var fin = Obj("final", board.transform); fin.transform.position = new Vector3(0, 0.5f, 0);
         var sr = new GameObject[7]; var pos = new System.Collections.Generic.List<GameObject>(); var aps = new AustralijaPuzzle[7];
         for (int i = 0; i < 7; i++) { var q = Obj("Pos" + i, board.transform); q.transform.position = new Vector3(i * 0.8f - 2.4f, 0.5f, 0); pos.Add(q); }

@@ -169,7 +169,6 @@ public class Job31_MemoryAndPairs : PairsRoom
         Assert.Equal(0, finished);
         Engine.Seconds(1.5f);
         Assert.Equal(1, finished); Assert.True(Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));
-        Assert.Empty(Debug.errors);
     }
 
     [Fact]

@@ -71,8 +71,10 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Empty(Debug.errors);
     }
 
-    // ---- hW7 (second wave): pill bottles (Skalamerija), pot lid (Serpa), plant heights (VineCounter/
-    // VineGenerator), ball slide (Kuglice/KuglicaPiece), insect catching (MuvaChecker/Muva). ----
+    // ---- hW7 (second wave): pill bottles and their reset lever (Skalamerija, OnDragDown), pot lid (Serpa),
+    // plant heights (VineCounter, VineGenerator), ball slide (Kuglice, KuglicaPiece), flies (MuvaChecker, Muva),
+    // screws (Srafovi), compressor (Kompresor), crossbow (Crossbow, Arrow), mower (Kosilica), metal bar
+    // (MetalBar), UV lamp (UVLampa). ----
     static AssetBar W7Bar(int n, params int[] hidden)
     {
         var bar = Obj("bar"); var ab = Add<AssetBar>(bar); ab.enabled = false;
@@ -242,6 +244,7 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.True(W7Playing(SoundsController.SOUND_IDS.KLOCNA)); Assert.False(sk.positions[0].GetComponent<BoxCollider>().enabled);
         Engine.Seconds(0.7f);
         Assert.Empty(sk.greenBottle); Assert.Equal(3 + 5, sk.greenBottleObj.transform.GetChild(3).childCount);
+        Engine.Seconds(0.4f);
         Assert.True(sk.positions[0].GetComponent<BoxCollider>().enabled);
         for (int i = 0; i < 5; i++) sk.ClickTablet(2);
         Assert.Equal(5, sk.greenBottle.Count);
