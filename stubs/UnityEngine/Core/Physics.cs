@@ -226,13 +226,15 @@ namespace UnityEngine
         {
             var now = new HashSet<(Component, Component)>();
             var c3 = Colliders3D().ToList();
+            var b3 = c3.Select(c => c.bounds).ToList();
             for (int i = 0; i < c3.Count; i++)
                 for (int j = i + 1; j < c3.Count; j++)
-                    if (c3[i].gameObject != c3[j].gameObject && Overlap(c3[i].bounds, c3[j].bounds, false)) now.Add(Key(c3[i], c3[j]));
+                    if (c3[i].gameObject != c3[j].gameObject && Overlap(b3[i], b3[j], false)) now.Add(Key(c3[i], c3[j]));
             var c2 = Colliders2D().ToList();
+            var b2 = c2.Select(c => c.bounds).ToList();
             for (int i = 0; i < c2.Count; i++)
                 for (int j = i + 1; j < c2.Count; j++)
-                    if (c2[i].gameObject != c2[j].gameObject && Overlap2D(c2[i], c2[j])) now.Add(Key(c2[i], c2[j]));
+                    if (c2[i].gameObject != c2[j].gameObject && Overlap(b2[i], b2[j], true)) now.Add(Key(c2[i], c2[j]));
             foreach (var p in now) Notify(p, touching.Contains(p) ? "Stay" : "Enter");
             // As in Unity (3D): a collider disabled, deactivated or destroyed inside a trigger sends no exit.
             foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) if (!(p.Item1 is Collider) || Live(p.Item1) && Live(p.Item2)) Notify(p, "Exit");
