@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -172,6 +173,54 @@ public class Job07_Hints : World
         Assert.True(hook.transform.position.y > 1f);
         Assert.True(hint.stepsDone[Hint.STEP_IDS.STEP_6]);
         Assert.False(pointerDrag.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
+
+    // The book shelves (level 5_3) with their hint list: a hint points each move of the stored order in turn, a drop on
+    // another shelf is refused while it waits, and following all 67 moves stacks the books on the middle shelf.
+    [Fact]
+    public void Hints_BookShelfHintList_PointsEveryMoveOfTheOrder_AndFollowingItSolvesTheShelves()
+    {
+        var lc = Job04_RoomAndTouch.Room(out var cam, out var bc); Job04_RoomAndTouch.Sounds();
+        var board = Obj("Board"); board.transform.position = new Vector3(0, 0, 8);
+        var shelves = new Plocice5_3[3];
+        for (int s = 0; s < 3; s++) { shelves[s] = Add<Plocice5_3>(Obj("Shelf" + s, board.transform)); shelves[s].positionXForLocalBooks = s * 3 - 3; }
+        var pGo = Obj("pointer", board.transform); Add<SpriteRenderer>(pGo); var pointer = Add<PointerAnim>(pGo);
+        var books = new GameObject[7]; var evs = new ObjectClickEvents[6];
+        for (int v = 1; v <= 6; v++)                       // the level's layout: books 1 and 4, 2 and 5, 3 and 6 on shelves 1, 2, 3
+        {
+            int shelf = (v - 1) % 3, slot = (v - 1) / 3;
+            var b = books[v] = Obj("Book" + v, board.transform); b.transform.localPosition = new Vector3(shelf * 3 - 3, Plocice5_3.positionsY[slot], 0);
+            Add<BoxCollider>(b).size = new Vector3(1, 0.3f, 1); Add<SpriteRenderer>(b);
+            var ev = evs[v - 1] = Add<ObjectClickEvents>(b);
+            var k = Add<Book5_3>(b); k.velicina = v; k.ploca1 = shelves[0].gameObject; k.ploca2 = shelves[1].gameObject; k.ploca3 = shelves[2].gameObject;
+            k.currnetPloca = shelves[shelf].gameObject; shelves[shelf].positionsTaken[slot] = b; k.pointerMove = pointer; k.allBooksIEvents = evs;
+            ev.onPressedEvent.AddPersistentListener(k, "Press"); ev.onDrag.AddPersistentListener(k, "Drag"); ev.onRelesedEvent.AddPersistentListener(k, "MouseUp");
+        }
+        var hl = Add<HintWihtAssetLIST>(Obj("HintList", board.transform));
+        hl.knjiga = books[6].GetComponent<Book5_3>(); hl.pointer = pointer; hl.bc = bc;
+        hl.pointerClick = Add<OnEnableOnDisable>(Obj("click", board.transform)); hl.nextLevel = Obj("door").transform; hl.nextLevel.position = new Vector3(4, 2, 8);
+        foreach (var x in board.GetComponentsInChildren<Transform>(true)) x.gameObject.SetActive(true);
+        Engine.Frame();
+        PlayerPrefs.SetInt("hintsLeft", 3);
+        bool Move(int from, int to)
+        {
+            var book = shelves[from].GetTopPosition(); var start = book.transform.position;
+            Input.mousePosition = cam.WorldToScreenPoint(start); Input.SetMouseButton(0, true); Engine.Frame();
+            Input.mousePosition = cam.WorldToScreenPoint(new Vector3(to * 3 - 3, 1, 8)); Engine.Frame();
+            Input.SetMouseButton(0, false); Engine.Seconds(0.2f);
+            return book.transform.position != start;
+        }
+        lc.UseHint(null); Engine.Seconds(0.5f);
+        Assert.Equal(2, PlayerPrefs.GetInt("hintsLeft"));
+        Assert.True(pGo.activeSelf); Assert.Equal(books[6].transform.position, pointer.transform.position);
+        Assert.False(Move(2, 1));                          // the hint waits for shelf 1
+        var order = (int[])typeof(HintWihtAssetLIST).GetField("redosledListnera", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(hl);
+        foreach (int m in new[] { 31 }.Concat(order)) Assert.True(Move(m / 10 - 1, m % 10 - 1), "move " + m);
+        Assert.Equal(67, HintWihtAssetLIST.currentStep);
+        Assert.All(shelves[1].positionsTaken, b => Assert.NotNull(b));
+        Assert.False(pGo.activeSelf);                      // the last step points at the door instead
+        Assert.True(hl.pointerClick.gameObject.activeSelf); Assert.Equal(hl.nextLevel.position, hl.pointerClick.transform.position);
         Assert.Empty(Debug.errors);
     }
 }

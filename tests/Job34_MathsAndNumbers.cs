@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -232,5 +233,75 @@ public class Job34_MathsAndNumbers : PairsRoom
         Assert.True(Move(6, 2));
         Assert.Equal(1, finished);
         Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+    }
+
+    // Mini-game > Zoom(Animator, SetAnimationBool) > Machine > Stops (3 in a row), Lines; one route 1-2-3 with stations at both ends.
+    (BusTicketMachine, GameObject, GameObject, Animator, HintWithAssets) Bus()
+    {
+        var hint = Add<HintWithAssets>(Obj("Hint")); HintWithAssets.instance = hint;
+        hint.stepsDone = new bool[5]; hint.stepsHint = new[] { 0, 1, 2, 3, 4 }; hint.stepObject = new GameObject[5];
+        HintWithAssets.useHintBtn = Add<UnityEngine.UI.Button>(Obj("hintBtn"));
+        var mini = Obj("Mini", level.transform); Add<BoxCollider>(mini).center = new Vector3(50, 50, 0); var mg = Add<MiniGameContrloller>(mini);
+        for (int i = 0; i < 5; i++) mg.onClose.AddPersistentListener(mini, "SetActive", true);
+        var zoom = Obj("Zoom", mini.transform); var za = Add<ZoomAnimation>(zoom); za.objectForFade = Obj("fade"); za.isActive = true; za.alpha = 1;
+        var front = Add<Animator>(zoom); front.SetBool("Front", true); Add<SetAnimationBool>(zoom);
+        var m = Add<BusTicketMachine>(Obj("Machine", zoom.transform)); m.transform.position = new Vector3(0, 0, -2);   // 8 from the camera, as the line is drawn
+        var stops = Obj("Stops", m.transform); var lines = Obj("Lines", m.transform);
+        GameObject[] Objs(string n, int c) { return Enumerable.Range(0, c).Select(i => Obj(n + i)).ToArray(); }
+        for (int i = 0; i < 3; i++)
+        {
+            var s = Tappable("Stop" + i, stops.transform, new Vector3(i * 1.5f - 1.5f, 0, -2), null, null); s.GetComponent<BoxCollider>().size = Vector3.one * 0.6f;
+            s.GetComponent<ObjectClickEvents>().onPressedEvent.AddPersistentListener(m, "StartLine", i);
+            Add<SpriteRenderer>(Obj("marker", s.transform)); s.SetActive(true);
+        }
+        m.pieces = Enumerable.Range(0, 3).Select(i => new BusTicketMachine.Pieces { up = -1, down = -1, left = i - 1, right = i == 2 ? -1 : i + 1 }).ToList();
+        var seg = Obj("Segment"); var slr = Add<LineRenderer>(seg); slr.positionCount = 2; slr.sharedMaterial = new Material((Shader)null) { color = Color.red }; Engine.Prefab(seg);
+        m.prefabs = new[] { seg, seg, seg, seg };
+        m.loader = Obj("Loader"); Add<Animator>(m.loader); m.background = Obj("Bg"); Add<BoxCollider>(m.background).center = new Vector3(-50, 50, 0);
+        m.pressedNumbers = Objs("num", 4); m.pressedColors = Objs("col", 4); m.lights = Objs("light", 3); m.hintObjs = Objs("hintObj", 3); m.ObjsToDisable = new GameObject[0];
+        m.key = Obj("key"); m.keyAnim = Obj("keyAnim"); m.pointerClick = Obj("pc"); m.pointerMove = Obj("pm"); m.pointerHold = Obj("ph");
+        m.combos = new List<BusTicketMachine.FinishCombinations> { new BusTicketMachine.FinishCombinations
+            { goodCombinations = new[] { 12, 23 }, staniceCombinations = new[] { 0, 2 }, colorLineID = 3, lineID = 1 } };   // stops 1-2-3, stations at both ends
+        foreach (var g in new[] { stops, lines, m.gameObject, zoom, mini }) g.SetActive(true);
+        Engine.Frame(); Quiet();
+        return (m, stops, lines, front, hint);
+    }
+
+    [Fact]
+    public void Job34_BusRoute_LineHeldAtItsTwoStations_LightsTheRouteAndDropsTheKey()
+    {
+        var (m, stops, lines, front, hint) = Bus();
+        void Route(bool holdAtEnd)
+        {
+            Input.mousePosition = cam.WorldToScreenPoint(stops.transform.GetChild(0).position); Input.SetMouseButton(0, true); Engine.Seconds(1.8f);
+            for (int i = 1; i < 3; i++) { Input.mousePosition = cam.WorldToScreenPoint(stops.transform.GetChild(i).position); Engine.Frame(); }
+            if (holdAtEnd) Engine.Seconds(1.8f);
+            Input.SetMouseButton(0, false); Engine.Frames(2);
+        }
+        Route(false);                                       // not held at the last stop: no station there
+        Assert.Equal(0, lines.transform.childCount);
+        Assert.False(m.lights[0].activeSelf);
+        Route(true);
+        Assert.True(m.lights[0].activeSelf && hint.stepsDone[1]);
+        Assert.True(Heard(SoundsController.SOUND_IDS.REWARD));
+        Engine.Seconds(3.5f);
+        Assert.True(m.key.activeSelf && !m.keyAnim.activeSelf);
+        Assert.False(front.GetBool("Front"));
+        Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT)); Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void Job34_BusRoute_HintBlockOnASecondStroke_StillRemovesTheLiveSegment()
+    {
+        var (m, stops, lines, front, hint) = Bus();
+        for (int stroke = 0; stroke < 2; stroke++)        // BlockEverything is what a hint step calls as it ends its stroke
+        {
+            Input.mousePosition = cam.WorldToScreenPoint(stops.transform.GetChild(0).position); Input.SetMouseButton(0, true); Engine.Frames(3);
+            Input.mousePosition = cam.WorldToScreenPoint(stops.transform.GetChild(1).position); Engine.Frames(2);
+            Assert.Equal(2, lines.transform.childCount);
+            m.BlockEverything(); Engine.Frame();
+            Assert.Equal(1, lines.transform.childCount);
+            Input.SetMouseButton(0, false); Engine.Frames(2);
+        }
     }
 }

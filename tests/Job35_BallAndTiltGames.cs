@@ -252,4 +252,142 @@ public class Job35_BallAndTiltGames : LevelRig
         Assert.False(front.GetComponent<Animator>().GetBool("Front"));
         Assert.Empty(Debug.errors);
     }
+
+    // Sphere path (MoveSphere): tapping the next point of the path rolls the sphere there; a tap on a
+    // mistake point sends it back to the start; fourteen steps finish the level.
+    [Fact]
+    public void Job35_SpherePath_FourteenSteps_FinishLevel_MistakeSendsBack()
+    {
+        BuildRoom();
+        var board = Child("board", Child("a", root.transform, Vector3.zero).transform, Vector3.zero); Add<Animator>(board).SetBool("Front", true);
+        var pathGo = Child("path", board.transform, Vector3.zero);
+        var sphere = Child("sphere", pathGo.transform, new Vector3(-4, 1, 0));
+        MoveSphere Point(string n, float x, float y, bool on)
+        {
+            var g = Child(n, pathGo.transform, new Vector3(x, y, 0)); var c = Box<SphereCollider>(g, false); c.radius = 0.25f; c.enabled = on;
+            var m = Add<MoveSphere>(g); m.sphere = sphere; Add<ObjectClickEvents>(g).onClick.AddPersistentListener(m, "Activator"); return m;
+        }
+        var pts = new MoveSphere[16]; var mistakes = new MoveSphere[17];
+        for (int i = 0; i < 16; i++) pts[i] = Point("p" + i, -3 + (i < 8 ? i : 15 - i) * 0.8f, i < 8 ? 1 : -1, i == 0);
+        for (int j = 0; j < 17; j++) mistakes[j] = Point("m" + j, -3.4f + (j % 9) * 0.8f, j < 9 ? 2.5f : -2.5f, false);
+        var pointGos = System.Array.ConvertAll(pts, m => m.gameObject); var mistakeGos = System.Array.ConvertAll(mistakes, m => m.gameObject);
+        foreach (var m in pts) { m.points = pointGos; m.pointsMistake = mistakeGos; }
+        foreach (var m in mistakes) { m.points = pointGos; m.pointsMistake = mistakeGos; }
+        Open();
+
+        void Step(GameObject g) { Tap(g); Engine.Seconds(0.6f); }
+        Step(pointGos[0]);
+        Assert.True(pointGos[0].transform.position == sphere.transform.position);
+        Assert.True(mistakeGos[3].GetComponent<Collider>().enabled);
+        Step(mistakeGos[3]);                     // wrong way: back to the start
+        Engine.Seconds(0.5f);
+        Assert.True(new Vector3(-4, 1, 0) == sphere.transform.position);
+        Assert.False(pointGos[1].GetComponent<Collider>().enabled);
+        Assert.True(pointGos[0].GetComponent<Collider>().enabled);
+
+        for (int i = 0; i < 14; i++) Step(pointGos[i]);
+        Assert.True(pointGos[13].transform.position == sphere.transform.position);
+        Engine.Seconds(2);
+        Assert.True(Finished);
+        Assert.False(board.GetComponent<Animator>().GetBool("Front"));
+        Assert.Empty(Debug.errors);
+    }
+
+    // Marble board (TerenController, BallAccelerometer, OnTriggerEnterEvent holes): the marble appears a
+    // second after the board opens; a wrong hole or rolling off respawns it, the goal finishes the level.
+    // The marble's rolling is physics (AddForce): here the test puts it where it would roll.
+    [Fact]
+    public void Job35_MarbleBoard_GoalFinishes_WrongHoleAndFallRespawn()
+    {
+        BuildRoom();
+        var board = Child("board", Child("x", root.transform, Vector3.zero).transform, Vector3.zero); Add<Animator>(board).SetBool("Front", true);
+        var mini = Obj("mini igrica", board.transform); var teren = Add<TerenController>(mini);
+        var ball = Obj("Loptica"); ball.transform.position = new Vector3(0, 1, 0);
+        Box<SphereCollider>(ball, false).radius = 0.2f; Add<Rigidbody>(ball); Add<BallAccelerometer>(ball).speed = 5;
+        Engine.Prefab(ball); teren.ballPrefab = ball;
+        var goalShown = Obj("goalShown", root.transform); teren.onGoal.AddPersistentListener(goalShown, "SetActive", true);
+        void Hole(string n, Vector3 at, string method)
+        {
+            var h = Child(n, mini.transform, at); Box<BoxCollider>(h).size = new Vector3(0.3f, 0.3f, 1);
+            var e = Add<OnTriggerEnterEvent>(h); e.otherName = "LopticaClone"; e.onOtherEnter.AddPersistentListener(teren, method);
+        }
+        Hole("hole", new Vector3(-2, 2, 0), "RestartMiniGame"); Hole("goal", new Vector3(2, 2, 0), "Gol");
+        Open(); mini.SetActive(true);
+        GameObject Marble() { var t = mini.transform.Find("LopticaClone"); return t == null ? null : t.gameObject; }
+        Engine.Seconds(0.5f);
+        Assert.Null(Marble());
+        Engine.Seconds(0.6f);
+        var m1 = Marble(); Assert.NotNull(m1);
+
+        m1.transform.position = new Vector3(-2, 2, 0); Engine.Frames(2);   // into a wrong hole
+        Assert.True(Playing(SoundsController.SOUND_IDS.MARBLE_IN_THE_HOLE));
+        Assert.True(m1 == null);
+        var m2 = Marble(); Assert.True(new Vector3(0, 1, 0) == m2.transform.position);
+        m2.transform.localPosition = new Vector3(0, -0.5f, 0); Engine.Frames(2);   // off the board
+        Assert.True(m2 == null);
+        var m3 = Marble(); Assert.NotNull(m3);
+        Assert.Single(mini.GetComponentsInChildren<BallAccelerometer>());
+
+        m3.transform.position = new Vector3(2, 2, 0); Engine.Frames(2);    // into the goal
+        Assert.True(goalShown.activeSelf);
+        Engine.Seconds(1.5f);
+        Assert.True(Finished);
+        Assert.False(board.GetComponent<Animator>().GetBool("Front"));
+        Engine.Seconds(1);
+        Assert.False(mini.activeSelf);
+        Assert.Empty(Debug.errors);
+    }
+
+    // Balance bar (PointBallEnter, Accelerometer): the bar fills while the ball stays in the middle zone
+    // and drains fast once it leaves the red bounds; a full bar stops the ball and finishes the level.
+    // Tilting the ball is physics (AddForce): the test puts the ball where the tilt would take it.
+    [Fact]
+    public void Job35_BalanceBar_FullInZoneFinishes_OutsideDrains()
+    {
+        BuildRoom();
+        var game = Child("game", root.transform, Vector3.zero);
+        var ball = Child("ball", game.transform, Vector3.zero); Add<Rigidbody2D>(ball); var acc = Add<Accelerometer>(ball); acc.speed = 3;
+        var mask = Child("mask", game.transform, new Vector3(5, 0, 0));
+        var pb = Add<PointBallEnter>(game); pb.ball = ball; pb.progressBarMask = mask; pb.progressFullPosition = 2; pb.progressFullTime = 2;
+        pb.leftLocalX = -1; pb.rightLocalX = 1; pb.leftRedLocalX = -2; pb.rightRedLocalX = 2;
+        pb.onFullProgress.AddPersistentListener(level, "FinishLevel");
+        Open();
+        Engine.Seconds(1);
+        Assert.InRange(mask.transform.localPosition.y, 0.9f, 1.1f);
+        Assert.True(Playing(SoundsController.SOUND_IDS.PROGRES_BAR));
+        ball.transform.localPosition = new Vector3(3, 0, 0); Engine.Seconds(0.1f);   // past the red bound
+        Assert.InRange(mask.transform.localPosition.y, 0.4f, 0.6f);
+        Assert.False(Playing(SoundsController.SOUND_IDS.PROGRES_BAR));
+        ball.transform.localPosition = Vector3.zero; Engine.Seconds(1.2f);
+        Assert.False(Finished);
+        Engine.Seconds(0.5f);
+        Assert.True(Finished);
+        Assert.False(acc.enabled);
+        Assert.Equal(RigidbodyConstraints2D.FreezePositionX, ball.GetComponent<Rigidbody2D>().constraints);
+        Assert.Empty(Debug.errors);
+    }
+
+    // Tilt maze (MoveMove): the ball is rolled by tilt (AddForce: physics, not simulated); when it reaches
+    // the exit trigger the maze closes and the level finishes.
+    [Fact]
+    public void Job35_TiltMaze_BallAtExit_ClosesMazeAndFinishes()
+    {
+        BuildRoom();
+        var maze = Child("maze", Child("y", root.transform, Vector3.zero).transform, Vector3.zero); var mini = Add<MiniGameContrloller>(maze);
+        Add<Animator>(maze).SetBool("Front", true); mini.onClose.AddPersistentListener(Add<SetAnimationBool>(maze), "setBoolFalse", "Front");
+        var inner = Child("walls", Child("board", maze.transform, Vector3.zero).transform, Vector3.zero);
+        var ball = Child("ball", inner.transform, new Vector3(-3, 0, 0)); Box<SphereCollider>(ball, false).radius = 0.2f;
+        var rb = Add<Rigidbody>(ball); var mm = Add<MoveMove>(ball); mm.speed = 10; mm.maxForce = 5;
+        var exit = Child("exit", inner.transform, new Vector3(3, 0, 0)); Box<BoxCollider>(exit).size = new Vector3(0.5f, 0.5f, 1);
+        var e = Add<OnTriggerEnterEvent>(exit); e.otherName = "ball"; e.onOtherEnter.AddPersistentListener(mm, "Finish");
+        Open();
+        ball.transform.position = exit.transform.position; Engine.Frames(2);
+        Assert.True(rb.isKinematic);
+        Engine.Seconds(1.4f);
+        Assert.False(maze.GetComponent<Animator>().GetBool("Front"));
+        Assert.False(Finished);
+        Engine.Seconds(0.5f);
+        Assert.True(Finished);
+        Assert.Empty(Debug.errors);
+    }
 }
