@@ -102,6 +102,7 @@ public class Job35_BallAndTiltGames : LevelRig
     [Fact]
     public void Job35_BallAndTilt_CatchWantedBalls_FinishesLevel_MissRestarts()
     {
+        UnityEngine.Random.InitState(35);   // the spawner drops balls at random places
         BuildRoom();
         var assets = Obj("assets"); // prefab templates: active objects outside the scene
         GameObject Ball(string n, bool wanted)
@@ -138,7 +139,7 @@ public class Job35_BallAndTiltGames : LevelRig
         Tap(boxGo);
         var w1 = sp.transform.GetChild(0).gameObject;
         Drag(boxGo, new Vector3(w1.transform.position.x, -2.37f, 0));
-        Assert.Equal(w1.transform.position.x, boxGo.transform.position.x, 2);
+        Assert.Equal(Mathf.Clamp(w1.transform.position.x, -2.47f, 2.723f), boxGo.transform.position.x, 2);   // the box stops at the walls
         w1.transform.position = boxGo.transform.position; Engine.Frames(2);
         Assert.True(box.ballsInside[0].activeSelf);
         Assert.Equal(1, BallsSpown.collected);
