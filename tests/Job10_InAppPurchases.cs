@@ -107,6 +107,7 @@ public class Job10_InAppPurchases : World
         foreach (var f in typeof(SpecialOffer).GetFields()) { if (f.FieldType == typeof(Text)) f.SetValue(so, T(f.Name, soGo.transform)); if (f.FieldType == typeof(GameObject)) f.SetValue(so, Obj(f.Name, soGo.transform)); }
         var buy = Obj("Buy", soGo.transform); Add<Button>(buy).onClick.AddPersistentListener(so, "PozoviKupovinu", "doubleCoins");
         CoinHelper.showOldInapps = true; Application.systemLanguage = SystemLanguage.Korean;
+        SpecialOffer.forLimitedTime = "For limited time";   // a language switch in another test may have replaced it
         try
         {
             Active(commGo); Active(tabs); Active(sotGo); Active(soGo); soGo.SetActive(false);
