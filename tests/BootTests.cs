@@ -15,7 +15,7 @@ public class BootTests : World
         Assert.InRange(video.frame, 25, 35);   // 30 frames a second while it plays
 
         Assert.True(Engine.RunUntil(() => GameObject.Find("PolicyWindow") != null, 10f));
-        Assert.Equal(SceneManager.GetActiveScene().name, Program.Loading);
+        Assert.Equal(Program.Loading, SceneManager.GetActiveScene().name);
         Program.mixer.GetFloat("master", out float muted);
         Assert.Equal(-80f, muted);
         Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("policy_agreed"));
