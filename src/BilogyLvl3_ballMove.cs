@@ -44,11 +44,11 @@ public class BilogyLvl3_ballMove : MonoBehaviour
         if (isLerping)
         {
             // Lerp factor grows 0.1 per physics step, so a move takes about 10 FixedUpdate calls;
-            // the position is snapped to the end once x matches.
+            // the position is snapped to the end once x matches or the factor reaches 1.
             distance += 0.1f;
             GetComponent<Collider>().enabled = true;
             gameObject.transform.position = Vector3.Lerp(startLerpPos, endLerpPos, distance);
-            if (gameObject.transform.position.x == endLerpPos.x)
+            if (gameObject.transform.position.x == endLerpPos.x || distance >= 1)
             {
                 distance = 0;
                 GetComponent<Collider>().enabled = true;

@@ -391,4 +391,38 @@ public class Job35_BallAndTiltGames : LevelRig
         Assert.True(Finished);
         Assert.Empty(Debug.errors);
     }
+    // Step ring (BilogyLvl3_ballMove, BiologyLvl3_Point): each tap slides the ball to the next point if
+    // it is free. The slide must end when the lerp factor reaches 1 (x alone may never match exactly),
+    // else the next step jumps without sliding.
+    [Fact]
+    public void Job35_StepRing_EachTapSlidesToTheNextFreePoint_TakenPointBlocks()
+    {
+        BuildRoom();
+        var ring = Child("ring", root.transform, new Vector3(0.3f, 0.1f, 0)); ring.transform.localScale = new Vector3(0.7f, 0.7f, 1);
+        var pts = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            float a = i * Mathf.PI / 2 + 0.3f;
+            pts[i] = Child("p" + i, ring.transform, Vector3.zero); pts[i].transform.localPosition = new Vector3(1.37f * Mathf.Cos(a), 1.37f * Mathf.Sin(a), 0);
+            Add<BiologyLvl3_Point>(pts[i]).previousAndNextPointsID = new int[2];
+        }
+        BiologyLvl3_Point P(int i) { return pts[i].GetComponent<BiologyLvl3_Point>(); }
+        P(0).taken = P(2).taken = true;                                  // the ball on 0, another on 2
+        var ball = Child("ball", ring.transform, pts[0].transform.position); Box<SphereCollider>(ball, false).radius = 0.3f;
+        var m = Add<BilogyLvl3_ballMove>(ball); m.points = pts;
+        Add<ObjectClickEvents>(ball).onClick.AddPersistentListener(m, "MoveToNextPoint");
+        Open();
+
+        Tap(ball); Engine.Seconds(0.5f);
+        Assert.True(ball.transform.position == pts[1].transform.position);
+        Assert.False(P(0).taken); Assert.True(P(1).taken);
+        Tap(ball); Engine.Seconds(0.5f);                                 // 2 is taken: no move
+        Assert.True(ball.transform.position == pts[1].transform.position);
+        P(2).taken = false;
+        Tap(ball); Engine.Frames(3);
+        Assert.InRange(Vector3.Distance(ball.transform.position, pts[1].transform.position), 0.1f, 1f);   // still sliding
+        Engine.Seconds(0.5f);
+        Assert.True(ball.transform.position == pts[2].transform.position);
+        Assert.Empty(Debug.errors);
+    }
 }
