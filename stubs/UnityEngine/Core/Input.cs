@@ -84,18 +84,6 @@ namespace UnityEngine
         internal static void Dispatch()
         {
             Component[] hits = Physics.PickForMouse(mousePosition);
-            for (int i = 0; i < 2; i++)
-            {
-                Component hit = hits[i];
-                if (hit != mouseOver[i])
-                {
-                    if (mouseOver[i] != null && !mouseOver[i].destroyed) mouseOver[i].gameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
-                    mouseOver[i] = hit;
-                    if (hit != null) hit.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
-                }
-                else if (hit != null) hit.gameObject.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
-            }
-
             var data = new PointerEventData(EventSystem.current) { position = mousePosition, pressPosition = mousePosition, delta = mousePosition - lastMouse };
             lastMouse = mousePosition;
             if (down[0])
@@ -119,8 +107,8 @@ namespace UnityEngine
                 for (int i = 0; i < 2; i++)
                     if (pressed[i] != null && !pressed[i].destroyed)
                     {
-                        pressed[i].gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
                         if (hits[i] == pressed[i]) pressed[i].gameObject.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+                        pressed[i].gameObject.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
                     }
                 if (uiPressed != null && !uiPressed.destroyed)
                 {
@@ -129,6 +117,19 @@ namespace UnityEngine
                     if (EventSystem.RaycastUI(mousePosition) == uiPressed) ExecuteEvents.ExecuteHierarchy(uiPressed, data, ExecuteEvents.pointerClickHandler);
                 }
                 Array.Clear(pressed, 0, 2); uiPressed = null;
+            }
+
+            // After the press messages, as Unity sends them: Exit/Enter when the object under the pointer changes, Over while it is there.
+            for (int i = 0; i < 2; i++)
+            {
+                Component hit = hits[i];
+                if (hit != mouseOver[i])
+                {
+                    if (mouseOver[i] != null && !mouseOver[i].destroyed) mouseOver[i].gameObject.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+                    mouseOver[i] = hit;
+                    if (hit != null) hit.gameObject.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                }
+                if (hit != null && !hit.destroyed) hit.gameObject.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
             }
         }
     }
