@@ -92,7 +92,7 @@ namespace UnityEngine
                 if (uiPressed != null) { data.pointerPress = uiPressed; ExecuteEvents.ExecuteHierarchy(uiPressed, data, ExecuteEvents.pointerDownHandler); }
                 for (int i = 0; i < 2; i++)
                 {
-                    pressed[i] = uiPressed == null ? hits[i] : null;
+                    pressed[i] = hits[i];   // the UI does not hold OnMouse* back, as in Unity
                     if (pressed[i] != null) pressed[i].gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
                 }
             }
