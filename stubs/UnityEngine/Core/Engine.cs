@@ -133,7 +133,6 @@ namespace UnityEngine
                             if (r is IEnumerator e) StartCoroutine(mb, e);
                         }
                     }
-                    else if (!b.started && !b.destroyed) { }
             }
         }
 
@@ -190,7 +189,7 @@ namespace UnityEngine
         internal static void StopCoroutine(MonoBehaviour owner, object routine)
         {
             foreach (Coroutine c in coroutines.ToList())
-                if (ReferenceEquals(c.owner, owner) && (ReferenceEquals(c, routine) || ReferenceEquals(c.routineStart, routine) || (routine is string s && c.methodName == s)))
+                if (ReferenceEquals(c.owner, owner) && (ReferenceEquals(c, routine) || ReferenceEquals(c.routineStart, routine)))
                     c.Finish();
             if (routine is string name)
                 foreach (Coroutine c in coroutines.ToList())
@@ -272,7 +271,7 @@ namespace UnityEngine
                 ?? ms.FirstOrDefault(x => x.GetParameters().Length == 1);
             if (m == null)
             {
-                if (target is Object o) Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + name + " couldn't be called.");
+                if (target is Object) Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + name + " couldn't be called.");
                 return null;
             }
             object[] args = m.GetParameters().Length == 0 ? null : new[] { hasArg ? arg : DefaultOf(m.GetParameters()[0].ParameterType) };

@@ -55,15 +55,12 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
-            return Cloner.Clone(original, parent, t =>
-            {
-                if (parent != null && !instantiateInWorldSpace) { t.localPosition = t.localPosition; }
-            }, instantiateInWorldSpace);
+            return Cloner.Clone(original, parent, null);
         }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
         {
-            return Cloner.Clone(original, parent, t => { t.position = position; t.rotation = rotation; }, true);
+            return Cloner.Clone(original, parent, t => { t.position = position; t.rotation = rotation; });
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -84,7 +81,7 @@ namespace UnityEngine
     // inside the copied tree are pointed at the copies, as Unity's Instantiate does.
     static class Cloner
     {
-        public static Object Clone(Object original, Transform parent, Action<Transform> place, bool worldStays)
+        public static Object Clone(Object original, Transform parent, Action<Transform> place)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -103,7 +100,7 @@ namespace UnityEngine
             Vector3 lp = srcGo.transform.localPosition; Quaternion lr = srcGo.transform.localRotation; Vector3 ls = srcGo.transform.localScale;
             t.SetParentRaw(parent);
             t.localPosition = lp; t.localRotation = lr; t.localScale = ls;
-            place(t);
+            place?.Invoke(t);
             Engine.Register(copyGo);
             copyGo.ActivateTree(true);
             return original is GameObject ? (Object)copyGo : (Object)map[original];

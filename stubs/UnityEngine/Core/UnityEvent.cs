@@ -37,9 +37,7 @@ namespace UnityEngine.Events
             foreach (Persistent p in persistent.ToList())
             {
                 if (p.state == UnityEventCallState.Off || p.target == null) continue;
-                object target = p.target;
-                if (p.target is GameObject go && go.GetType().GetMethod(p.method, BindingFlags.Instance | BindingFlags.Public) == null) { }
-                CallPersistent(target, p, args);
+                CallPersistent(p.target, p, args);
             }
             foreach (Delegate d in runtime.ToList()) d.DynamicInvoke(args);
         }
