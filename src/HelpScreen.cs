@@ -87,7 +87,7 @@ public class HelpScreen : MonoBehaviour
             useHintBtn.onClick.SetPersistentListenerState(2, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
             useHintBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.Off);
 
-			useHintBtn.GetComponentInChildren<Text>().text = (!repeatHintObj.activeSelf) ? useHint : useNextHint;			
+			useHintBtn.GetComponentInChildren<Text>(true).text = (!repeatHintObj.activeSelf) ? useHint : useNextHint;			
 			// Child 7, then its child 1, must be the counter label; reordering the button's
 			// children breaks this.
 			useHintBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = PlayerPrefs.GetInt("hintsLeft").ToString();
@@ -98,7 +98,7 @@ public class HelpScreen : MonoBehaviour
             useHintBtn.onClick.SetPersistentListenerState(2, UnityEngine.Events.UnityEventCallState.Off);
             useHintBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.Off);
 
-            useHintBtn.GetComponentInChildren<Text>().text = getMoreHints;
+            useHintBtn.GetComponentInChildren<Text>(true).text = getMoreHints;
 			useHintBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = "0";
 		}
 
@@ -114,7 +114,7 @@ public class HelpScreen : MonoBehaviour
             // With skips left both listeners 2 and 3 run on one click.
             useSkipBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
 
-            useSkipBtn.GetComponentInChildren<Text>().text = useSkip;
+            useSkipBtn.GetComponentInChildren<Text>(true).text = useSkip;
 			useSkipBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = PlayerPrefs.GetInt("skipsLeft").ToString();
 		}
 		else
@@ -123,7 +123,7 @@ public class HelpScreen : MonoBehaviour
             useSkipBtn.onClick.SetPersistentListenerState(2, UnityEngine.Events.UnityEventCallState.Off);
             useSkipBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.Off);
 
-			useSkipBtn.GetComponentInChildren<Text>().text = getMoreSkips;
+			useSkipBtn.GetComponentInChildren<Text>(true).text = getMoreSkips;
 			useSkipBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = "0";
 		}
         
