@@ -48,6 +48,7 @@ public class Job13_SaveLoadSlots : World
         // The player's progress, kept through the game's PlayerPrefs wrapper.
         PlayerPrefs.SetInt("progress", 7); PlayerPrefs.SetInt("hintsLeft", 3); PlayerPrefs.SetInt("skipsLeft", 2);
         PlayerPrefs.SetString("language", "english"); PlayerPrefs.SetFloat("vol", 0.5f);
+        PlayerPrefsX.SetLong("coins", 860); PlayerPrefsX.SetBool("music", false);
 
         // The slot button saves on the empty slot, then the save completes (the native callback).
         saveSlot.GetComponent<Button>().onClick.AddPersistentListener(saveSlot, "SaveOnSlot");
@@ -60,6 +61,7 @@ public class Job13_SaveLoadSlots : World
         Assert.Equal(SystemInfo.deviceModel, saveSlot.transform.GetChild(2).GetComponent<Text>().text);
         Assert.Contains(System.DateTime.Now.Year.ToString(), loadSlot.transform.GetChild(3).GetComponent<Text>().text);
         Assert.Equal("7", loadSlot.transform.GetChild(5).GetChild(7).GetComponent<Text>().text);
+        Assert.Equal("860", loadSlot.transform.GetChild(5).GetChild(8).GetComponent<Text>().text);
         Assert.Equal("3", loadSlot.transform.GetChild(5).GetChild(9).GetComponent<Text>().text);
         Assert.False(empty2.transform.GetChild(2).gameObject.activeSelf);
 
@@ -71,6 +73,7 @@ public class Job13_SaveLoadSlots : World
 
         // Later play changes the progress; loading slot 1 brings the saved one back.
         PlayerPrefs.SetInt("progress", 20); PlayerPrefs.SetInt("hintsLeft", 0); PlayerPrefs.SetString("language", "deutsch");
+        PlayerPrefsX.SetLong("coins", 999); PlayerPrefsX.SetBool("music", true);
         loadSlot.GetComponent<Button>().onClick.AddPersistentListener(loadSlot, "LoadSlot");
         Press(loadSlot.gameObject);
         Assert.True(loadSlot.loadConfirmDialog.activeSelf);
@@ -80,6 +83,7 @@ public class Job13_SaveLoadSlots : World
         Assert.Equal(3, PlayerPrefs.GetInt("hintsLeft"));
         Assert.Equal("english", PlayerPrefs.GetString("language"));
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("vol"));
+        Assert.Equal(860, PlayerPrefsX.GetLong("coins")); Assert.False(PlayerPrefsX.GetBool("music", true));
         Assert.Empty(Debug.errors);
     }
 }

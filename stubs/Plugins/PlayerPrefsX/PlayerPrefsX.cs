@@ -1,4 +1,5 @@
-// Stand-in for PlayerPrefsX (the ArrayPrefs2 script, not available from a registry here): bool, long, int[] and string[] kept in UnityEngine.PlayerPrefs.
+// Stand-in for PlayerPrefsX (the ArrayPrefs2 script, not available from a registry here): bool, long, int[] and string[] kept
+// through the game's PlayerPrefs (src/PlayerPrefs.cs), so the save slots hold them. Built with src/, as the script is one of the game's.
 using System.Globalization;
 using System.Text;
 
@@ -6,28 +7,28 @@ public static class PlayerPrefsX
 {
     // bool as int 1/0; long as its decimal text; int[] as comma-joined decimals;
     // string[] as "count|" then "length:text" per item, so any string survives.
-    public static void SetBool(string name, bool value) { UnityEngine.PlayerPrefs.SetInt(name, value ? 1 : 0); }
+    public static void SetBool(string name, bool value) { PlayerPrefs.SetInt(name, value ? 1 : 0); }
     public static bool GetBool(string name, bool defaultValue)
     {
-        return UnityEngine.PlayerPrefs.HasKey(name) ? UnityEngine.PlayerPrefs.GetInt(name) == 1 : defaultValue;
+        return PlayerPrefs.HasKey(name) ? PlayerPrefs.GetInt(name) == 1 : defaultValue;
     }
 
-    public static void SetLong(string key, long value) { UnityEngine.PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture)); }
+    public static void SetLong(string key, long value) { PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture)); }
     public static long GetLong(string key)
     {
         long v;
-        return long.TryParse(UnityEngine.PlayerPrefs.GetString(key, ""), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
+        return long.TryParse(PlayerPrefs.GetString(key, ""), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
     }
 
     public static void SetIntArray(string key, int[] intArray)
     {
         var parts = new string[intArray.Length];
         for (int i = 0; i < intArray.Length; i++) parts[i] = intArray[i].ToString(CultureInfo.InvariantCulture);
-        UnityEngine.PlayerPrefs.SetString(key, string.Join(",", parts));
+        PlayerPrefs.SetString(key, string.Join(",", parts));
     }
     public static int[] GetIntArray(string key)
     {
-        string s = UnityEngine.PlayerPrefs.GetString(key, "");
+        string s = PlayerPrefs.GetString(key, "");
         if (s.Length == 0) return new int[0];
         string[] parts = s.Split(',');
         var result = new int[parts.Length];
@@ -43,11 +44,11 @@ public static class PlayerPrefsX
             string t = item ?? "";
             sb.Append(t.Length.ToString(CultureInfo.InvariantCulture)).Append(':').Append(t);
         }
-        UnityEngine.PlayerPrefs.SetString(key, sb.ToString());
+        PlayerPrefs.SetString(key, sb.ToString());
     }
     public static string[] GetStringArray(string key)
     {
-        string s = UnityEngine.PlayerPrefs.GetString(key, "");
+        string s = PlayerPrefs.GetString(key, "");
         int bar = s.IndexOf('|'), count;
         if (bar < 0 || !int.TryParse(s.Substring(0, bar), NumberStyles.None, CultureInfo.InvariantCulture, out count)) return new string[0];
         var result = new string[count];
