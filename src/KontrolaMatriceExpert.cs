@@ -1233,6 +1233,9 @@ public class KontrolaMatriceExpert : MonoBehaviour
         didExit = false;
         isExitOpen = false;
         brojKoina = 0;
+        trenutanScore = 0;
+        trenutanbrojCoina.text = brojKoina.ToString();
+        OsveziScore();
         drzacTable.transform.localPosition = Vector3.zero;
         InicijalizujMatricu();
         NapraviPolja(sirinaMatrice, visinaMatrice);

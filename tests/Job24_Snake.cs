@@ -194,16 +194,20 @@ public class Job24_Snake : World
         Assert.Equal(0, (int)Get(km, "brojKoina"));
         Assert.Same(helper.tenApples, helper.firstNumber.GetComponent<SpriteRenderer>().sprite);  // 15 apples to go again
         Assert.Same(digits[5], helper.secondNumber.GetComponent<SpriteRenderer>().sprite);
+        Assert.Equal(new[] { "0", "0" }, new[] { km.trenutanbrojCoina.text, km.scoreText.text });   // the lost round is gone
+        Click(new Vector3(10, 10, 0));
+        for (int f = 0; f < 5000 && km.trenutanbrojCoina.text != "1"; f++) { Steer(); Engine.Frame(); }
+        Assert.Equal("5", km.scoreText.text);
 
         // The phone answers the revive question: a video is there; the player says no.
         GameObject.Find("KomunikacijaZmija").SendMessage("ProverioReklame", "ima");
         Assert.True(revive.activeSelf && !flow.ceoHUD.activeSelf && !flow.kontroleSve.activeSelf);
         Tap(GameObject.Find("NoDugme"));
         Assert.True(end.activeSelf && !revive.activeSelf);
-        Assert.Equal("2", flow.brojOsvojenihCoina.text);
-        Assert.Equal("10", flow.brojOsvojenihPoena.text);
-        Assert.Equal(2, PlayerPrefs.GetInt("brojKoina"));
-        Assert.Equal(10, PlayerPrefs.GetInt("highscoreZmija"));
+        Assert.Equal("1", flow.brojOsvojenihCoina.text);
+        Assert.Equal("5", flow.brojOsvojenihPoena.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("brojKoina"));
+        Assert.Equal(5, PlayerPrefs.GetInt("highscoreZmija"));
         Tap(GameObject.Find("QuitDugme"));
         Assert.True(end.GetComponent<KrajIgrice>().loader.activeSelf);
         Assert.True(Debug.errors.Count == 0, string.Join("\n", Debug.errors));
