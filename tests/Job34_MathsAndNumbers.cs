@@ -27,9 +27,7 @@ public class Job34_MathsAndNumbers : PairsRoom
         Tap(Piece(1)); Tap(Piece(3)); Engine.Seconds(2f);  // a swap that leaves lines off 18: nothing happens
         Assert.Equal(0, finished);
         Tap(Piece(3)); Tap(Piece(1)); Tap(Piece(1)); Tap(Piece(2));   // swapped back, then 1 and 2 put right
-        // The stand-in sends OnTriggerStay one physics step after Enter, later than the 0.02 s check reads
-        // the slots; the check runs again once NumberCheck holds the swapped pieces.
-        Engine.Frames(2); calc.CheckCalculator(); Engine.Seconds(2f);
+        Engine.Seconds(2f);
         Assert.Equal(new[] { 18, 18, 18, 18, 18 }, new[] { calc.Line1, calc.Line2, calc.Line3, calc.Line4, calc.Line5 });
         Assert.Equal(1, finished);
         Assert.True(Playing(SoundsController.SOUND_IDS.ACHIEVEMENT));

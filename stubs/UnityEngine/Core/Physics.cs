@@ -221,7 +221,8 @@ namespace UnityEngine
         }
         internal static bool Overlap2D(Collider2D a, Collider2D b) { return Overlap(a.bounds, b.bounds, true); }
 
-        // Once per FixedUpdate: Enter/Stay/Exit for each pair of colliders whose bounds overlap.
+        // Once per FixedUpdate: Enter/Stay/Exit for each pair of colliders whose bounds overlap; as in Unity a trigger
+        // also gets Stay on the step it begins to touch, after Enter.
         internal static void FixedStep()
         {
             var now = new HashSet<(Component, Component)>();
@@ -235,12 +236,20 @@ namespace UnityEngine
             for (int i = 0; i < c2.Count; i++)
                 for (int j = i + 1; j < c2.Count; j++)
                     if (c2[i].gameObject != c2[j].gameObject && Overlap(b2[i], b2[j], true)) now.Add(Key(c2[i], c2[j]));
-            foreach (var p in now) Notify(p, touching.Contains(p) ? "Stay" : "Enter");
+            foreach (var p in now)
+            {
+                if (!touching.Contains(p)) Notify(p, "Enter");
+                if (touching.Contains(p) || Trigger(p)) Notify(p, "Stay");
+            }
             // As in Unity (3D): a collider disabled, deactivated or destroyed inside a trigger sends no exit.
             foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) if (!(p.Item1 is Collider) || Live(p.Item1) && Live(p.Item2)) Notify(p, "Exit");
             touching = now;
         }
         static (Component, Component) Key(Component a, Component b) { return a.id < b.id ? (a, b) : (b, a); }
+        static bool Trigger((Component a, Component b) p)
+        {
+            return p.a is Collider a ? a.isTrigger || ((Collider)p.b).isTrigger : ((Collider2D)p.a).isTrigger || ((Collider2D)p.b).isTrigger;
+        }
         static void Notify((Component a, Component b) p, string phase)
         {
             Send(p.a, p.b, phase); Send(p.b, p.a, phase);
