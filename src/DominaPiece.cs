@@ -284,8 +284,11 @@ public class DominaPiece : MonoBehaviour
     {
         if (transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj != null)
         {
-            transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().currentNumber = -1;
-            transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina = null;
+            if (transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina == gameObject)
+            {
+                transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().currentNumber = -1;
+                transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina = null;
+            }
             if (v)
             {
                 transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj = null;
@@ -293,8 +296,11 @@ public class DominaPiece : MonoBehaviour
         }
         if (transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj != null)
         {
-            transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().currentNumber = -1;
-            transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina = null;
+            if (transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina == gameObject)
+            {
+                transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().currentNumber = -1;
+                transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina = null;
+            }
             if (v)
             {
                 transform.GetChild(4).GetComponent<OnTriggerEnterEvent>().otherObj = null;
