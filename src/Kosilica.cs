@@ -87,16 +87,16 @@ public class Kosilica : MonoBehaviour
         if (fuel)
         {
             // Fuelled, it plays the running sound. Without fuel and with no item selected, it
-            // plays another sound instead.
-            SoundsController.soundsController.GameSounds[105].Clip.Play();
-        }else if (AssetBar.selected == null){
+            // plays the no-fuel sound instead.
             SoundsController.soundsController.GameSounds[104].Clip.Play();
+        }else if (AssetBar.selected == null){
+            SoundsController.soundsController.GameSounds[103].Clip.Play();
         }
     }
 
     public void Release()
     {
-        SoundsController.soundsController.GameSounds[105].Clip.Stop();
+        SoundsController.soundsController.GameSounds[104].Clip.Stop();
     }
 
 	

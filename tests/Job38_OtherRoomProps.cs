@@ -441,14 +441,21 @@ public class Job38_OtherRoomProps : LevelRig
         ko.Natpis = Add<SpriteRenderer>(Child("sign", root.transform, new Vector3(0, 3, 0))); ko.Natpis.color = new Color(1, 1, 1, 0);
         ko.kosilicaTrigger = Box<BoxCollider>(Child("KosilicaTrigger", root.transform, new Vector3(3, -2.06f, 0))); ko.kosilicaTrigger.enabled = false;
         ko.aimc = Add<AssetItemMouseController>(Obj("fuelOnScene")); ko.aimc.onDestinationRelesed.AddPersistentListener(ko, "Fuel");
-        Add<ObjectClickEvents>(mGo).onClick.AddPersistentListener(ko, "Click");
+        var ev = Add<ObjectClickEvents>(mGo); ev.onClick.AddPersistentListener(ko, "Click");
+        ev.onPressedEvent.AddPersistentListener(ko, "Press"); ev.onRelesedEvent.AddPersistentListener(ko, "Release");
         Open();
         int Leaves() { int n = 0; foreach (Transform t in root.transform) if (t.name.StartsWith("leaf")) n++; return n; }
         void Pass(float x) { mGo.transform.position = new Vector3(3, -2.06f, 0); Engine.Frames(2); mGo.transform.position = new Vector3(x, -2.06f, 0); Engine.Frames(2); }
         Pass(4.7f);                                                 // no fuel: the grass is not cut
         Assert.Equal(0f, ko.Natpis.color.a); Assert.Equal(0, Leaves());
+        Tap(mGo);                                                   // nothing in hand: the no-fuel sound
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.LAWNMOWER_NO_FUEL));
         fuel.Select(); Tap(mGo);
         Assert.True(ko.kosilicaTrigger.enabled);
+        Input.mousePosition = Screen(mGo); Input.SetMouseButton(0, true); Engine.Frame();   // held, fuelled: it runs
+        Assert.True(W7Playing(SoundsController.SOUND_IDS.LAWNMOWER_RUNNING)); Assert.False(W7Playing(SoundsController.SOUND_IDS.MATCHES));
+        Input.SetMouseButton(0, false); Engine.Frame();
+        Assert.False(W7Playing(SoundsController.SOUND_IDS.LAWNMOWER_RUNNING));
         Pass(1.5f); Pass(4.7f);
         Assert.Equal(0.7f, ko.Natpis.color.a, 3);
         Pass(6f);
