@@ -261,6 +261,7 @@ public class CommunicationController : MonoBehaviour{
     }
     
     public void SaveIntPrefAS(string key,int value){
+        CallActivity("SaveIntPrefAS", key, value);
     }
 
     public void MoreApps(){
@@ -268,12 +269,15 @@ public class CommunicationController : MonoBehaviour{
             noConnectionScreen.SetActive(true);
             return;
         }
+
+        Application.OpenURL(elvoTroUrl);
     }
 
     public void PrivacyPolicy(){
     }
 
     public void SqueduleNotif(int notifID,string notifText,int seconds){
+        CallActivity("SqueduleNotif", notifID, notifText, seconds);
     }
 
     public void UnSqueduleNotif(int notifID){
@@ -285,18 +289,23 @@ public class CommunicationController : MonoBehaviour{
     }
     
     public void DefaultShare(){
+        CallActivity("DefaultShare");
     }
 
     public void FacebookShare(){
+        CallActivity("FacebookShare");
     }
 
     public void TwitterShare(){
+        CallActivity("TwitterShare");
     }
 
     public void InstagramShare(){
+        CallActivity("InstagramShare");
     }
 
     public void VisitCompanyPage() {
+        CallActivity("VisitCompanyPage");
     }
 
     public void VisitGamePage() {
@@ -304,29 +313,36 @@ public class CommunicationController : MonoBehaviour{
 
 
     public void FollowOnTwitter() {
+        CallActivity("FollowOnTwitter");
     }
 
     public void FollowOnViber() {
+        CallActivity("FollowOnViber");
     }
 
     public void FollowOnVk() {
+        CallActivity("FollowOnVk");
     }
 
     public void FollowOnVkGame() {
     }
 
     public void FollowOnLine() {
+        CallActivity("FollowOnLine");
     }
     
 
     public void FollowOnInstagram() {
+        CallActivity("FollowOnInstagram");
     }
 
     public void FollowOnTelegram() {
+        CallActivity("FollowOnTelegram");
     }
 
 
     public void CallGoogleInvite(){
+        CallActivity("CallGoogleInvite");
     }
 
     public void FriendOnGoogleInvited(string s){
@@ -1007,6 +1023,19 @@ public class CommunicationController : MonoBehaviour{
     }
 
     public void CallToastMsgNoMoreHints(string x){
+        CallActivity("CallToastMsgNoMoreHints", x);
+    }
+
+    /// <summary>
+    /// Calls the Android activity's method of that name with the given arguments; other platforms
+    /// only log.
+    /// </summary>
+    void CallActivity(string method, params object[] args){
+        if(Application.platform == RuntimePlatform.Android){
+            new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call(method, args);
+        }else{
+            Debug.Log("native " + method);
+        }
     }
 
 

@@ -30,9 +30,11 @@ public class KomunikacijaZmija : MonoBehaviour {
 
 	private void PozoviEclipse(string imeFunkcije , string parametar)
 	{
-		
-
-
+		if (Application.platform == RuntimePlatform.Android) {
+			new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call(imeFunkcije, parametar);
+		} else {
+			Debug.Log("native " + imeFunkcije + " " + parametar);
+		}
 	}
 
 	/// <summary>
@@ -73,13 +75,11 @@ public class KomunikacijaZmija : MonoBehaviour {
 	}
 
 	public void Vibriraj(){
-		
-
+		Handheld.Vibrate();
 	}
 	
 	public void VibrirajGameOver(){
-		
-
+		Handheld.Vibrate();
 	}
 
 

@@ -28,6 +28,14 @@ public class NotificationsController : MonoBehaviour {
                 if (pauseStatus)
                 {
                     bool timerStarted = Timer.timerStarted;
+                    // Conditional entries are handed on only while the spin timer runs.
+                    foreach (Notification notification in notifications)
+                    {
+                        if (!notification.uslovna || timerStarted)
+                        {
+                            CommunicationController.communicationController.SqueduleNotif(notification.id, innerText, notification.interval);
+                        }
+                    }
                 }
 
                 Debug.Log("CRASH_TAG OnApplicationPause3!!!!!!");

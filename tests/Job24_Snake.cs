@@ -45,7 +45,9 @@ public class Job24_Snake : World
         var camGo = Obj("HudCamera"); camGo.tag = "MainCamera"; camGo.transform.position = new Vector3(0, 0, -10); hud = Add<Camera>(camGo); camGo.SetActive(true);
         Add<TouchController>(camGo).enabled = false;     // the room's zoom: only its zoom-out is used here
         Add<KomunikacijaZmija>(Obj("KomunikacijaZmija")).gameObject.SetActive(true);
-        Add<ZvuciSveZmija>(Obj("ZvuciSveZmija")).gameObject.SetActive(true);
+        var zv = Add<ZvuciSveZmija>(Obj("ZvuciSveZmija")); zv.zvuciSvi = new AudioSource[6];   // the snake's screen sounds, by index
+        for (int i = 0; i < 6; i++) { zv.zvuciSvi[i] = Add<AudioSource>(zv.gameObject); zv.zvuciSvi[i].clip = new AudioClip(); zv.zvuciSvi[i].playOnAwake = false; }
+        zv.gameObject.SetActive(true);
         var hint = Obj("Hint"); HintWithAssets.instance = Add<HintWithAssets>(hint); HintWithAssets.instance.stepsDone = new bool[5]; HintWithAssets.instance.stepsHint = new int[5];
         var win = Obj("YouWin"); var yw = Add<YouWinHelper>(win); yw.continueBtn = Obj("Continue"); yw.freeHint = Obj("FreeHint");
 
@@ -162,9 +164,12 @@ public class Job24_Snake : World
         Assert.True(pause.activeSelf && !flow.ceoHUD.activeSelf);
         Tap(GameObject.Find("ResumeDugme1"));
         Assert.True(!pause.activeSelf && flow.ceoHUD.activeSelf);
+        Assert.True(GameObject.Find("ZvuciSveZmija").GetComponent<ZvuciSveZmija>().zvuciSvi[1].isPlaying);   // the button's sound
 
+        int buzzes = Handheld.vibrations;
         for (int f = 0; f < 20000 && !km.didExit; f++) { Steer(); Engine.Frame(); }
         Assert.True(km.didExit);
+        Assert.True(Handheld.vibrations > buzzes);         // each turn vibrates
         Assert.Equal("15", km.trenutanbrojCoina.text);
         Assert.Equal("75", km.scoreText.text);
         Assert.False(helper.firstNumber.activeSelf);

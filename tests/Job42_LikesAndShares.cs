@@ -37,7 +37,9 @@ public class Job42_LikesAndShares : World
         onStart.onEnable = new UnityEngine.Events.UnityEvent(); onStart.onEnable.AddPersistentListener(helper, "GetCheckedApp");
         var like = Obj("LikeButton", popup.transform); Add<Button>(like).onClick.AddPersistentListener(helper, "GoToLike");
         like.SetActive(true); popup.SetActive(true);
+        AndroidJavaObject.calls.Clear();
         Press(like);
+        Assert.Contains("com.unity3d.player.UnityPlayerActivity.FollowOnVk()", AndroidJavaObject.calls);   // the page opened on the phone
         Application.Pause(true); Application.Pause(false);   // back at once: nothing credited
         Assert.False(UnityEngine.PlayerPrefs.HasKey("lajkovanoSharovano"));
         Application.Pause(true); Thread.Sleep(2100); Application.Pause(false);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Java bridge (no phone here): every call is logged and recorded, and answered as a plain device with no other apps would.
+// Stand-in for Unity's Java bridge and Handheld (no phone here): every call is logged and recorded, and answered as a plain device with no other apps would; vibrations are counted.
 using System;
 using System.Collections.Generic;
 
@@ -48,5 +48,12 @@ namespace UnityEngine
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) : base(className, true) { }
+    }
+
+    public static class Handheld
+    {
+        // How many times the phone was told to vibrate, for a driver or test to read.
+        public static int vibrations;
+        public static void Vibrate() { vibrations++; Debug.Log("[no phone] Handheld.Vibrate()"); }
     }
 }
