@@ -48,12 +48,7 @@ public abstract class LevelWorld : World
         rooms = Obj("Rooms"); rooms.SetActive(true);
         Add<FontController>(sys).roomObj = rooms.transform;
         Add<LanguageControllerNew>(sys);
-        var snd = Add<SoundsController>(sys);
-        snd.mixer = new UnityEngine.Audio.AudioMixer();
-        var sounds = new System.Collections.Generic.List<SoundsController.SoundClass>();
-        foreach (SoundsController.SOUND_IDS s in System.Enum.GetValues(typeof(SoundsController.SOUND_IDS)))
-            { var src = Add<AudioSource>(sys); src.clip = new AudioClip(); sounds.Add(new SoundsController.SoundClass { SoundID = s, Clip = src }); }
-        snd.GameSounds = sounds.ToArray();
+        var snd = Sounds(sys);
         Add<CommunicationController>(sys);
         Add<InterstitialController>(sys).onNextLevelInterstitial = new UnityEngine.Events.UnityEvent();
         sys.SetActive(true);

@@ -51,18 +51,6 @@ public class Job04_RoomAndTouch : World
         return e;
     }
 
-    // The game's sound list: one AudioSource per sound id.
-    internal static SoundsController Sounds()
-    {
-        var go = Obj("sounds"); var sc = Add<SoundsController>(go);
-        var ids = (SoundsController.SOUND_IDS[])System.Enum.GetValues(typeof(SoundsController.SOUND_IDS));
-        sc.GameSounds = new SoundsController.SoundClass[ids.Length];
-        for (int i = 0; i < ids.Length; i++) sc.GameSounds[i] = new SoundsController.SoundClass { SoundID = ids[i], Clip = Add<AudioSource>(Obj(ids[i].ToString(), go.transform)) };
-        foreach (var s in sc.GameSounds) { s.Clip.clip = new AudioClip { length = 5 }; s.Clip.gameObject.SetActive(true); }
-        go.SetActive(true); sc.enabled = false;
-        return sc;
-    }
-
     [Fact]
     public void Job04_RoomAndTouch_PinchZoomsTapOpensMiniGameAndCloseShutsIt()
     {

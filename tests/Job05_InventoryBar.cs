@@ -37,7 +37,7 @@ public class Job05_InventoryBar : World
     {
         var lc = Job04_RoomAndTouch.Room(out var cam, out var bc);
         var sel = Obj("selectState"); Add<Image>(sel); lc.SelectStatePrefab = sel;
-        Job04_RoomAndTouch.Sounds();
+        Sounds();
         var canvas = Obj("AssetCanvas"); Add<Canvas>(canvas);
         var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo); bar = barGo.transform;
         for (int i = 0; i < 3; i++) { var e = Obj("empty" + i, bar); Add<Image>(e); e.SetActive(true); }

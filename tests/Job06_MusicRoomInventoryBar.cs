@@ -39,7 +39,7 @@ public class Job06_MusicRoomInventoryBar : World
     {
         var lc = Job04_RoomAndTouch.Room(out cam, out _, out music, true);
         var sel = Obj("selectState"); Add<Image>(sel); lc.SelectStatePrefab = sel;
-        Job04_RoomAndTouch.Sounds();
+        Sounds();
         room = Obj("room").transform; room.gameObject.SetActive(true);
         var canvas = Obj("AssetCanvas"); Add<Canvas>(canvas);
         var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo); bar = barGo.transform;

@@ -93,7 +93,7 @@ public class Job07_Hints : World
     {
         var hint = HintedRoom(out var lc, out _, out _, steps: 4);
         hint.stepsHint = new[] { 0, 1, 2, 2 };
-        var sc = Job04_RoomAndTouch.Sounds();
+        var sc = Sounds();
         var path = Obj("path");
         var sphere = Obj("sphere", path.transform); sphere.transform.position = new Vector3(0, -2, 8);
         Add<SphereCollider>(sphere); var ball = Add<MoveBall>(sphere);
@@ -181,7 +181,7 @@ public class Job07_Hints : World
     [Fact]
     public void Hints_BookShelfHintList_PointsEveryMoveOfTheOrder_AndFollowingItSolvesTheShelves()
     {
-        var lc = Job04_RoomAndTouch.Room(out var cam, out var bc); Job04_RoomAndTouch.Sounds();
+        var lc = Job04_RoomAndTouch.Room(out var cam, out var bc); Sounds();
         var board = Obj("Board"); board.transform.position = new Vector3(0, 0, 8);
         var shelves = new Plocice5_3[3];
         for (int s = 0; s < 3; s++) { shelves[s] = Add<Plocice5_3>(Obj("Shelf" + s, board.transform)); shelves[s].positionXForLocalBooks = s * 3 - 3; }

@@ -14,15 +14,7 @@ public class Job20_BackAndQuit : World
         BackButton.listenEscape = true; BackQuitGame.enabledDialog = true;
         var sys = Obj("Systems");
         Add<CommunicationController>(sys);
-        var snd = Add<SoundsController>(sys);
-        snd.mixer = new UnityEngine.Audio.AudioMixer();
-        var sounds = new System.Collections.Generic.List<SoundsController.SoundClass>();
-        foreach (SoundsController.SOUND_IDS s in System.Enum.GetValues(typeof(SoundsController.SOUND_IDS)))
-        {
-            var src = Add<AudioSource>(sys); src.clip = new AudioClip();
-            sounds.Add(new SoundsController.SoundClass { SoundID = s, Clip = src });
-        }
-        snd.GameSounds = sounds.ToArray();
+        var snd = Sounds(sys);
         sys.SetActive(true);
 
         // A shop panel whose back button closes it; Escape presses that button.

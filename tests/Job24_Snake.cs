@@ -33,15 +33,7 @@ public class Job24_Snake : World
     void Build()
     {
         Level.doorOpened = false; KomunikacijaZmija.Chartboost = false; Random.InitState(7);
-        var sounds = Obj("Sounds"); sc = Add<SoundsController>(sounds); sc.mixer = new UnityEngine.Audio.AudioMixer();
-        var ids = (SoundsController.SOUND_IDS[])System.Enum.GetValues(typeof(SoundsController.SOUND_IDS));
-        sc.GameSounds = new SoundsController.SoundClass[ids.Length];
-        for (int i = 0; i < ids.Length; i++)
-        {
-            var src = Add<AudioSource>(sounds); src.clip = new AudioClip();
-            sc.GameSounds[i] = new SoundsController.SoundClass { Clip = src, SoundID = ids[i] };
-        }
-        sounds.SetActive(true);
+        sc = Sounds();
         var camGo = Obj("HudCamera"); camGo.tag = "MainCamera"; camGo.transform.position = new Vector3(0, 0, -10); hud = Add<Camera>(camGo); camGo.SetActive(true);
         Add<TouchController>(camGo).enabled = false;     // the room's zoom: only its zoom-out is used here
         Add<KomunikacijaZmija>(Obj("KomunikacijaZmija")).gameObject.SetActive(true);

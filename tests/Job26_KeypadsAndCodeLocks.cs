@@ -12,13 +12,7 @@ public abstract class PuzzleWorld : World
     protected Camera cam; protected Level level; protected HintWithAssets hint; protected GameObject nextBtn;
     protected PuzzleWorld()
     {
-        var s = Obj("Sounds"); var sc = Add<SoundsController>(s);
-        sc.GameSounds = Enum.GetValues(typeof(SoundsController.SOUND_IDS)).Cast<SoundsController.SOUND_IDS>().Distinct()
-            .Select(id => { var g = new GameObject(id.ToString()); g.transform.SetParent(s.transform, false);
-                return new SoundsController.SoundClass { SoundID = id, Clip = g.AddComponent<AudioSource>() }; }).ToArray();
-        foreach (var x in sc.GameSounds) x.Clip.clip = new AudioClip { length = 3 };
-        sc.mixer = new UnityEngine.Audio.AudioMixer();
-        s.SetActive(true);
+        Sounds();
         var lc = Add<LevelController>(Obj("LevelController"));
         LevelController.instance = lc; lc.LevelUIDialogs = Obj("Dialogs");
         lc.useHintBtn = Add<Button>(Obj("hintBtn")); lc.useSkipBtn = Add<Button>(Obj("skipBtn"));

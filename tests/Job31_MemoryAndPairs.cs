@@ -13,13 +13,7 @@ public abstract class PairsRoom : World
     {
         var lc = Add<LevelController>(Obj("LevelController")); lc.LevelUIDialogs = Obj("Dialogs"); LevelController.instance = lc;
         HintWithAssets.instance = null; HintWithAssets.hintPlaying = -1; TouchController.interactable = true;
-        var sg = Obj("Sounds"); snd = Add<SoundsController>(sg); snd.enabled = false;
-        snd.GameSounds = ((SoundsController.SOUND_IDS[])Enum.GetValues(typeof(SoundsController.SOUND_IDS))).Select(id =>
-        {
-            var a = Add<AudioSource>(Obj(id.ToString(), sg.transform)); a.clip = new AudioClip { length = 100 }; a.gameObject.SetActive(true);
-            return new SoundsController.SoundClass { SoundID = id, Clip = a };
-        }).ToArray();
-        sg.SetActive(true);
+        snd = Sounds();
         var cg = Obj("Camera"); cg.tag = "MainCamera"; cam = Add<Camera>(cg); cg.transform.position = new Vector3(0, 0, -10);
         Add<TouchController>(cg); cg.SetActive(true);
         var lg = Obj("Level"); level = Add<Level>(lg); level.enabled = false; level.id = 500; Level.doorOpened = false;

@@ -47,7 +47,6 @@ public class Job33_DrawingAndTracing : PairsRoom
         Assert.False(board.GetComponent<Animator>().GetBool("Front"));
     }
 
-    void Quiet() { foreach (var s in snd.GameSounds) s.Clip.Stop(); }   // sources play on awake
     bool Heard(SoundsController.SOUND_IDS id) { return snd.GameSounds.First(x => x.SoundID == id).Clip.isPlaying; }
     void Drag(Vector3[] path)
     {
@@ -70,7 +69,7 @@ public class Job33_DrawingAndTracing : PairsRoom
         d.redDot = new Sprite { name = "red" }; d.normalDot = new Sprite { name = "normal" }; d.innerDot = new Sprite(); d.outerDot = new Sprite();
         d.dotPrefab = Obj("dot"); Add<BoxCollider>(d.dotPrefab); Add<SpriteRenderer>(d.dotPrefab); Engine.Prefab(d.dotPrefab);
         grand.SetActive(true); screen.SetActive(true); table.SetActive(true); d.gameObject.SetActive(true); Engine.Frame();
-        d.ShowDrawingTable(); Engine.Seconds(1.2f); Quiet();
+        d.ShowDrawingTable(); Engine.Seconds(1.2f);
         Assert.Equal(25, table.transform.childCount);
         Vector3 Dot(string n) { return table.transform.Find("dot_" + n).position; }
         Drag(new[] { Dot("01"), Dot("12"), Dot("03") });   // an open stroke: error, path cleared
@@ -122,7 +121,7 @@ public class Job33_DrawingAndTracing : PairsRoom
             if (i != 1) { Add<SpriteRenderer>(it); var m = Obj("mask", it.transform); Add<SpriteMask>(m); m.SetActive(true); }   // item 1 is not to be crossed
             it.SetActive(true); return it; }).ToArray();
         k.colliders = items.Select(x => x.GetComponent<BoxCollider>()).ToArray();
-        chalk.SetActive(true); Engine.Frame(); Quiet();
+        chalk.SetActive(true); Engine.Frame();
         void Stroke(GameObject item)
         {
             Input.mousePosition = cam.WorldToScreenPoint(chalk.transform.position); Input.SetMouseButton(0, true); Engine.Frames(8);

@@ -80,7 +80,7 @@ public class Job34_MathsAndNumbers : PairsRoom
         }
         foreach (var p in slots) { p.pozicije = slots; p.gameObject.SetActive(true); }
         foreach (var s in signs) s.gameObject.SetActive(true);
-        zc.znakovi = signs; Znak_nov.selected = null; zc.gameObject.SetActive(true); Engine.Frame(); Quiet();
+        zc.znakovi = signs; Znak_nov.selected = null; zc.gameObject.SetActive(true); Engine.Frame();
         Tap(signs[0].gameObject); Tap(slots[0].gameObject);
         Assert.True(hint.stepsDone[1]);
         Tap(signs[2].gameObject); Tap(slots[1].gameObject);        // minus on the equals' place: wrong
@@ -118,7 +118,7 @@ public class Job34_MathsAndNumbers : PairsRoom
         }
         comb.colliders = pieces.Select(p => p.GetComponent<BoxCollider>()).ToArray();
         foreach (var g in pieces.Concat(comb.places)) g.SetActive(true);
-        Znakovi.clickedObj = null; comb.gameObject.SetActive(true); Engine.Frame(); Quiet();
+        Znakovi.clickedObj = null; comb.gameObject.SetActive(true); Engine.Frame();
         void Put(int piece, int place) { Tap(pieces[piece]); Tap(comb.places[place]); Engine.Seconds(0.2f); }
         for (int i = 0; i < 3; i++) Put(i, i);              // minus, plus, equals: wrong
         Assert.True(hint.stepsDone[2] == false && hint.stepsDone[1] == false);
@@ -150,7 +150,7 @@ public class Job34_MathsAndNumbers : PairsRoom
         for (int i = 0; i < 11; i++) amc.onDestinationRelesed.AddPersistentListener(p.srafciger, "SetActive", true);
         p.numbers = Enumerable.Range(0, 9).Select(i => { var t = Tappable("N" + i, pg.transform, new Vector3(i % 3 * 2 - 2, i / 3 * 2 - 2, 0), null, null);
             Add<SpriteRenderer>(t); t.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(p, "Click", i); t.SetActive(true); return t; }).ToArray();
-        zoom.SetActive(true); pg.SetActive(true); Engine.Frame(); Quiet();
+        zoom.SetActive(true); pg.SetActive(true); Engine.Frame();
         void Taps(int tile, int n) { for (int k = 0; k < n; k++) Tap(p.numbers[tile]); }
         Taps(0, 1); Taps(1, 1); Taps(6, 1);                 // green: 23 + 12 + 13 = 48
         Assert.True(p.chipOne.activeSelf && !p.chipTwo.activeSelf);
@@ -165,7 +165,6 @@ public class Job34_MathsAndNumbers : PairsRoom
         Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT)); Assert.Empty(Debug.errors);
     }
 
-    void Quiet() { foreach (var s in snd.GameSounds) s.Clip.Stop(); }   // sources play on awake
     bool Heard(SoundsController.SOUND_IDS id) { return snd.GameSounds.First(x => x.SoundID == id).Clip.isPlaying; }
 
     [Fact]
@@ -185,7 +184,7 @@ public class Job34_MathsAndNumbers : PairsRoom
             p.SetActive(true); return p; }).ToArray();
         t.colliders = slots.Concat(tiles).Select(x => x.GetComponent<BoxCollider>()).ToArray();
         t.otee = slots.Select(x => x.GetComponent<OnTriggerEnterEvent>()).ToArray();
-        go.SetActive(true); Engine.Frames(3); Quiet();
+        go.SetActive(true); Engine.Frames(3);
         Tap(tiles[2]); Tap(tiles[5]); Engine.Seconds(2f);   // a swap that leaves the lines off 20
         Assert.Equal(0, finished);
         Tap(tiles[2]); Tap(tiles[5]);                       // swapped back
@@ -215,7 +214,7 @@ public class Job34_MathsAndNumbers : PairsRoom
             ev.onPressedEvent.AddPersistentListener(k, "Press"); ev.onDrag.AddPersistentListener(k, "Drag"); ev.onRelesedEvent.AddPersistentListener(k, "MouseUp");
         }
         foreach (var x in board.GetComponentsInChildren<Transform>(true)) x.gameObject.SetActive(true);
-        board.transform.parent.gameObject.SetActive(true); Engine.Frame(); Quiet();
+        board.transform.parent.gameObject.SetActive(true); Engine.Frame();
         bool Move(int book, int to)
         {
             var from = books[book].transform.position;
@@ -263,7 +262,7 @@ public class Job34_MathsAndNumbers : PairsRoom
         m.combos = new List<BusTicketMachine.FinishCombinations> { new BusTicketMachine.FinishCombinations
             { goodCombinations = new[] { 12, 23 }, staniceCombinations = new[] { 0, 2 }, colorLineID = 3, lineID = 1 } };   // stops 1-2-3, stations at both ends
         foreach (var g in new[] { stops, lines, m.gameObject, zoom, mini }) g.SetActive(true);
-        Engine.Frame(); Quiet();
+        Engine.Frame();
         return (m, stops, lines, front, hint);
     }
 

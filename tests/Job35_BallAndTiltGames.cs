@@ -20,15 +20,7 @@ public abstract class LevelRig : World
         cam = Add<Camera>(c); Add<TouchController>(c); c.SetActive(true);
         var lc = Add<LevelController>(Obj("LevelController"));
         lc.LevelUIDialogs = Obj("dialogs"); lc.LevelUI = Obj("ui"); LevelController.instance = lc;
-        var s = Obj("Sounds"); var snd = Add<SoundsController>(s);
-        var ids = (SoundsController.SOUND_IDS[])System.Enum.GetValues(typeof(SoundsController.SOUND_IDS));
-        snd.GameSounds = new SoundsController.SoundClass[ids.Length];
-        for (int i = 0; i < ids.Length; i++)
-        {
-            var a = Add<AudioSource>(Child(ids[i].ToString(), s.transform, Vector3.zero)); a.clip = new AudioClip { length = 30f };
-            snd.GameSounds[i] = new SoundsController.SoundClass { SoundID = ids[i], Clip = a };
-        }
-        s.SetActive(true); snd.enabled = false;
+        Sounds();
         var yw = Add<YouWinHelper>(Obj("youWin")); yw.continueBtn = Obj("cont"); yw.freeHint = Obj("free");
         HintWithAssets.useHintBtn = Add<Button>(Obj("hintBtn"));
         Level.doorOpened = false;

@@ -7,16 +7,7 @@ public class Job43_Credits : World
     [Fact]
     public void Job43_Credits_LineShown_GridSizedForScreen_ContinueClicks()
     {
-        var sounds = Obj("Sounds"); var sc = Add<SoundsController>(sounds);
-        sc.mixer = new UnityEngine.Audio.AudioMixer();
-        var ids = (SoundsController.SOUND_IDS[])System.Enum.GetValues(typeof(SoundsController.SOUND_IDS));
-        sc.GameSounds = new SoundsController.SoundClass[ids.Length];
-        for (int i = 0; i < ids.Length; i++)
-        {
-            var src = Add<AudioSource>(sounds); src.clip = new AudioClip();
-            sc.GameSounds[i] = new SoundsController.SoundClass { Clip = src, SoundID = ids[i] };
-        }
-        sounds.SetActive(true);
+        var sc = Sounds();
 
         Screen.width = 1920; Screen.height = 1080;
         var credits = Obj("Credits");

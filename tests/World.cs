@@ -26,6 +26,22 @@ public abstract class World : IDisposable
         return go;
     }
     protected static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
+    // The game's sound list as its scene holds it: a SoundsController on go (a new active "Sounds" if none) with one source
+    // per SOUND_IDS in enum order, each on a child named for its id and silent until the game plays it (playOnAwake off).
+    protected static SoundsController Sounds(GameObject go = null)
+    {
+        var own = go == null; if (own) go = Obj("Sounds");
+        var sc = Add<SoundsController>(go); sc.mixer = new UnityEngine.Audio.AudioMixer();
+        var ids = (SoundsController.SOUND_IDS[])Enum.GetValues(typeof(SoundsController.SOUND_IDS));
+        sc.GameSounds = new SoundsController.SoundClass[ids.Length];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            var a = Add<AudioSource>(Obj(ids[i].ToString(), go.transform)); a.playOnAwake = false; a.clip = new AudioClip { length = 5 }; a.gameObject.SetActive(true);
+            sc.GameSounds[i] = new SoundsController.SoundClass { SoundID = ids[i], Clip = a };
+        }
+        if (own) go.SetActive(true);
+        return sc;
+    }
     // A tap on a UI object, as the EventSystem delivers it: down, up, click.
     protected static void Press(GameObject ui)
     {
