@@ -1030,7 +1030,7 @@ public class CommunicationController : MonoBehaviour{
     /// Calls the Android activity's method of that name with the given arguments; other platforms
     /// only log.
     /// </summary>
-    void CallActivity(string method, params object[] args){
+    public static void CallActivity(string method, params object[] args){
         if(Application.platform == RuntimePlatform.Android){
             new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call(method, args);
         }else{

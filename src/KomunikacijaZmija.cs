@@ -30,11 +30,7 @@ public class KomunikacijaZmija : MonoBehaviour {
 
 	private void PozoviEclipse(string imeFunkcije , string parametar)
 	{
-		if (Application.platform == RuntimePlatform.Android) {
-			new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call(imeFunkcije, parametar);
-		} else {
-			Debug.Log("native " + imeFunkcije + " " + parametar);
-		}
+		CommunicationController.CallActivity(imeFunkcije, parametar);
 	}
 
 	/// <summary>

@@ -66,9 +66,10 @@ public abstract class LevelRig : World
     }
     protected Vector3 Screen(GameObject g) { return cam.WorldToScreenPoint(g.transform.position); }
     protected void Tap(GameObject g) { Click(Screen(g)); }
-    protected void Drag(GameObject g, Vector3 to)
+    // Pressed at g (or `grab` away from its centre), moved to `to`, released.
+    protected void Drag(GameObject g, Vector3 to, Vector3 grab = default)
     {
-        Input.mousePosition = Screen(g); Input.SetMouseButton(0, true); Engine.Frame();
+        Input.mousePosition = cam.WorldToScreenPoint(g.transform.position + grab); Input.SetMouseButton(0, true); Engine.Frame();
         Input.mousePosition = cam.WorldToScreenPoint(to); Engine.Frames(2);
         Input.SetMouseButton(0, false); Engine.Frame();
     }

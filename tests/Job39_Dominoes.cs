@@ -65,15 +65,9 @@ public class Job39_Dominoes : LevelRig
         // B dropped across A's and C's slots is refused; lifted again by its lower edge (clear of A and C),
         // it leaves their slots as they were. Then the right chain: B off the board, C to the end, B in
         // the middle (drags pass over free space, as a finger does).
-        void Move(Vector3 grab, params Vector3[] path)
-        {
-            Input.mousePosition = cam.WorldToScreenPoint(grab); Input.SetMouseButton(0, true); Engine.Frame();
-            foreach (var to in path) { Input.mousePosition = cam.WorldToScreenPoint(to); Engine.Frames(2); }
-            Input.SetMouseButton(0, false); Engine.Frame();
-        }
-        Move(b.transform.position, new Vector3(0, 1.5f, 0), new Vector3(-1, -1.3f, 0));
+        Drag(b.gameObject, new Vector3(0, 1.5f, 0)); Drag(b.gameObject, new Vector3(-1, -1.3f, 0));
         Assert.Same(a.gameObject, b.transform.GetChild(3).GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<DominaPlaceHolder>().domina);
-        Move(b.transform.position + Vector3.down * 0.4f, new Vector3(0, 1.1f, 0));
+        Drag(b.gameObject, new Vector3(0, 1.1f, 0), Vector3.down * 0.4f);
         Assert.Equal(new[] { 3, 4 }, new[] { dots[1].currentNumber, dots[2].currentNumber });
         Assert.Same(a.gameObject, dots[1].domina);
         Drag(c.gameObject, new Vector3(3, 1.5f, 0)); Drag(c.gameObject, Over(4)); Drag(b.gameObject, Over(2));

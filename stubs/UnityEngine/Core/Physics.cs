@@ -238,8 +238,9 @@ namespace UnityEngine
                     if (c2[i].gameObject != c2[j].gameObject && Overlap(b2[i], b2[j], true)) now.Add(Key(c2[i], c2[j]));
             foreach (var p in now)
             {
-                if (!touching.Contains(p)) Notify(p, "Enter");
-                if (touching.Contains(p) || Trigger(p)) Notify(p, "Stay");
+                bool began = !touching.Contains(p);
+                if (began) Notify(p, "Enter");
+                if (!began || Trigger(p)) Notify(p, "Stay");
             }
             // As in Unity (3D): a collider disabled, deactivated or destroyed inside a trigger sends no exit.
             foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) if (!(p.Item1 is Collider) || Live(p.Item1) && Live(p.Item2)) Notify(p, "Exit");
