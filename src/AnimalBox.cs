@@ -571,6 +571,7 @@ public class AnimalBox : MonoBehaviour
                     selected.GetComponent<AnimalBox>().senka.GetComponent<SpriteRenderer>().enabled = false;
 
                 }
+                selected.GetComponent<AnimalBox>().StopAllCoroutines();
 
                 // Collider off so a placed animal cannot be dragged again or re-enter the box
                 // trigger.
