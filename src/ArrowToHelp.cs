@@ -89,7 +89,7 @@ public class ArrowToHelp : MonoBehaviour
     {
         // The extra timePass > 20 gate means the pointer never appears before 20 s of idle,
         // whatever startArrowAfter is; otherwise it retries every 2 s.
-        if (Input.touchCount == 0 && !HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial && !Level.doorOpened && !HintWithAssets.instance.allDone && timePass > 20)
+        if (Input.touchCount == 0 && (HintWithAssets.instance == null ? (HintWihtAssetLIST.instance == null || !HintWihtAssetLIST.instance.playHint) : (!HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial && !HintWithAssets.instance.allDone)) && !Level.doorOpened && timePass > 20)
         {
             pointer.SetActive(true);
             arrowPref = PlayerPrefs.GetInt("arrow");
