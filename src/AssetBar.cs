@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -249,10 +250,9 @@ public class AssetBar : MonoBehaviour
     /// <param name="indexInArray"></param>
     public void AcitvateAssetDelay(int indexInArray)
     {
-        // Reserves the slot and disables clicks on every item now; 1 s later Delay plays the add
-        // animation and re-enables clicks.
+        // Reserves the slot and disables clicks on every item now; 1 s later the add animation
+        // plays for this item and clicks are re-enabled.
         index = indexInArray;
-        Invoke("Delay", 1);
         for (int i = 0; i < takenAssetSpace.Length; i++)
         {
             if (!takenAssetSpace[i])
@@ -265,6 +265,7 @@ public class AssetBar : MonoBehaviour
                     Debug.Log(assets[j].name);
                     assets[j].transform.GetChild(0).GetComponent<UIObjectClickEvents>().DisableAll();
                }
+                StartCoroutine(AddAfterDelay(indexInArray));
                 return;
             }
         }
@@ -313,6 +314,15 @@ public class AssetBar : MonoBehaviour
     private void Delay()
     {
         AcitvateAssetWithDelay(index);
+    }
+    private IEnumerator AddAfterDelay(int indexInArray)
+    {
+        yield return new WaitForSeconds(1);
+        assetsOnScene[indexInArray].GetComponent<AssetToAssetbar>().AddToAssetAnimStart();
+        for (int j = 0; j < assets.Length; j++)
+        {
+            assets[j].transform.GetChild(0).GetComponent<UIObjectClickEvents>().EnableAll();
+        }
     }
     public void SetAsFirstSibling(GameObject obj)
     {
