@@ -281,7 +281,7 @@ public class AssetBarItem : MonoBehaviour
 				AssetBar.MergeWithoutChange(base.transform.gameObject, connectWithOtherAsset[enterToOtherAssetIndex + 1]);
 				// The partner's index is also cleared, so releasing the partner does not merge a
 				// second time.
-				connectWithOtherAsset[enterToOtherAssetIndex + 1].GetComponent<AssetBarItem>().enterToOtherAssetIndex = -1;
+				connectWithOtherAsset[enterToOtherAssetIndex].GetComponent<AssetBarItem>().enterToOtherAssetIndex = -1;
 				enterToOtherAssetIndex = -1;
 				MergeAssets.Invoke();
 				return;
