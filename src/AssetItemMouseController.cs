@@ -401,6 +401,7 @@ public class AssetItemMouseController : MonoBehaviour
 			{
 				onDestinationRelesedInvoked = true;
 			});
+			onDestinationRelesedInvoked = false;
 			StartCoroutine(ListenMouseUp());
 		}
 		base.transform.position = vector;
