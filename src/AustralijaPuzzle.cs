@@ -304,7 +304,10 @@ public class AustralijaPuzzle : MonoBehaviour
         {
             foreach (OnTriggerEnterEvent onte in iter.GetComponent<AustralijaPuzzle>().triggers)
             {
-                onte.otherObj = null;
+                if (onte != null)
+                {
+                    onte.otherObj = null;
+                }
             }
         }
     }
@@ -429,6 +432,7 @@ public class AustralijaPuzzle : MonoBehaviour
         {
             foreach (OnTriggerEnterEvent onte in iter.GetComponent<AustralijaPuzzle>().triggers)
             {
+                if (onte == null) continue;
                 if(!onte.gameObject.GetComponent<BoxCollider>().enabled)
                 {
                     StartCoroutine(CheckTriggersDelay(onte.gameObject, false));
