@@ -183,6 +183,11 @@ public class BociceHintHelper : MonoBehaviour
 
         //provera za brisanje
         source = CheckAlreadyFinished();
+        if (source == null)
+        {
+            BocaHelper.instance.SetAllColliders(true);
+            return;
+        }
         destination = kazan;
 
         pointerDrag.SetStartTransform(source);
