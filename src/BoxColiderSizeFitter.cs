@@ -23,6 +23,6 @@ public class BoxColiderSizeFitter : MonoBehaviour {
         yield return new WaitForEndOfFrame ();
 
         if (rect != null && boxColider != null)
-            boxColider.size = new Vector2(rect.rect.width, boxColider.size.y);
+            boxColider.size = new Vector3(rect.rect.width, boxColider.size.y, boxColider.size.z);
     }
 }
