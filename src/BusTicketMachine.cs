@@ -216,7 +216,12 @@ public class BusTicketMachine : MonoBehaviour
     void StationInvk()
     {
         if (stanice.Contains(currentDot))
+        {
+            loader.GetComponent<Animator>().Play("Idle", -1, 0);
+            CancelInvoke("TurnOnStation");
+            scaleUp = false;
             return;
+        }
 
         loader.GetComponent<Animator>().Play("Idle", -1, 0);
 
