@@ -96,25 +96,25 @@ public class Calculator : MonoBehaviour
     }
     private void Check()
     {
-        if (numbers[1].GetComponent<NumberCheck>().currentGameObject.gameObject != null)
+        if (numbers[1].GetComponent<NumberCheck>().currentGameObject != null)
         {
             // numbers[5] is the shared center, found in every line. Line1 adds slots 1, 5 and 9. A
             // sprite name that is not an integer makes Convert.ToInt32 throw.
             Line1 = System.Convert.ToInt32(numbers[1].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[5].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[9].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name);
         }
-        if (numbers[2].GetComponent<NumberCheck>().currentGameObject.gameObject != null)
+        if (numbers[2].GetComponent<NumberCheck>().currentGameObject != null)
         {
             Line2 = System.Convert.ToInt32(numbers[2].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[5].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[8].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name);
         }
-        if (numbers[4].GetComponent<NumberCheck>().currentGameObject.gameObject != null)
+        if (numbers[4].GetComponent<NumberCheck>().currentGameObject != null)
         {
             Line3 = System.Convert.ToInt32(numbers[4].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[5].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[6].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name);
         }
-        if (numbers[3].GetComponent<NumberCheck>().currentGameObject.gameObject != null)
+        if (numbers[3].GetComponent<NumberCheck>().currentGameObject != null)
         {
             Line4 = System.Convert.ToInt32(numbers[3].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[5].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[7].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name);
         }
-        if (numbers[0].GetComponent<NumberCheck>().currentGameObject.gameObject != null)
+        if (numbers[0].GetComponent<NumberCheck>().currentGameObject != null)
         {
             Line5 = System.Convert.ToInt32(numbers[0].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[5].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name) + System.Convert.ToInt32(numbers[10].GetComponent<NumberCheck>().currentGameObject.GetComponent<SpriteRenderer>().sprite.name);
         }
