@@ -147,8 +147,8 @@ public class ChangePositionsDeley : MonoBehaviour {
                 for (int i = 0; i < tags.Length; i++)
                 {
                     // A missing tag means a pair's colour is not on the scene; resetting the pair
-                    // boxes should bring the tagged object back before FindWithTag below, which
-                    // throws if it is still missing.
+                    // boxes should bring the tagged object back before FindWithTag below; a
+                    // target that is still missing is left out of the sequence.
                     if ((GameObject)GameObject.FindWithTag(tags[i]) == null)
                     {
                         // Each colour is reset at most once, and only if its tagged object shows
@@ -214,8 +214,10 @@ public class ChangePositionsDeley : MonoBehaviour {
                             }
                         }
                     }
-                    positions[i] = GameObject.FindWithTag(tags[i]).transform;
+                    GameObject tagged = GameObject.FindWithTag(tags[i]);
+                    positions[i] = tagged != null ? tagged.transform : null;
                 }
+                positions = System.Array.FindAll(positions, p => p != null);
                 StartCoroutine(ChangePositions());
             }
             else
@@ -228,7 +230,10 @@ public class ChangePositionsDeley : MonoBehaviour {
     IEnumerator ChangePositions()
     {
         // Starts on the first target even when that target is skipped in the loop.
-        this.transform.position = positions[0].position;
+        if (positions.Length > 0)
+        {
+            this.transform.position = positions[0].position;
+        }
         yield return new WaitForSeconds(startAfter);
 
         for (int i = 0; i < positions.Length; i++)
