@@ -21,16 +21,16 @@ public class ClockAnim : MonoBehaviour {
         if (analog){
             var time = DateTime.Now.TimeOfDay;
             
-            hours.localRotation  = Quaternion.Euler(0f, 0f, (float)time.TotalHours * -hoursToDegrees);
-            minutes.localRotation= Quaternion.Euler(0f, 0f, (float)time.TotalMinutes * -minutesToDegrees);
-            seconds.localRotation= Quaternion.Euler(0f, 0f, (float)time.TotalSeconds * -secondsToDegrees);
+            hours.localRotation  = Quaternion.Euler(0f, 0f, (float)time.TotalHours * hoursToDegrees);
+            minutes.localRotation= Quaternion.Euler(0f, 0f, (float)time.TotalMinutes * minutesToDegrees);
+            seconds.localRotation= Quaternion.Euler(0f, 0f, (float)time.TotalSeconds * secondsToDegrees);
         }
         else{
             var time = DateTime.Now;
 
-            hours.localRotation  = Quaternion.Euler(0f, 0f, (float)(time.Hour * -hoursToDegrees));
-            minutes.localRotation= Quaternion.Euler(0f, 0f, (float)time.Minute * -minutesToDegrees);
-            seconds.localRotation= Quaternion.Euler(0f, 0f, (float)time.Second * -secondsToDegrees);
+            hours.localRotation  = Quaternion.Euler(0f, 0f, (float)(time.Hour * hoursToDegrees));
+            minutes.localRotation= Quaternion.Euler(0f, 0f, (float)time.Minute * minutesToDegrees);
+            seconds.localRotation= Quaternion.Euler(0f, 0f, (float)time.Second * secondsToDegrees);
         }
     }
 }
