@@ -12,6 +12,7 @@ public class Daska : MonoBehaviour
     public float finishLevelDelay;
     Vector3 startLocal;
     Vector3 start;
+    bool finishing;
     // Start is called before the first frame update
     void Start()
     {
@@ -42,8 +43,9 @@ public class Daska : MonoBehaviour
             transform.position = currentPosition;
             transform.localPosition = new Vector3(startLocal.x, transform.position.y, startLocal.z);
 
-            if (transform.localPosition.y > triggerY)
+            if (!finishing && transform.localPosition.y > triggerY)
             {
+                finishing = true;
                 GetComponent<Animator>().enabled = true;
                 GetComponent<Animator>().Play("Daska");
                 StartCoroutine(FinishLevelAfter());
