@@ -26,7 +26,7 @@ public class DoAfter : MonoBehaviour
     private void Start()
     {
         // Runs only while the level UI is active in the hierarchy or drugiUslov is set.
-        if (LevelController.instance.LevelUI.activeInHierarchy || drugiUslov) {
+        if (!useOnEnable && (LevelController.instance.LevelUI.activeInHierarchy || drugiUslov)) {
             StartCoroutine(evt());
         }
         
