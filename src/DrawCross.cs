@@ -53,7 +53,7 @@ public class DrawCross : MonoBehaviour
 
 		for (int i = 0; i < 5; i++) {
 			for (int j = 0; j < 5; j++) {
-				GameObject dot = Instantiate (dotPrefab, new Vector3(-2 + i, -2+j, 0f), Quaternion.identity);
+				GameObject dot = Instantiate (dotPrefab, DrawingTable.transform.position + new Vector3(-2 + i, -2+j, 0f), Quaternion.identity);
 				dot.name = "dot_" + i.ToString ()+j.ToString ();
 				dot.transform.SetParent (DrawingTable.transform);
 				dot.transform.localPosition = new Vector3 (dot.transform.localPosition.x, dot.transform.localPosition.y, 0f);
@@ -106,6 +106,8 @@ public class DrawCross : MonoBehaviour
 			ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			if (Physics.Raycast (ray, out hit)) {
 				CheckDrawedShape(hit.collider.name);
+			} else {
+				ClearLineRenderer ();
 			}
 		}
     }
@@ -149,8 +151,8 @@ public class DrawCross : MonoBehaviour
 			Debug.Log ("<color=green>LAST: "+ listOfAddedDots.Last() +"</color>");
 			Debug.Log ("<color=green>First: "+ listOfAddedDots.First() +"</color>");
 			// A shape counts as closed when the last visited dot name equals the first. A stroke
-			// of a single dot also passes, since First and Last are the same entry.
-			if (listOfAddedDots.Last () == listOfAddedDots.First ()) {
+			// of a single dot does not count, since First and Last are the same entry.
+			if (listOfAddedDots.Count > 1 && listOfAddedDots.Last () == listOfAddedDots.First ()) {
 				Debug.Log ("<color=green>CLOSED SHAPE</color>");
 			} else {
 				Debug.Log ("<color=red>OPEN SHAPE</color>");
