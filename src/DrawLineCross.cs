@@ -70,7 +70,7 @@ public class DrawLineCross : MonoBehaviour {
             {
                 // Positions run from -2 to 2 on both axes with a spacing of 1, which the 1.2
                 // neighbour test in Update depends on.
-                GameObject go = Instantiate(dotPrefab, new Vector3(-2 + i, -2 + j, 0), Quaternion.identity);
+                GameObject go = Instantiate(dotPrefab, DrawingTable.transform.position + new Vector3(-2 + i, -2 + j, 0), Quaternion.identity);
                 go.name = "dot_" + i.ToString() + j.ToString();
                 go.transform.SetParent(DrawingTable.transform);
                 go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y, 0);
