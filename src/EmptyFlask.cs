@@ -88,6 +88,7 @@ public class EmptyFlask : MonoBehaviour
         // Setting the mixer counter back to 0 lets the next pair of colours be picked.
         colorsMixer.GetComponent<ColorsMixer>().counter = 0;
         currentColor = null;
+        interactionEnabled = false;
         GetComponent<OnTriggerEnterEvent>().otherName = "";
         for (int i = 0; i < transform.childCount; i++)
         {
