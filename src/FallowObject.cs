@@ -19,7 +19,7 @@ public class FallowObject : MonoBehaviour {
     {
         if (fallowObject != null)
         {
-            Vector3 newPos = fallowObject.transform.position;
+            Vector3 newPos = fallowObject.transform.position + disposition;
             if (dontFallowX)
             {
                 newPos.x = transform.position.x;
@@ -32,7 +32,7 @@ public class FallowObject : MonoBehaviour {
             {
                 newPos.z = transform.position.z;
             }
-            transform.position = newPos + disposition;
+            transform.position = newPos;
         }
     }
 }
