@@ -117,8 +117,7 @@ public class Guitar : MonoBehaviour
         transform.parent.GetComponent<SetAnimationBool>().setBoolFalse("Front");
     }
     /// <summary>
-    /// Sets the IDs to 1,2,3,0 while resetting every angle to zero, so the IDs no longer match the
-    /// on-screen rotation until the pieces turn again.
+    /// Sets the IDs to 1,2,3,0 and turns every piece to the angle that matches its ID.
     /// </summary>
     public void Restart()
     {
@@ -129,7 +128,7 @@ public class Guitar : MonoBehaviour
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            transform.GetChild(i).transform.eulerAngles = Vector3.zero;
+            transform.GetChild(i).transform.eulerAngles = i < guitarPieces.Count ? new Vector3(0f, 0f, -90f * guitarPieces[i].ID) : Vector3.zero;
         }
     }
 
