@@ -29,9 +29,12 @@ public class KeyControl : MonoBehaviour
     public void SetPassCode(string code)
     {
         passCode = code;
-        // This resets the count to the full length without halving, even when the steam-punk
-        // layout is in use.
+        // This resets the count to the full length, halved when the steam-punk layout is in use.
         numbersInResult = passCode.Length;
+        if (crticeZaSteamPunk.Length != 0)
+        {
+            numbersInResult = passCode.Length / 2;
+        }
     }
 
     public string GetPassCode()
