@@ -45,8 +45,9 @@ public class KeypadController : MonoBehaviour
     public void SetPassCode(string code)
     {
         passCode = code;
-        // This resets the press count to the full length even for steampunk keypads.
+        // This resets the press count, halved for steampunk keypads as in Start.
         numbersInResult = passCode.Length;
+        if (crticeZaSteamPunk.Length != 0) { numbersInResult = (passCode.Length/2); }
     }
 
     public string GetPassCode()
