@@ -19,6 +19,7 @@ public class KuglicaPiece : MonoBehaviour {
 	public int positionID;
 	public GameObject pointer;
 	private Vector3 target;
+	private GameObject moving;
 	public List<int> availablePositionsID = new List<int>();
 	private float speed = 16;
 	public int resetID;
@@ -218,6 +219,7 @@ public class KuglicaPiece : MonoBehaviour {
 			kuglice.places[selected.GetComponent<KuglicaPiece>().positionID - 1] = null;
 			selected.GetComponent<KuglicaPiece>().positionID = positionID;
 			target = gameObject.transform.position;
+			moving = selected;
 			move = true;
 
 			SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.PIECE_RELEASE);
@@ -237,16 +239,17 @@ public class KuglicaPiece : MonoBehaviour {
 		{
 			// At 16 units per second the ball moves until it lands exactly on the target. Only
 			// then is the slot hidden and the finish check run.
-			selected.transform.position = Vector3.MoveTowards(selected.transform.position, target, speed * Time.deltaTime);
-			if(selected.transform.position == target)
+			moving.transform.position = Vector3.MoveTowards(moving.transform.position, target, speed * Time.deltaTime);
+			if(moving.transform.position == target)
 			{
 				move = false;
 				gameObject.SetActive(false);
 				// Outside hint mode the ball stays selected after moving.
 				if(HintWithAssets.instance.playHint)
 				{
-					selected.GetComponent<KuglicaPiece>().Scale("up");
-					selected = null;
+					moving.GetComponent<KuglicaPiece>().Scale("up");
+					if(selected == moving)
+						selected = null;
 				}
 				Debug.Log("Done");
 				kuglice.StartCoroutine( kuglice.CheckFinish() );
