@@ -212,6 +212,11 @@ public class Kuglice : MonoBehaviour
 		for(int a=0; a<positions.Length; a++)
 		{
 			positions[a].SetActive(true);
+			BoxCollider slotCollider = positions[a].GetComponent<BoxCollider>();
+			if(slotCollider!=null)
+			{
+				slotCollider.enabled=true;
+			}
 		}
 		if(KuglicaPiece.selected!=null)
 		{
