@@ -7,17 +7,17 @@ public class LanguageInfo : ScriptableObject, ISerializationCallbackReceiver {
 	public Dictionary<string, string> dic;
 
 	public void OnBeforeSerialize () {
-		// Rebuilt from infos on every serialize and deserialize; a repeated key makes Add throw.
+		// Rebuilt from infos on every serialize and deserialize; a repeated key keeps the last value.
 		this.dic = new Dictionary<string, string> ();
 		foreach (LanguageSet ls in this.infos) {
-			this.dic.Add (ls.key, ls.value);
+			this.dic[ls.key] = ls.value;
 		}
 	}
 
 	public void OnAfterDeserialize () {
 		this.dic = new Dictionary<string, string> ();
 		foreach (LanguageSet ls in this.infos) {
-			this.dic.Add (ls.key, ls.value);
+			this.dic[ls.key] = ls.value;
 		}
 	}
 }
