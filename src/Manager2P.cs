@@ -163,6 +163,7 @@ public class Manager2P : MonoBehaviour {
     /// </summary>
     IEnumerator SacekajIResetuj(float t,int rez)
     {
+        KrajIgre = true;
         switch (rez)
         {
             case 1:
@@ -268,6 +269,8 @@ public class Manager2P : MonoBehaviour {
     /// </summary>
     private void Unesi(int polje,int igrac)
     {
+        if (KrajIgre)
+            return;
         if(igrac==0)
         {
             Stanje[polje] = 0;
@@ -322,6 +325,7 @@ public class Manager2P : MonoBehaviour {
             }
         }
         brojPoteza = 0;
+        KrajIgre = false;
         Rezultati[0].text = brojPobedaX.ToString();
         Rezultati[1].text = brojPobedaO.ToString();
         Rezultati[2].text = brojNereseno.ToString();
