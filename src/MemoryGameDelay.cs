@@ -98,6 +98,7 @@ public class MemoryGameDelay : MonoBehaviour
         // 16 is 8 pairs of two tiles; this is checked on every tap.
         if (correct == 16)
         {
+            correct = 0;
             StartCoroutine(FinishLevelDelay());
         }
 
