@@ -40,18 +40,18 @@ public class MiniGameLeptir : MonoBehaviour
     {
         foreach (GameObject g in pieces)
         {
-            // Every piece must sit at local z 0; the int cast drops fractions, so 0.9 degrees
-            // counts as aligned.
-            if ((int)g.transform.localEulerAngles.z != 0)
+            // Every piece must sit at local z 0; the angle is read as -180 to 180 and the int cast
+            // drops fractions, so anything under 1 degree either side counts as aligned.
+            if ((int)Mathf.DeltaAngle(0f, g.transform.localEulerAngles.z) != 0)
             {
                 return;
             }
         }
-        // Euler angles read back as 0 to 360, so rings 1 and 3 accept 0 or 360, while ring 2 must
-        // read exactly 0.
-        int temp1 = (int)(krug1.transform.localEulerAngles.z);
-        int temp2 = (int)(krug2.transform.localEulerAngles.z);
-        int temp3 = (int)(krug3.transform.localEulerAngles.z);
+        // Ring angles are read as -180 to 180, so a reading just under 360 or at 360 counts as 0
+        // for every ring.
+        int temp1 = (int)Mathf.DeltaAngle(0f, krug1.transform.localEulerAngles.z);
+        int temp2 = (int)Mathf.DeltaAngle(0f, krug2.transform.localEulerAngles.z);
+        int temp3 = (int)Mathf.DeltaAngle(0f, krug3.transform.localEulerAngles.z);
         if (temp1 != 360)
         {
             if (temp1 == 0)
