@@ -16,6 +16,7 @@ public class MoveSphere : MonoBehaviour
     /// 0.
     /// </summary>
     private static int counter ;
+    private static bool finishing;
     private Vector3 startPosition;
     public GameObject[] points;
     public GameObject[] pointsMistake;
@@ -26,6 +27,7 @@ public class MoveSphere : MonoBehaviour
         // Kept as a local position because WaitTime restores localPosition, not world position.
         startPosition = sphere.transform.localPosition;
         counter = 0;
+        finishing = false;
     }
 
     // Update is called once per frame
@@ -60,7 +62,8 @@ public class MoveSphere : MonoBehaviour
 
         }
         // Step 14 is the end of the path. The counter is cleared only at the end of Delay.
-        if (counter == 14){
+        if (counter == 14 && !finishing){
+            finishing = true;
             StartCoroutine(Delay());
             }
     }
@@ -95,6 +98,7 @@ public class MoveSphere : MonoBehaviour
         gameObject.transform.parent.parent.GetComponent<Animator>().SetBool("Front", false);
         yield return new WaitForSeconds(0.5f);
         counter = 0;
+        finishing = false;
     }
     /// <summary>
     /// For each step, clears every mistake collider and then enables that step's fixed set.
