@@ -206,6 +206,7 @@ using UnityEngine.Audio;
                     }
                     else
                     {
+                        room[i].musicLoop.volume = room[i].musicLoopVolume;
                         room[i].musicLoop.Play();
                         Debug.Log("Play music");
                     }
