@@ -103,9 +103,9 @@ public class NativeCrossPromo : MonoBehaviour
             //if this is a vertical screen
             else if (Screen.orientation == ScreenOrientation.Portrait)
             {
-                // In portrait the scale axes are swapped against the screen size.
-                widthFactor = width * canvasTransform.localScale.y  * 100 / Screen.height;
-                heightFactor = height * canvasTransform.localScale.x  * 100 / Screen.width;
+                // Screen width and height already follow the current orientation.
+                widthFactor = width * canvasTransform.localScale.x  * 100 / Screen.width;
+                heightFactor = height * canvasTransform.localScale.y  * 100 / Screen.height;
             }
             Debug.Log(Screen.width);
             Debug.Log(Screen.height);
