@@ -33,6 +33,7 @@ public class ObjectClickEventsSnake : MonoBehaviour {
 				Clicked ();
 			}
 			pressed = false;
+			overInvoked = false;
 			onExit.Invoke ();
 		}
 
