@@ -118,14 +118,14 @@ public class ObjectFunctions : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rotate takes Euler degrees relative to the current rotation; the x, y, z fields read here
-	/// belong to the rotation quaternion, not to angles.
+	/// Rotate takes Euler degrees relative to the current rotation, so only the z angle changes,
+	/// by degree.
 	/// </summary>
 	public void RotateObjectDegree2D(float degree){
 		transform.Rotate(new Vector3(
-			transform.rotation.x,
-			transform.rotation.y,
-			transform.rotation.z + degree));
+			0f,
+			0f,
+			degree));
 	}
 
 	public void ActivateObject(GameObject obj){
@@ -159,11 +159,11 @@ public class ObjectFunctions : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Both this and the next method pass false, so either one deactivates this object after sec
+	/// This method activates and the next one deactivates this object after sec
 	/// seconds.
 	/// </summary>
 	public void ActivateSelfAfter(float sec){
-		StartCoroutine(ActivationSelf(sec, false));
+		StartCoroutine(ActivationSelf(sec, true));
 	}
 
 	public void DectivateSelfAfter(float sec){
