@@ -289,7 +289,7 @@ public class OnEnableOnDisable : MonoBehaviour
         // tutorial is playing.
         if (ArrowToHelp.instance != null && ArrowToHelp.instance.startTimer && !Level.doorOpened)
         {
-            if (!HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial)
+            if (HintWithAssets.instance == null || (!HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial))
                 TouchController.instance.SetZoomEnabled(true);
         }
     }
