@@ -26,9 +26,11 @@ public class OnTriggerDestination : MonoBehaviour {
 	bool done;
 
 	void Update(){
-		// dot1 and dot2 are never cleared, so after both enter onBothEnter fires every frame.
+		// dot1 and dot2 are cleared once onBothEnter fires, so it fires once after both enter.
 		if (dot1 && dot2) {
 			onBothEnter.Invoke ();
+			dot1 = false;
+			dot2 = false;
 		}
 		// Both checks read the same release frame; otherObj holds one object, so at most one of
 		// the two events fires.
@@ -68,12 +70,12 @@ public class OnTriggerDestination : MonoBehaviour {
 
 	void OnTriggerExit(Collider other){
 		if (other.gameObject.name.Equals(otherName1)) {
-			otherObj = null;
+			if (otherObj == other.gameObject) otherObj = null;
 			done = false;
 			onOtherExit1.Invoke ();
 		}
 		if (other.gameObject.name.Equals(otherName2)) {
-			otherObj = null;
+			if (otherObj == other.gameObject) otherObj = null;
 			done = false;
 			onOtherExit2.Invoke ();
 		}
@@ -87,7 +89,7 @@ public class OnTriggerDestination : MonoBehaviour {
 		if (useOnTriggerStay && !done) {
 			if (other.gameObject.name.Equals (otherName1)) {
 				otherObj = other.gameObject;
-				onOtherEnter1.Invoke ();
+				if (!onRelese) onOtherEnter1.Invoke ();
 			} else {
 				onOtherExit1.Invoke ();
 			}
@@ -95,7 +97,7 @@ public class OnTriggerDestination : MonoBehaviour {
 		if (useOnTriggerStay && !done) {
 			if (other.gameObject.name.Equals (otherName2)) {
 				otherObj = other.gameObject;
-				onOtherEnter2.Invoke ();
+				if (!onRelese) onOtherEnter2.Invoke ();
 			} else {
 				onOtherExit2.Invoke ();
 			}
