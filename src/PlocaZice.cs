@@ -20,8 +20,7 @@ public class PlocaZice : MonoBehaviour {
 
 	public void Rotate(GameObject obj)
 	{
-		// eulerAngles.z reads back in the range 0-360, so the lower bound of the -5..5 check is
-		// really a check for values below 5.
+		// eulerAngles.z reads back in the range 0-360, so nearness to 0 is taken with DeltaAngle.
 		obj.transform.eulerAngles = new Vector3(obj.transform.eulerAngles.x, obj.transform.eulerAngles.y, obj.transform.eulerAngles.z + 60);
 
 		if(obj.name.Equals("13.7.MI-zica-deo13 (1)"))
@@ -32,7 +31,7 @@ public class PlocaZice : MonoBehaviour {
 			}
 		}
 		else
-		if(obj.transform.eulerAngles.z > -5 && obj.transform.eulerAngles.z < 5 && HintWithAssets.instance.playHint)
+		if(Mathf.Abs(Mathf.DeltaAngle(0, obj.transform.eulerAngles.z)) < 5 && HintWithAssets.instance.playHint)
 		{
 			HintWithAssets.instance.SetNextStepDone();
 		}
@@ -58,7 +57,7 @@ public class PlocaZice : MonoBehaviour {
 						pointer.SetActive(false);
 					}
 				}
-				else if(plocice[i].transform.eulerAngles.z > -5 && plocice[i].transform.eulerAngles.z < 5)
+				else if(Mathf.Abs(Mathf.DeltaAngle(0, plocice[i].transform.eulerAngles.z)) < 5)
 				{
 					Debug.Log(i);
 					HintWithAssets.instance.SetStepDone(i + 2);
@@ -84,7 +83,7 @@ public class PlocaZice : MonoBehaviour {
 					yield break;
 				}
 			}
-			else if(plocice[i].transform.eulerAngles.z < -5 || plocice[i].transform.eulerAngles.z > 5)
+			else if(Mathf.Abs(Mathf.DeltaAngle(0, plocice[i].transform.eulerAngles.z)) > 5)
 			{
 				yield break;
 			}
