@@ -61,6 +61,11 @@ public class PointerMove : MonoBehaviour
         StartCoroutine(ReturnDelay());
     }
 
+    void OnDisable()
+    {
+        speed = startSpeed;
+    }
+
     /// <summary>
     /// Holds the pointer still for 0.8 s, showing sr1 then sr2 after 0.4 s, before it starts moving
     /// toward Destination.
@@ -69,11 +74,12 @@ public class PointerMove : MonoBehaviour
     {
         rightSpeed = speed;
         speed = 0;
-        // Assumes a child exists, unlike the other branches that check childCount.
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        if (transform.childCount != 0)
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
         Invoke("ReturnSprite", 1f);
         yield return new WaitForSeconds(0.4f);
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2;
+        if (transform.childCount != 0)
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2;
         yield return new WaitForSeconds(0.4f);
         speed = rightSpeed;
         currentDestination = Destination;
@@ -90,7 +96,8 @@ public class PointerMove : MonoBehaviour
         if (transform.position == StartPosition.position)
         {
             currentDestination = Destination;
-            
+            if (speed != 0)
+                speed = startSpeed;
         }
         else if (transform.position == Destination.position)
         {
