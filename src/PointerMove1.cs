@@ -58,26 +58,30 @@ public class PointerMove1 : MonoBehaviour {
             GetComponent<SpriteRenderer>().color = color;
         }
         FadeIn = true;
-        // This captures the speed before ReturnDelay zeroes it, so the slower return is always
-        // derived from the full forward speed.
-        startSpeed = speed;
+        // This captures the forward speed once, before ReturnDelay first zeroes it, and restores it
+        // on each enable, so the slower return is always derived from the full forward speed.
+        if (startSpeed == 0)
+            startSpeed = speed;
+        speed = startSpeed;
         StartCoroutine(ReturnDelay());
 
     }
 
     /// <summary>
     /// The pointer holds still for about 1.15 seconds while it shows sr1 and then sr2. Only after
-    /// that does it get a destination. This path assumes a child sprite exists.
+    /// that does it get a destination.
     /// </summary>
     IEnumerator ReturnDelay() {
         rightSpeed = speed;
         speed = 0;
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        if (transform.childCount != 0)
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
 
         Invoke("ReturnSprite", 1f);
 
         yield return new WaitForSeconds(0.5f);
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2;
+        if (transform.childCount != 0)
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2;
         yield return new WaitForSeconds(0.65f);
 
         speed = rightSpeed;
@@ -89,8 +93,11 @@ public class PointerMove1 : MonoBehaviour {
             this.transform.position = Vector3.MoveTowards(transform.position, currentDestination.position, speed);
         // Exact position equality works because MoveTowards lands exactly on the target once the
         // remaining distance is within one step.
-        if (this.transform.position == StartPosition.position)
+        if (this.transform.position == StartPosition.position) {
             currentDestination = Destination;
+            if (speed != 0)
+                speed = startSpeed;
+        }
         else if (this.transform.position == Destination.position) {
             // Example: startSpeed 0.07 with a multiplier of 0.5 gives 0.035 per frame on the way
             // back.
