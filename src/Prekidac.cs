@@ -176,7 +176,7 @@ public class Prekidac : MonoBehaviour {
 
     public void Check()
     {
-        if(laptop == true && isLightOff == true)
+        if(laptop == true && RollUp == true && isLightOff == true)
         {
             // Delay lets the laptop animation play before the code shows.
             Invoke("Show", 1f);
@@ -195,7 +195,7 @@ public class Prekidac : MonoBehaviour {
 
     public void CheckPlatno()
     {
-        if(RollUp == true && isLightOff == true)
+        if(RollUp == true && laptop == true && isLightOff == true)
         {
             // Shorter delay than the laptop path, for the screen roll-up.
             Invoke("Show", 0.4f);
