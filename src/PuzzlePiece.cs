@@ -93,6 +93,7 @@ public class PuzzlePiece : MonoBehaviour
             {
                 ConnectWithOtherPiece();
             }
+            connectedOtherPieceIndex = -1;
             foreach(GameObject obj in otherPieces)
             {
                 if(obj != null)
@@ -144,6 +145,11 @@ public class PuzzlePiece : MonoBehaviour
             {
                 enterdToCorrectPlace = false;
             done = false;
+        }
+        if (!enterOnDraging && connectedOtherPieceIndex != -1 && otherPieces[connectedOtherPieceIndex] != null
+            && other.transform.IsChildOf(otherPieces[connectedOtherPieceIndex].transform))
+        {
+            connectedOtherPieceIndex = -1;
         }
     }
 
@@ -282,8 +288,9 @@ public class PuzzlePiece : MonoBehaviour
     {
         if(parentPiece != null)
         {
+            GameObject oldParent = parentPiece;
             SetNewParentForAll(otherPieces[connectedOtherPieceIndex].transform);
-            parentPiece.GetComponent<PuzzlePiece>().DisablePressDragEvents();
+            oldParent.GetComponent<PuzzlePiece>().DisablePressDragEvents();
         }
         if(childPiece != null)
         {
