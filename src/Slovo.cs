@@ -229,6 +229,11 @@ public class Slovo : MonoBehaviour {
 
         transform.position = lerpPosition;
         step = 0;
+        if (!moveToPosition)
+        {
+            moveToPositionCorutine = false;
+            yield break;
+        }
         moveToPosition = false;
         GetComponent<SpriteRenderer>().maskInteraction = SpriteMaskInteraction.VisibleOutsideMask;
         if (GetComponent<SpineHelper>() != null)
