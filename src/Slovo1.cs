@@ -104,7 +104,7 @@ public class Slovo1 : MonoBehaviour
             transform.position = Vector3.Lerp(transform.position, lerpPosition, 0.13f);
             if (transform.position == lerpPosition)
             {
-                if (gameObject.GetComponent<SpriteRenderer>() != null)
+                if (gameObject.GetComponent<SpriteRenderer>() != null && lerpPosition != startPosition)
                 {
                     if (gameObject.GetComponent<Slovo>() != null)
                     {
