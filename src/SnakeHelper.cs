@@ -20,6 +20,9 @@ public class SnakeHelper : MonoBehaviour {
 
     private bool once;
 
+    private Vector3 secondNumberPosition;
+    private bool secondNumberCentred;
+
     public GameObject firstNumber;
     public GameObject secondNumber;
     public GameObject exitHolder;
@@ -78,6 +81,12 @@ public class SnakeHelper : MonoBehaviour {
         }
         else if (numberOfEatenApples > 9 && numberOfEatenApples <= 19)
         {
+            firstNumber.SetActive(true);
+            if (secondNumberCentred)
+            {
+                secondNumber.transform.localPosition = secondNumberPosition;
+                secondNumberCentred = false;
+            }
             firstNumber.GetComponent<SpriteRenderer>().sprite = tenApples;
             int a = numberOfEatenApples - 10;
             secondNumber.GetComponent<SpriteRenderer>().sprite = secondNumberOfApples[a];
@@ -87,6 +96,11 @@ public class SnakeHelper : MonoBehaviour {
             // A single digit hides the tens sprite and centres the ones sprite; a negative count
             // would throw.
             firstNumber.SetActive(false);
+            if (!secondNumberCentred)
+            {
+                secondNumberPosition = secondNumber.transform.localPosition;
+                secondNumberCentred = true;
+            }
             secondNumber.transform.localPosition = new Vector3(0f,0f,0f);
 
             secondNumber.GetComponent<SpriteRenderer>().sprite = secondNumberOfApples[numberOfEatenApples];
