@@ -31,8 +31,8 @@ public class SpinWheel : MonoBehaviour {
                 stopSpining = false;
 
                 // lastField is set only by triggers that fire while slowing down; if none has
-                // fired, this dereference fails.
-                TakeReward(lastField.name);
+                // fired, no reward is given.
+                TakeReward(lastField != null ? lastField.name : string.Empty);
 
                 StartCoroutine(TurnOff());
             }
@@ -86,7 +86,7 @@ public class SpinWheel : MonoBehaviour {
 
     public void Stop()
     {
-        
+        lastField = null;
         stopSpining = true;
     }
 
