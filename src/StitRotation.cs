@@ -144,6 +144,7 @@ public class StitRotation : MonoBehaviour
                 // The change made by this drag, applied to the other rings afterwards so they move
                 // in step.
                 Vector3 diferentzaBeforeRot = transform.eulerAngles - eulerRotation;
+                diferentzaBeforeRot.z = Mathf.DeltaAngle(eulerRotation.z, transform.eulerAngles.z);
 
                 Quaternion.EulerAngles(eulerRotation);
 
