@@ -22,7 +22,7 @@ public class Vaga : MonoBehaviour
     {
         // Only the three tile names get relinked to their asset bar entry; any other object is
         // just hidden and reset.
-        switch (otherObj.name)
+        switch (otherObj != null ? otherObj.name : null)
         {
             case "BelaCinijaMove":
                 otherObj.GetComponent<AssetItemMouseController>().asset.GetComponent<AssetBarItem>().item = otherObj;
@@ -49,12 +49,14 @@ public class Vaga : MonoBehaviour
         transform.GetChild(2).gameObject.SetActive(false);
 
         if(otherObj!=null)
+        {
             otherObj.SetActive(false);
-        otherObj.transform.position = Vector3.zero;
-        otherObj = null;
+            otherObj.transform.position = Vector3.zero;
+            otherObj = null;
 
-        // Decrements the shared drag counter once per weighed item.
-        AssetItemMouseController.counter--;
+            // Decrements the shared drag counter once per weighed item.
+            AssetItemMouseController.counter--;
+        }
 
         HintWithAssets.instance.SetDelay(0);
     }
