@@ -436,9 +436,13 @@ public class ValvalioHub : MonoBehaviour
 
     void Awake()
     {
-        // A second hub from a reloaded scene returns here without taking over or being destroyed.
+        // A second hub from a reloaded scene is disabled and destroyed without taking over.
         if (_instance)
+        {
+            enabled = false;
+            Destroy(gameObject);
             return;
+        }
 
         _instance = this;
 
