@@ -13,7 +13,6 @@ public class XGameMovePeaces : MonoBehaviour
     private string[] pieceStatus;
     private string rotationZ;
     public int peaces;
-    private int t;
     public static int counter;
 
 
@@ -47,8 +46,7 @@ public class XGameMovePeaces : MonoBehaviour
     {
         if (Camera.main.ScreenPointToRay(Input.mousePosition).Equals(position) && pieceStatus[currentPieceNumber] != "locked")
         {
-            pieces[currentPieceNumber].transform.eulerAngles = new Vector3(0f, 0f, t + 90);
-            t += 90;
+            pieces[currentPieceNumber].transform.eulerAngles = new Vector3(0f, 0f, Mathf.Round(pieces[currentPieceNumber].transform.eulerAngles.z) + 90);
             // This reads the angle of this object, not of the rotated piece.
             rotationZ = transform.localEulerAngles.z.ToString();
 
@@ -88,8 +86,9 @@ public class XGameMovePeaces : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        // A piece snaps only when its z angle truncates to 0; after 360 degrees it reads 0 again.
-        if ((int)pieces[currentPieceNumber].transform.eulerAngles.z == 0 && pieceStatus[currentPieceNumber] != "locked" && gameObject.name.Equals(other.name))
+        // A piece snaps only when its z angle, read as -180 to 180, truncates to 0, so a reading just
+        // under 360 counts too.
+        if ((int)Mathf.DeltaAngle(0f, pieces[currentPieceNumber].transform.eulerAngles.z) == 0 && pieceStatus[currentPieceNumber] != "locked" && gameObject.name.Equals(other.name))
         {
             done = true;
             pieces[currentPieceNumber].transform.position = pieces[currentPieceNumber].GetComponent<OnTriggerEnterEvent>().otherObj.transform.position;
