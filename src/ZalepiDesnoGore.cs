@@ -14,7 +14,7 @@ public class ZalepiDesnoGore : MonoBehaviour
     {
         // Viewport (1,1) is the top-right screen corner. Offsets are subtracted, so positive
         // values move the sprite left and down. It is placed once in Start.
-        Vector3 vec = new Vector3(1, 1, transform.position.z);
+        Vector3 vec = new Vector3(1, 1, transform.position.z - Camera.main.transform.position.z);
 
         Vector3 newPosition = Camera.main.ViewportToWorldPoint(vec);
 
