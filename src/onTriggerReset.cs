@@ -134,14 +134,14 @@ public class onTriggerReset : MonoBehaviour {
         }
     }
 	/// <summary>
-	/// Only objects with a matching name clear otherObj and reset done, so any other collider
-	/// leaving has no effect here.
+	/// Only objects with a matching name reset done, and otherObj is cleared only when it is the
+	/// object leaving, so any other collider leaving has no effect here.
 	/// </summary>
 	void OnTriggerExit(Collider other) 
     {
         if(other.gameObject.name.Equals(zelena))
         {
-            otherObj = null;
+            if(otherObj == other.gameObject) otherObj = null;
             if(other.GetComponent<AssetItemMouseController>()!=null)
             {
                 other.GetComponent<AssetItemMouseController>().enterInDestination = false;
@@ -151,7 +151,7 @@ public class onTriggerReset : MonoBehaviour {
         }
         if(other.gameObject.name.Equals(ljubicasta))
         {
-            otherObj = null;
+            if(otherObj == other.gameObject) otherObj = null;
             if(other.GetComponent<AssetItemMouseController>()!=null)
             {
                 other.GetComponent<AssetItemMouseController>().enterInDestination = false;
@@ -161,7 +161,7 @@ public class onTriggerReset : MonoBehaviour {
         }
         if(other.gameObject.name.Equals(narandzasta))
         {
-            otherObj = null;
+            if(otherObj == other.gameObject) otherObj = null;
             if(other.GetComponent<AssetItemMouseController>()!=null)
             {
                 other.GetComponent<AssetItemMouseController>().enterInDestination = false;
@@ -173,22 +173,23 @@ public class onTriggerReset : MonoBehaviour {
 
     
     /// <summary>
-    /// Each of the three blocks runs on its own, so a collider matching one name still fires
-    /// onOtherExit from the other two blocks in the same call while done is false.
+    /// Each of the three blocks runs on its own; onOtherExit fires only for a collider whose name
+    /// matches none of the three while done is false.
     /// </summary>
     void OnTriggerStay(Collider other)
     {
         // Nothing here sets done, so with useOnTriggerStay these events can fire on every physics
-        // step until an enter or release sets done.
+        // step until an enter or release sets done; with onRelese the enter events wait for the
+        // release.
         if(useOnTriggerStay && !done)
         {
             if(other.gameObject.name.Equals(zelena))
             {
                 otherObj = other.gameObject; 
-                onZelenaEnter.Invoke();
+                if(!onRelese) onZelenaEnter.Invoke();
                
             }
-            else
+            else if(!other.gameObject.name.Equals(narandzasta) && !other.gameObject.name.Equals(ljubicasta))
             {
                 onOtherExit.Invoke();
             }
@@ -199,9 +200,9 @@ public class onTriggerReset : MonoBehaviour {
             if(other.gameObject.name.Equals(narandzasta))
             {
                 otherObj = other.gameObject;
-                onNarandzastaEnter.Invoke();
+                if(!onRelese) onNarandzastaEnter.Invoke();
             }
-            else
+            else if(!other.gameObject.name.Equals(zelena) && !other.gameObject.name.Equals(ljubicasta))
             {
                 onOtherExit.Invoke();
             }
@@ -212,9 +213,9 @@ public class onTriggerReset : MonoBehaviour {
             if(other.gameObject.name.Equals(ljubicasta))
             {
                 otherObj = other.gameObject;
-                onLjubicastaEnter.Invoke();
+                if(!onRelese) onLjubicastaEnter.Invoke();
             }
-            else
+            else if(!other.gameObject.name.Equals(zelena) && !other.gameObject.name.Equals(narandzasta))
             {
                 onOtherExit.Invoke();
             }
