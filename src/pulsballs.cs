@@ -75,9 +75,12 @@ public class pulsballs : MonoBehaviour
 
     IEnumerator Deselect()
     {
-        // Clears the ball after 0.1 s, so the shrink gets only a few frames; a Selection started
-        // close to this can win or lose depending on timing.
+        // Clears the ball after 0.1 s, restoring its normal scale if the shrink has not finished; a
+        // Selection started close to this can win or lose depending on timing.
         yield return new WaitForSeconds(0.1f);
+        if (pulsingBall != null)
+            pulsingBall.transform.localScale = normalScaleSize;
+        speed = 0;
         pulsingBall = null;
     }
 
