@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Fills a fixed set of TextMesh labels from a per-language XML file and swaps fonts for Thai.
@@ -78,9 +79,9 @@ public class xmlSnake : MonoBehaviour
 			Tekstovi[i].text = nodes.ChildNodes[brojkeZaTekstove[i]].InnerText;
 
 			// The first attribute of each node is the uniform scale; a value such as "0.8" gives
-			// scale (0.8, 0.8, 0.8). It uses the current culture, so a comma decimal locale may
-			// parse it differently.
-			pomSize = float.Parse(nodes.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString());
+			// scale (0.8, 0.8, 0.8). It is parsed with the invariant culture, so a dot is always
+			// the decimal separator.
+			pomSize = float.Parse(nodes.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
 			pomVektor.x = pomSize;
 			pomVektor.y = pomSize;
 			pomVektor.z = pomSize;
@@ -105,8 +106,8 @@ public class xmlSnake : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lowers each label by 0.4 units; calling this twice in a row shifts it twice, because nothing
-	/// checks BioTaiJezik here.
+	/// Lowers each label by 0.4 units; a repeated call while BioTaiJezik is set does not shift it
+	/// again.
 	/// </summary>
 	private void PromeniFontZaTai()
     {
@@ -114,7 +115,8 @@ public class xmlSnake : MonoBehaviour
         {
 			Tekstovi[i].font = taiFont;
 			Tekstovi[i].gameObject.GetComponent<Renderer>().material = taiMaterijal;
-			Tekstovi[i].transform.position = new Vector3(Tekstovi[i].transform.position.x, Tekstovi[i].transform.position.y - 0.4f, Tekstovi[i].transform.position.z);
+			if(!BioTaiJezik)
+				Tekstovi[i].transform.position = new Vector3(Tekstovi[i].transform.position.x, Tekstovi[i].transform.position.y - 0.4f, Tekstovi[i].transform.position.z);
         }
     }
 
