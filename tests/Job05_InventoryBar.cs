@@ -90,4 +90,31 @@ public class Job05_InventoryBar : World
         Assert.Equal(0, coin.transform.parent.GetSiblingIndex());
         Assert.Empty(Debug.errors);
     }
+
+    // Two pick-ups with the delayed add (AcitvateAssetDelay) within one second, the second filling the bar:
+    // each lands in the bar and the bar's items take taps again.
+    [Fact]
+    public void Job05_InventoryBar_TwoDelayedPickupsFillTheBar_BothLandAndStaySelectable()
+    {
+        var lc = Job04_RoomAndTouch.Room(out var cam, out var bc);
+        var sel = Obj("selectState"); Add<Image>(sel); lc.SelectStatePrefab = sel;
+        Sounds();
+        var canvas = Obj("AssetCanvas"); Add<Canvas>(canvas);
+        var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo); bar = barGo.transform;
+        AssetBarItem stick = Slot("stick", 1), hook = Slot("hook", 0);
+        stick.gameObject.SetActive(false); hook.gameObject.SetActive(false);
+        var ab = Add<AssetBar>(barGo);
+        ab.assets = new[] { stick.transform.parent.gameObject, hook.transform.parent.gameObject };
+        ab.assetsOnScene = new[] { Pickup("stick", new Vector3(-1, -1, 8), ab, 0, stick), Pickup("hook", new Vector3(1, -1, 8), ab, 1, hook) };
+        for (int i = 0; i < 2; i++) Job04_RoomAndTouch.Events(ab.assetsOnScene[i].GetComponent<ObjectClickEvents>()).onClick.AddPersistentListener(ab, "AcitvateAssetDelay", i);
+        canvas.SetActive(true); barGo.SetActive(true);
+        Engine.Frame();
+
+        foreach (var p in ab.assetsOnScene) Click(cam.WorldToScreenPoint(p.transform.position));
+        Engine.Seconds(3);
+        Assert.True(stick.gameObject.activeSelf && hook.gameObject.activeSelf);
+        Press(stick.gameObject);
+        Assert.Same(stick.gameObject, AssetBar.selected);
+        Assert.Empty(Debug.errors);
+    }
 }
