@@ -337,4 +337,25 @@ public class Job32_ColourMixing : PairsRoom
         Input.mousePosition = cam.WorldToScreenPoint(Vector3.zero); Engine.Frames(2); Input.SetMouseButton(0, false); Engine.Frame();
         Assert.Equal(slot.transform.position, v.transform.position);   // locked: no longer follows the pointer
     }
+
+    // The bottles' hint with no move to show (green wanted, the only flask holds red): the bottles stay usable.
+    [Fact]
+    public void Job32_BottleHint_NoMoveToShow_BottlesStayUsable()
+    {
+        var helper = Add<BocaHelper>(Obj("BocaHelper")); helper.gameObject.SetActive(true);
+        var bottles = new[] { 0, 1, 2 }.Select(i => { var b = Tappable("boca" + i, null, new Vector3(i * 2 - 2, -2, 0), null, null); b.SetActive(true); return b; }).ToArray();
+        helper.bottles = bottles.Select(b => b.GetComponent<BoxCollider>()).ToArray();
+        var hh = Add<BociceHintHelper>(Obj("HintHelper")); hh.pointerDrag = Add<PointerAnim>(Obj("pointerDrag")); hh.spineObjects = new GameObject[0];
+        hh.osnovna_plava = bottles[0].transform; hh.osnovna_zuta = bottles[1].transform; hh.osnovna_crvena = bottles[2].transform; hh.kazan = Obj("kazan").transform;
+        SpriteRenderer Flask(string n) { return Add<SpriteRenderer>(Obj("c", Obj(n).transform)); }
+        hh.sprite_prazna_1 = Flask("flask1"); hh.sprite_prazna_2 = Flask("flask2"); hh.sprite_prazna_3 = Flask("flask3");
+        hh.sprite_prazna_1.sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero); hh.sprite_prazna_1.sprite.name = "boja crvena";
+        hh.sprite_prazna_1.transform.parent.gameObject.SetActive(true); hh.sprite_prazna_1.gameObject.SetActive(true);
+        hh.gotova_zelena = Obj("zelena"); hh.gotova_ljubicasta = Obj("ljubicasta"); hh.gotova_narandzasta = Obj("narandzasta");
+        hh.pomesane_zelene = new[] { Obj("z") }; hh.pomesane_ljubicaste = new[] { Obj("l") }; hh.pomesane_narandzaste = new[] { Obj("n") };
+        hh.gameObject.SetActive(true);
+        hh.UseHintForColor(0);
+        Assert.True(bottles.All(b => b.GetComponent<BoxCollider>().enabled));
+        Assert.Empty(Debug.errors);
+    }
 }
