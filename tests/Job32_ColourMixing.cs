@@ -358,4 +358,22 @@ public class Job32_ColourMixing : PairsRoom
         Assert.True(bottles.All(b => b.GetComponent<BoxCollider>().enabled));
         Assert.Empty(Debug.errors);
     }
+
+    // After a target is done the next one needs a fresh mix: tapping the empty vial and then the target does nothing.
+    [Fact]
+    public void Job32_Flasks_NextTargetTappedWithoutANewMix_IsNotAccepted()
+    {
+        var vial = Tappable("Vial", level.transform, Vector3.zero, null, null); var ef = Add<EmptyFlask>(vial); Add<OnTriggerEnterEvent>(vial);
+        vial.GetComponent<ObjectClickEvents>().onRelesedEvent.AddPersistentListener(ef, "Relese");
+        foreach (var n in new[] { "red", "yellow", "redyellow" }) Obj(n, vial.transform);
+        var mixer = Obj("Mixer"); var cm = Add<ColorsMixer>(mixer); cm.vial = vial; ef.colorsMixer = mixer;
+        var flasks = new[] { "red", "yellow" }.Select((n, i) => { var f = Tappable(n, mixer.transform, new Vector3(i * 2 - 2, -3, 0), null, null); var cf = Add<ColorFlask>(f); cf.colorID = n;
+            f.GetComponent<ObjectClickEvents>().onRelesedEvent.AddPersistentListener(cf, "Relese"); f.SetActive(true); return f; }).ToArray();
+        ef.targets = new[] { "redyellow", "redblue" }.Select((n, i) => { var t = Tappable(n, null, new Vector3(i * 3 - 2, 3, 0), null, null); Obj("done", t.transform); return t; }).ToArray();
+        ef.targets[0].SetActive(true); mixer.SetActive(true); vial.SetActive(true); Engine.Frame();
+        Tap(flasks[0]); Tap(flasks[1]); Tap(vial); Tap(ef.targets[0]);   // orange onto the first target
+        Assert.True(ef.targets[0].transform.GetChild(0).gameObject.activeSelf && ef.targets[1].activeSelf);
+        Tap(vial); Tap(ef.targets[1]);                                    // no colours mixed for it
+        Assert.False(ef.targets[1].transform.GetChild(0).gameObject.activeSelf); Assert.Equal(0, finished);
+    }
 }
