@@ -53,9 +53,12 @@ public class KeypadControllerReverse : MonoBehaviour
     public void SetPassCode( string code )
     {
         passCode = code;
-        // This always uses the full length, even when steam-punk markers would halve the count in
-        // Start.
+        // Halved when steam-punk markers are set, as in Start.
         numbersInResult = passCode.Length;
+        if (crticeZaSteamPunk.Length != 0)
+        {
+            numbersInResult = passCode.Length / 2;
+        }
     }
 
     public string GetPassCode()
