@@ -88,6 +88,7 @@ public class MemoryGameCube1 : MonoBehaviour
 		// correct is static, so it counts matches across all cubes.
 		if (correct == 8)
 		{
+			correct = 0;
 			transform.parent.parent.GetComponent<Animator>().Play("toBack");
 			transform.parent.parent.parent.parent.GetComponent<Level>().FinishLevel();
 		}
