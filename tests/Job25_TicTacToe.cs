@@ -78,4 +78,14 @@ public class Job25_TicTacToe : World
         Assert.Equal("1", game.Rezultati[2].text);
         Assert.Empty(Debug.errors);
     }
+
+    [Fact]
+    public void Job25_TicTacToe_TapAfterAWinBeforeOK_WinCountedOnce()
+    {
+        game = Build();
+        foreach (var c in new[] { 0, 3, 1, 4, 2 }) Tap("Polje" + c);   // the opener takes the top row
+        Tap("Polje8");
+        Assert.False(xs[8].activeSelf || os[8].activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("brojPobedaXMulti") + PlayerPrefs.GetInt("brojPobedaOMulti"));
+    }
 }
