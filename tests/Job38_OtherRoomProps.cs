@@ -679,4 +679,32 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.True(items[1].item == null);
         Assert.Empty(Debug.errors);
     }
+
+    [Fact]
+    public void Job38_BallSlide_TapAnotherBallWhileOneSlides_TheSlidingBallLands()
+    {
+        BuildRoom(); W7Hints(12);
+        var kgo = Obj("kuglice", root.transform); var ku = Add<Kuglice>(kgo);
+        Add<SpriteRenderer>(Child("table", kgo.transform, Vector3.zero)); ku.triggers = Obj("triggers");
+        ku.positions = new GameObject[3]; ku.places = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var slot = Child("slot" + i, kgo.transform, new Vector3(i * 2 - 2, 0, 0)); Add<BoxCollider>(slot);
+            var kp = Add<KuglicaPiece>(slot); kp.kuglice = ku; kp.positionID = i + 1; kp.availablePositionsID = new List<int> { i, i + 2 };
+            Add<ObjectClickEvents>(slot).onClick.AddPersistentListener(kp, "EmptyPos"); ku.positions[i] = slot;
+        }
+        GameObject Ball(string n, int at)
+        {
+            var b = Child(n, kgo.transform, ku.positions[at].transform.position); Add<BoxCollider>(b); Add<Animator>(b);
+            var kp = Add<KuglicaPiece>(b); kp.kuglice = ku; kp.positionID = at + 1;
+            var e = Add<ObjectClickEvents>(b); e.onPressedEvent.AddPersistentListener(kp, "Click"); e.onRelesedEvent.AddPersistentListener(kp, "Release");
+            ku.places[at] = b; ku.positions[at].SetActive(false); return b;
+        }
+        var a = Ball("a", 0); var b2 = Ball("b", 2); ku.kuglicaTwo = ku.kuglicaFive = a;
+        kgo.SetActive(true); Open(); ku.ClearTable();
+        Tap(a); Tap(ku.positions[1]); Tap(b2);                        // b is tapped while a still slides
+        Engine.Seconds(0.5f);
+        Assert.Equal(ku.positions[1].transform.position, a.transform.position);
+        Assert.Equal(ku.positions[2].transform.position, b2.transform.position);
+    }
 }
