@@ -129,21 +129,21 @@ public class onTriggerBottle : MonoBehaviour {
 	void OnTriggerExit(Collider other){
 
 		if (other.gameObject.name.Equals(plava)) {
-				otherObj = null;
+				if (otherObj == other.gameObject) otherObj = null;
 				onPlavaExit.Invoke ();
 			}
 		
 
 
 		if (other.gameObject.name.Equals(crvena)) {
-				otherObj = null;
+				if (otherObj == other.gameObject) otherObj = null;
 				onCrvenaExit.Invoke ();
 			}
 		
 
 
 		if (other.gameObject.name.Equals(zuta)) {
-				otherObj = null;
+				if (otherObj == other.gameObject) otherObj = null;
 				onZutaExit.Invoke ();
 			}
 	}
