@@ -114,8 +114,8 @@ public class OnTriggerEnterEvent : MonoBehaviour
     }
 
     /// <summary>
-    /// When done is false, any object staying in the trigger fires enter if its name matches and
-    /// exit if it does not, every physics step.
+    /// When done is false, any object staying in the trigger fires enter if its name matches (with
+    /// onRelese, only records it) and exit if it does not, every physics step.
     /// </summary>
     private void OnTriggerStay2D(Collider2D other)
     {
@@ -128,7 +128,7 @@ public class OnTriggerEnterEvent : MonoBehaviour
                     if (other.gameObject.name.Equals(otherName))
                     {
                         otherObj = other.gameObject;
-                        onOtherEnter.Invoke();
+                        if (!onRelese) onOtherEnter.Invoke();
                     }
                     else
                     {
@@ -154,7 +154,7 @@ public class OnTriggerEnterEvent : MonoBehaviour
                     if (other.gameObject.name.Equals(otherName))
                     {
                         otherObj = other.gameObject;
-                        onOtherEnter.Invoke();
+                        if (!onRelese) onOtherEnter.Invoke();
                     }
                     else
                     {
