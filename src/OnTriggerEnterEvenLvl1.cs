@@ -69,8 +69,8 @@ public class OnTriggerEnterEvenLvl1 : MonoBehaviour {
     }
 
     /// <summary>
-    /// With stay enabled this runs every physics step until done is set, so enter or exit may be
-    /// invoked repeatedly.
+    /// With stay enabled this runs every physics step until done is set, so enter (outside release
+    /// mode) or exit may be invoked repeatedly.
     /// </summary>
     void OnTriggerStay(Collider other)
     {
@@ -79,7 +79,7 @@ public class OnTriggerEnterEvenLvl1 : MonoBehaviour {
             if (other.gameObject.name.Equals(otherName))
             {
                 otherObj = other.gameObject;
-                onOtherEnter.Invoke();
+                if (!onRelese) onOtherEnter.Invoke();
             }
             else
             {
