@@ -54,7 +54,7 @@ public class OnTriggerEnterObj : MonoBehaviour {
 		if (useOnTriggerStay && !done) {
 			if (other.gameObject == otherObjEnter) {
 				otherObj = other.gameObject;
-				onOtherEnter.Invoke ();
+				if (!onRelese) onOtherEnter.Invoke ();
 			} else {
 				// Any other object staying in the zone fires onOtherExit while done is false.
 				onOtherExit.Invoke ();
