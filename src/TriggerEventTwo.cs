@@ -96,7 +96,7 @@ public class TriggerEventTwo : MonoBehaviour
             if (other.gameObject.name.Equals(otherName))
             {
                 otherObj = other.gameObject;
-                onOtherEnter.Invoke();
+                if (!onRelese) onOtherEnter.Invoke();
             }
             else
             {
