@@ -376,4 +376,21 @@ public class Job32_ColourMixing : PairsRoom
         Tap(vial); Tap(ef.targets[1]);                                    // no colours mixed for it
         Assert.False(ef.targets[1].transform.GetChild(0).gameObject.activeSelf); Assert.Equal(0, finished);
     }
+
+    [Fact]
+    public void Job32_TwoBottleCup_BothInFiresOnce_ReleaseOverTheOneLeftCounts()
+    {
+        GameObject Body(string n) { var g = Obj(n); g.transform.position = new Vector3(0, -5, 0); Add<BoxCollider>(g); g.SetActive(true); return g; }
+        GameObject a = Body("a"), b = Body("b");
+        var cup = Obj("Cup"); Add<BoxCollider>(cup).isTrigger = true; var d = Add<OnTriggerDestination>(cup);
+        d.otherName1 = "a"; d.otherName2 = "b"; int both = 0, bIn = 0; d.onBothEnter.AddListener(() => both++); d.onOtherEnter2.AddListener(() => bIn++);
+        cup.SetActive(true); Engine.Frame();
+        void Move(GameObject g, float y) { g.transform.position = new Vector3(0, y, 0); Engine.Frame(); }
+        Move(a, 0); Move(b, 0); Engine.Frames(5);
+        Assert.Equal(1, both);                                  // once, not every frame
+        Move(a, -5); Move(b, -5); d.onRelese = true; bIn = 0;
+        Move(a, 0); Move(b, 0); Move(a, -5);                    // b stays in the cup
+        Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame();
+        Assert.Equal(1, bIn);
+    }
 }
