@@ -185,8 +185,9 @@ public class Job37_WiresAndCircuits : LevelRig
         Assert.Empty(Debug.errors);
     }
 
-    // Light switches (Prekidac, LightSwitch): in the dark the code shows once the laptop is on; light
-    // back on hides it and frees the keypad. LightSwitch toggles the same way without a code.
+    // Light switches (Prekidac, LightSwitch): in the dark the code shows once the screen is rolled up
+    // and the laptop is on; light back on hides it and frees the keypad. LightSwitch toggles the same
+    // way without a code.
     [Fact]
     public void Job37_LightSwitch_DarkRoomShowsCodeAfterLaptop_LightOnHidesIt()
     {
@@ -210,7 +211,9 @@ public class Job37_WiresAndCircuits : LevelRig
         Assert.True(glow.activeSelf); Assert.False(lamp.activeSelf);
         p.Check(); Engine.Seconds(1.2f);         // laptop not on yet: no code
         Assert.False(p.sifra.activeSelf);
-        p.Laptop(); p.Check(); Engine.Seconds(1.2f);
+        p.Laptop(); p.Check(); Engine.Seconds(1.2f);   // screen not rolled up yet: no code
+        Assert.False(p.sifra.activeSelf);
+        p.Roll(); p.CheckPlatno(); Engine.Seconds(1.2f);
         Assert.True(p.sifra.activeSelf);
         Tap(sw);                                 // light on
         Assert.False(p.sifra.activeSelf);
