@@ -53,7 +53,8 @@ public class Job37_WiresAndCircuits : LevelRig
     }
 
     // Wire tiles (PlocaZice): each tap turns a tile 60 degrees; the board is solved when every tile is
-    // upright and the named one upside down. A tile tapped a full turn round must still count as upright.
+    // upright and the named one upside down. A tile tapped a full turn round, or reading just below 360,
+    // must still count as upright.
     [Fact]
     public void Job37_WireTiles_AllUpright_OpensHoseSpot_AfterFullTurn()
     {
@@ -72,7 +73,7 @@ public class Job37_WiresAndCircuits : LevelRig
             Box<BoxCollider>(t, false).size = new Vector3(0.9f, 0.9f, 0.1f);
             Add<ObjectClickEvents>(t).onClick.AddPersistentListener(pz, "Rotate", t); return t;
         }
-        var a = Tile("deo1", -1.5f, 60); var b = Tile("13.7.MI-zica-deo13 (1)", 0, 120); var c = Tile("deo3", 1.5f, 300);
+        var a = Tile("deo1", -1.5f, 60); var b = Tile("13.7.MI-zica-deo13 (1)", 0, 120); var c = Tile("deo3", 1.5f, 299.99f);
         pz.plocice = new[] { a, b, c }; pz.ploca = Add<BoxCollider>(plocaGo); pz.cou = counter;
         pz.bc = bgGo.GetComponent<BackgroundController>(); pz.bc.opened = plocaGo;
         pz.pointer = Child("pointer", root.transform, Vector3.zero); pz.smoke = Child("smoke", root.transform, Vector3.zero);
@@ -83,7 +84,7 @@ public class Job37_WiresAndCircuits : LevelRig
         mini.onClose.AddPersistentListener(pz.pointer, "SetActive", false); mini.onClose.AddPersistentListener(pz.smoke, "SetActive", true);
         Open();
 
-        Tap(b); Tap(c);                          // b upside down, c upright (300 + 60)
+        Tap(b); Tap(c);                          // b upside down, c upright (reads 359.99)
         for (int i = 0; i < 4; i++) Tap(a);      // a turns on through 120..300: not solved yet
         Assert.False(pz.crevoPos.activeSelf);
         Tap(a);                                  // a upright again after going round
