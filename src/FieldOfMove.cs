@@ -19,8 +19,8 @@ public class FieldOfMove : MonoBehaviour
         {
 			// With sceneSize the bounds follow the camera view: viewport (0.01, 0.01) gives the
 			// min corner and (0.99, 1) the max, both mapped into parent space.
-			Vector3 maxPos = Camera.main.ViewportToWorldPoint(new Vector3(0.01f, 0.01f, this.transform.position.z));
-			Vector3 minPos = Camera.main.ViewportToWorldPoint(new Vector3(0.99f, 1f, this.transform.position.z));
+			Vector3 maxPos = Camera.main.ViewportToWorldPoint(new Vector3(0.01f, 0.01f, this.transform.position.z - Camera.main.transform.position.z));
+			Vector3 minPos = Camera.main.ViewportToWorldPoint(new Vector3(0.99f, 1f, this.transform.position.z - Camera.main.transform.position.z));
 			Vector3 tempmax = this.transform.parent.InverseTransformPoint(maxPos);
 			Vector3 tempmin = this.transform.parent.InverseTransformPoint(minPos);
             minX = tempmax.x;
