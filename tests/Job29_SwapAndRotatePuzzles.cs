@@ -437,4 +437,14 @@ public class Job29_SwapAndRotatePuzzles : PuzzleWorld
         Assert.True(hint.stepsDone[3]);
         Assert.Empty(Debug.errors);
     }
+
+    [Fact]
+    public void Job29_StitRotation_TurnBelowTheCentre_SecondRingFollowsAtItsSpeed()
+    {
+        var st = Shields(Add<Counter>(Obj("counter"))); st[0].shieldTwoSpeed = 0.5f;
+        Turn(new Vector3(0.5f, 0, 0), new Vector3(0.35f, -0.35f, 0));   // to -45 degrees
+        Turn(new Vector3(0.35f, -0.35f, 0), new Vector3(0, -0.5f, 0));  // on to -90
+        Assert.Equal(270f, st[0].transform.eulerAngles.z, 1);
+        Assert.Equal(315f, st[2].transform.eulerAngles.z, 1);   // -90 at half speed
+    }
 }
