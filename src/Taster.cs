@@ -24,7 +24,7 @@ public class Taster : MonoBehaviour
         if (alignUP)
         {
             // Places the button at 98.5% of screen height at its own x, capped at world y maxUp.
-            Vector3 touchToWorld = LevelController.instance.TouchCamera.ScreenToWorldPoint(new Vector3(0, Screen.height * 0.985f, this.transform.position.z));
+            Vector3 touchToWorld = LevelController.instance.TouchCamera.ScreenToWorldPoint(new Vector3(0, Screen.height * 0.985f, this.transform.position.z - LevelController.instance.TouchCamera.transform.position.z));
             touchToWorld.x = transform.position.x;
             if (touchToWorld.y > maxUp)
             {
