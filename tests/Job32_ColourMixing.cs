@@ -337,4 +337,60 @@ public class Job32_ColourMixing : PairsRoom
         Input.mousePosition = cam.WorldToScreenPoint(Vector3.zero); Engine.Frames(2); Input.SetMouseButton(0, false); Engine.Frame();
         Assert.Equal(slot.transform.position, v.transform.position);   // locked: no longer follows the pointer
     }
+
+    // The bottles' hint with no move to show (green wanted, the only flask holds red): the bottles stay usable.
+    [Fact]
+    public void Job32_BottleHint_NoMoveToShow_BottlesStayUsable()
+    {
+        var helper = Add<BocaHelper>(Obj("BocaHelper")); helper.gameObject.SetActive(true);
+        var bottles = new[] { 0, 1, 2 }.Select(i => { var b = Tappable("boca" + i, null, new Vector3(i * 2 - 2, -2, 0), null, null); b.SetActive(true); return b; }).ToArray();
+        helper.bottles = bottles.Select(b => b.GetComponent<BoxCollider>()).ToArray();
+        var hh = Add<BociceHintHelper>(Obj("HintHelper")); hh.pointerDrag = Add<PointerAnim>(Obj("pointerDrag")); hh.spineObjects = new GameObject[0];
+        hh.osnovna_plava = bottles[0].transform; hh.osnovna_zuta = bottles[1].transform; hh.osnovna_crvena = bottles[2].transform; hh.kazan = Obj("kazan").transform;
+        SpriteRenderer Flask(string n) { return Add<SpriteRenderer>(Obj("c", Obj(n).transform)); }
+        hh.sprite_prazna_1 = Flask("flask1"); hh.sprite_prazna_2 = Flask("flask2"); hh.sprite_prazna_3 = Flask("flask3");
+        hh.sprite_prazna_1.sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero); hh.sprite_prazna_1.sprite.name = "boja crvena";
+        hh.sprite_prazna_1.transform.parent.gameObject.SetActive(true); hh.sprite_prazna_1.gameObject.SetActive(true);
+        hh.gotova_zelena = Obj("zelena"); hh.gotova_ljubicasta = Obj("ljubicasta"); hh.gotova_narandzasta = Obj("narandzasta");
+        hh.pomesane_zelene = new[] { Obj("z") }; hh.pomesane_ljubicaste = new[] { Obj("l") }; hh.pomesane_narandzaste = new[] { Obj("n") };
+        hh.gameObject.SetActive(true);
+        hh.UseHintForColor(0);
+        Assert.True(bottles.All(b => b.GetComponent<BoxCollider>().enabled));
+        Assert.Empty(Debug.errors);
+    }
+
+    // After a target is done the next one needs a fresh mix: tapping the empty vial and then the target does nothing.
+    [Fact]
+    public void Job32_Flasks_NextTargetTappedWithoutANewMix_IsNotAccepted()
+    {
+        var vial = Tappable("Vial", level.transform, Vector3.zero, null, null); var ef = Add<EmptyFlask>(vial); Add<OnTriggerEnterEvent>(vial);
+        vial.GetComponent<ObjectClickEvents>().onRelesedEvent.AddPersistentListener(ef, "Relese");
+        foreach (var n in new[] { "red", "yellow", "redyellow" }) Obj(n, vial.transform);
+        var mixer = Obj("Mixer"); var cm = Add<ColorsMixer>(mixer); cm.vial = vial; ef.colorsMixer = mixer;
+        var flasks = new[] { "red", "yellow" }.Select((n, i) => { var f = Tappable(n, mixer.transform, new Vector3(i * 2 - 2, -3, 0), null, null); var cf = Add<ColorFlask>(f); cf.colorID = n;
+            f.GetComponent<ObjectClickEvents>().onRelesedEvent.AddPersistentListener(cf, "Relese"); f.SetActive(true); return f; }).ToArray();
+        ef.targets = new[] { "redyellow", "redblue" }.Select((n, i) => { var t = Tappable(n, null, new Vector3(i * 3 - 2, 3, 0), null, null); Obj("done", t.transform); return t; }).ToArray();
+        ef.targets[0].SetActive(true); mixer.SetActive(true); vial.SetActive(true); Engine.Frame();
+        Tap(flasks[0]); Tap(flasks[1]); Tap(vial); Tap(ef.targets[0]);   // orange onto the first target
+        Assert.True(ef.targets[0].transform.GetChild(0).gameObject.activeSelf && ef.targets[1].activeSelf);
+        Tap(vial); Tap(ef.targets[1]);                                    // no colours mixed for it
+        Assert.False(ef.targets[1].transform.GetChild(0).gameObject.activeSelf); Assert.Equal(0, finished);
+    }
+
+    [Fact]
+    public void Job32_TwoBottleCup_BothInFiresOnce_ReleaseOverTheOneLeftCounts()
+    {
+        GameObject Body(string n) { var g = Obj(n); g.transform.position = new Vector3(0, -5, 0); Add<BoxCollider>(g); g.SetActive(true); return g; }
+        GameObject a = Body("a"), b = Body("b");
+        var cup = Obj("Cup"); Add<BoxCollider>(cup).isTrigger = true; var d = Add<OnTriggerDestination>(cup);
+        d.otherName1 = "a"; d.otherName2 = "b"; int both = 0, bIn = 0; d.onBothEnter.AddListener(() => both++); d.onOtherEnter2.AddListener(() => bIn++);
+        cup.SetActive(true); Engine.Frame();
+        void Move(GameObject g, float y) { g.transform.position = new Vector3(0, y, 0); Engine.Frame(); }
+        Move(a, 0); Move(b, 0); Engine.Frames(5);
+        Assert.Equal(1, both);                                  // once, not every frame
+        Move(a, -5); Move(b, -5); d.onRelese = true; bIn = 0;
+        Move(a, 0); Move(b, 0); Move(a, -5);                    // b stays in the cup
+        Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame();
+        Assert.Equal(1, bIn);
+    }
 }
