@@ -100,7 +100,7 @@ public class Job26_KeypadsAndCodeLocks : PuzzleWorld
         Assert.True(box.activeSelf);
     }
 
-    // --- Second wave: the other keypads and code locks of the job ---
+    // --- The other keypads and code locks of the job ---
 
     // A mini-game under a closing MiniGameContrloller with n close listeners (indexes the scripts switch off).
     static MiniGameContrloller Closer(GameObject g, int n) { var m = Add<MiniGameContrloller>(g); for (int i = 0; i < n; i++) m.onClose.AddPersistentListener(g, "SetActive", true); return m; }

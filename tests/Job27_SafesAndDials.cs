@@ -119,8 +119,6 @@ public class Job27_SafesAndDials : PuzzleWorld
         }
     }
 
-    // --- Second wave ---
-
     static MiniGameContrloller Closer(GameObject g, int n) { var m = Add<MiniGameContrloller>(g); for (int i = 0; i < n; i++) m.onClose.AddPersistentListener(g, "SetActive", true); return m; }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Job 35: ball and tilt games. Also holds the small level rig that jobs 35-41 share (hJ8's tests).
+// Job 35: ball and tilt games. Also holds the small level rig that jobs 35-41 share.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;

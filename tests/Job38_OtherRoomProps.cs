@@ -71,7 +71,7 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Empty(Debug.errors);
     }
 
-    // ---- hW7 (second wave): pill bottles and their reset lever (Skalamerija, OnDragDown), pot lid (Serpa),
+    // ---- Pill bottles and their reset lever (Skalamerija, OnDragDown), pot lid (Serpa),
     // plant heights (VineCounter, VineGenerator), ball slide (Kuglice, KuglicaPiece), flies (MuvaChecker, Muva),
     // screws (Srafovi), compressor (Kompresor), crossbow (Crossbow, Arrow), mower (Kosilica), metal bar
     // (MetalBar), UV lamp (UVLampa). ----
@@ -517,7 +517,7 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Empty(Debug.errors);
     }
 
-    // hW8 (second wave): tilt ladder and desk, drag props, the colouring brush, tools from the bar.
+    // Tilt ladder and desk, drag props, the colouring brush, tools from the bar.
     // The mirrored ladder (the one on the right) must be pushed left, towards its place, by a left tilt.
     [Fact]
     public void Job38_TiltLadder_MirrorLadderTiltedTowardsItsPlace_LocksThere()
