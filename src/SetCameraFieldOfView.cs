@@ -24,8 +24,8 @@ public class SetCameraFieldOfView : MonoBehaviour
 
         // Height over width, so portrait screens give values above 1; a 1080x1920 screen gives
         // 1.778 and a field of view of about 142.1.
-        float sirina = (float)Screen.height / (float)Screen.width;
-        float fieldOfView = 75.960175f * sirina + 7.0198717f;
+        float odnos = (float)Screen.height / (float)Screen.width;
+        float fieldOfView = 75.960175f * odnos + 7.0198717f;
 
         gameObject.GetComponent<Camera>().fieldOfView = fieldOfView;
         touchCamera.fieldOfView = fieldOfView;
@@ -59,12 +59,10 @@ public class SetCameraFieldOfView : MonoBehaviour
     void GetScreenAspectRatio()
     {
 
-        // Width is read into the height-named variable and height into the width one; the quotient
-        // is width over height as written.
-        int visinaEkrana = Screen.width;
-        int sirinaEkrana = Screen.height;
+        int sirinaEkrana = Screen.width;
+        int visinaEkrana = Screen.height;
 
-        kolicnik = (float)visinaEkrana / (float)sirinaEkrana;
+        kolicnik = (float)sirinaEkrana / (float)visinaEkrana;
 
         Vector3 cameraStandardPosition, cameraIncreasedPosition;
 
@@ -104,7 +102,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 
             // Only in the squarest bucket does a very wide screen disable zooming by setting the
             // zoom limit to zero.
-            if (visinaEkrana > 2732)
+            if (sirinaEkrana > 2732)
             {
                 TouchController.maxZoomZ = 0;
             }
