@@ -60,8 +60,9 @@ public class ThreeLineCalculate : MonoBehaviour
     }
 
     /// <summary>
-    /// Enables or disables every tile collider each frame. Colliders are forced off while a check
-    /// is running, while a hint plays, or while the Matematika animator is not showing "Front".
+    /// Enables or disables every tile collider each frame. While a check runs, or a hint plays with
+    /// boxcolider set, they are left as they are; they are forced off while the Matematika animator
+    /// is not showing "Front".
     /// </summary>
     void Update()
     {
