@@ -243,7 +243,6 @@ public class AssetBar : MonoBehaviour
         assetForRemove.transform.GetChild(0).gameObject.SetActive(false);
     }
 
-    int index;
     /// <summary>
     /// Aktiviranje asseta sa delayom
     /// </summary>
@@ -252,7 +251,6 @@ public class AssetBar : MonoBehaviour
     {
         // Reserves the slot and disables clicks on every item now; 1 s later the add animation
         // plays for this item and clicks are re-enabled.
-        index = indexInArray;
         for (int i = 0; i < takenAssetSpace.Length; i++)
         {
             if (!takenAssetSpace[i])
@@ -310,10 +308,6 @@ public class AssetBar : MonoBehaviour
                 assets[i].transform.GetChild(1).gameObject.GetComponent<Image>().color = col;
             }
         }
-    }
-    private void Delay()
-    {
-        AcitvateAssetWithDelay(index);
     }
     private IEnumerator AddAfterDelay(int indexInArray)
     {
