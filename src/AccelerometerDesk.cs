@@ -46,12 +46,12 @@ public class AccelerometerDesk : MonoBehaviour
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.KOLICA);
             }
             
-            Invoke("test", 3f);
+            Invoke("AllowRollingSound", 3f);
             once = true;
         }
     }
 
-    void test()
+    void AllowRollingSound()
     {
         once = false;
     }
