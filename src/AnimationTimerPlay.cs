@@ -24,13 +24,13 @@ public class AnimationTimerPlay : MonoBehaviour
             delay = UnityEngine.Random.Range(minDelay, maxDelay);
 
             // The bool is reset after one second, which gives the animator time to see it as true.
-            Invoke("test", 1f);
+            Invoke("ResetBool", 1f);
             
         }
 
 	}
 
-    void test()
+    void ResetBool()
     {
         anim.SetBool(boolName, false);
     }
