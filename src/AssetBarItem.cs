@@ -289,8 +289,8 @@ public class AssetBarItem : MonoBehaviour
 			AssetBar.MergeAssets(connectWithOtherAsset[enterToOtherAssetIndex].transform.gameObject, base.transform.gameObject, connectWithOtherAsset[enterToOtherAssetIndex + 1]);
 			enterToOtherAssetIndex = -1;
 			// The event and Deactivate run 0.02 s later, through a method looked up by its name.
-			// Renaming test breaks this.
-			Invoke("test", 0.02f);
+			// Renaming FinishMerge breaks this.
+			Invoke("FinishMerge", 0.02f);
 			return;
 		}
 		else if (item != null && item.GetComponent<AssetItemMouseController>().enterInDestination)
@@ -326,7 +326,7 @@ public class AssetBarItem : MonoBehaviour
 		scaleUp = false;
 	}
 
-	private void test()
+	private void FinishMerge()
 	{
 		Debug.Log("Merge invoke");
 		MergeAssets.Invoke();
