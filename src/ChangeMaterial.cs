@@ -11,10 +11,10 @@ public class ChangeMaterial : MonoBehaviour
     /// </summary>
     public void Change(float delay)
     {
-        Invoke("test", delay);
+        Invoke("ApplyMaterial", delay);
     }
 
-    void test()
+    void ApplyMaterial()
     {
        
         sr.material = mat;
