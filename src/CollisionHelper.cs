@@ -17,7 +17,7 @@ public class CollisionHelper : MonoBehaviour
             SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
             // The bounce sound is stopped after 0.2 s. Several hits in a row each queue their own
             // stop.
-            Invoke("test", 0.2f);
+            Invoke("StopBounceSound", 0.2f);
 
 
         }
@@ -27,7 +27,7 @@ public class CollisionHelper : MonoBehaviour
         }
     }
 
-    void test()
+    void StopBounceSound()
     {
         SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
     }
