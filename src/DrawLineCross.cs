@@ -45,12 +45,12 @@ public class DrawLineCross : MonoBehaviour {
         {
             background.enabled = false;
             showOnce = true;
-            Invoke("test", 1);
+            Invoke("CreateDots", 1);
         }
         if (showOnce)
         {
             background.enabled = false;
-            Invoke("testTwo",1);
+            Invoke("ShowDots",1);
         }
             
 
@@ -62,7 +62,7 @@ public class DrawLineCross : MonoBehaviour {
     /// Builds the 5x5 grid centred on DrawingTable. Each dot is named dot_ plus its column and row
     /// index, for example dot_12 for column 1, row 2. The checks elsewhere rely on these names.
     /// </summary>
-    void test()
+    void CreateDots()
     {
         for (int i = 0; i < 5; i++)
         {
@@ -96,7 +96,7 @@ public class DrawLineCross : MonoBehaviour {
         }
     }
 
-    void testTwo()
+    void ShowDots()
     {
         if (!HintWithAssets.instance.playHint)
         {
