@@ -402,7 +402,7 @@ public class DrawObject : MonoBehaviour
         {
             Debug.Log("<color=blue>All done!</color>");
             TouchController.interactable = false;
-            Invoke("test", 0.1f);
+            Invoke("SetHintStepsDone", 0.1f);
             DestroyColliders();
             transform.parent.parent.GetComponent<MiniGameContrloller>().DeactivateListenerOnClose(6);
             allFinished = true;
@@ -412,7 +412,7 @@ public class DrawObject : MonoBehaviour
         }
     }
 
-    void test()
+    void SetHintStepsDone()
     {
         HintWithAssets.instance.SetStepsDone(3);
     }
