@@ -65,11 +65,11 @@ public class FuseBox : MonoBehaviour
         // second later.
         Destroy(GetComponent<BoxCollider>());
 
-        // The method is found by name, so renaming test breaks it silently.
-        Invoke("test", 1f);
+        // The method is found by name, so renaming PlayAchievementSound breaks it silently.
+        Invoke("PlayAchievementSound", 1f);
     }
 
-    void test()
+    void PlayAchievementSound()
     {
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ACHIEVEMENT);
     }
