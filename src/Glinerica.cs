@@ -167,7 +167,7 @@ public class Glinerica : MonoBehaviour
             Vector3 pos = Camera.main.ScreenToWorldPoint(worldPos);
             glinericaSprite.transform.position = pos + offset;
             // Both handlers run by method name; Clear after 0.3 s hides the sprites again.
-            Invoke("test", 0.02f);
+            Invoke("DeactivateAssets", 0.02f);
             Invoke("Clear", .30f);
         }
         if (AssetBar.selected != null && AssetBar.selected.name == "OsiguracAsset")
@@ -176,13 +176,13 @@ public class Glinerica : MonoBehaviour
             Vector3 worldPosi = new Vector3(Input.mousePosition.x, Input.mousePosition.y, transform.position.z - Camera.main.transform.position.z);
             Vector3 posi = Camera.main.ScreenToWorldPoint(worldPosi);
             osiguracSprite.transform.position = posi;
-            Invoke("test", 0.02f);
+            Invoke("DeactivateAssets", 0.02f);
             Invoke("Clear", .30f);
         }
 
     }
 
-    void test()
+    void DeactivateAssets()
     {
         glinericaAsset.Deactivate();
         osiguracAsset.Deactivate();
