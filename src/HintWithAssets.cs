@@ -611,30 +611,30 @@ public class HintWithAssets : MonoBehaviour {
     }
 
     public void SetHintBtnInteractiveDelay (float b) {
-        Invoke("test", b);
+        Invoke("EnableHintBtnIfNoHint", b);
     }
 
     public void SetHintBtnInteractiveDelayPlayingHint (float b) {
-        Invoke("test3", b);
+        Invoke("EnableHintBtn", b);
 
     }
 
     public void SetHintBtnInteractiveDelayFalse (float b) {
-        Invoke("test2", b);
+        Invoke("DisableHintBtnIfNoHint", b);
     }
 
-    void test () {
+    void EnableHintBtnIfNoHint () {
         if (!playHint) {
             useHintBtn.interactable = true;
         }
     }
-    void test2 () {
+    void DisableHintBtnIfNoHint () {
         if (!playHint) {
             useHintBtn.interactable = false;
         }
     }
 
-    void test3 () {
+    void EnableHintBtn () {
         Debug.Log(useHintBtn.interactable);
         useHintBtn.interactable = true;
         Debug.Log(useHintBtn.interactable);
