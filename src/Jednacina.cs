@@ -138,7 +138,7 @@ public class Jednacina : MonoBehaviour
         selectedObj = selected;
         // Clears both static selections shortly after the drop, even when this piece is not the
         // one being dragged.
-        Invoke("test", 0.02f);
+        Invoke("ClearSelection", 0.02f);
         if (selected != null && selected.GetComponent<Animator>())
         {
             selected.GetComponent<Animator>().SetBool("play", false);
@@ -181,7 +181,7 @@ public class Jednacina : MonoBehaviour
 
         }
     }
-    void test()
+    void ClearSelection()
     {
         if (selectedObj != null && selectedObj.GetComponent<Animator>())
         {
