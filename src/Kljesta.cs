@@ -137,7 +137,7 @@ public class Kljesta : MonoBehaviour
 
                 // Re-selects the pliers on the next frame as well, so the selection set above is
                 // applied again one tick later.
-                Invoke("test", 0.001f);
+                Invoke("SelectPliers", 0.001f);
 
             }
             else if (gameObject.GetComponent<OnTriggerEnterEvent>().otherObj != null && firstWire !=null)
@@ -175,7 +175,7 @@ public class Kljesta : MonoBehaviour
                     AssetBar.selected = kljestaAsset.gameObject;
                     kljestaAsset.backgroundColor.GetComponent<UnityEngine.UI.Image>().color = new Color(255f, 255f, 255f, 153f);
 
-                    Invoke("test", 0.001f);
+                    Invoke("SelectPliers", 0.001f);
 
                 }
             
@@ -192,7 +192,7 @@ public class Kljesta : MonoBehaviour
 
 
 
-    private void test()
+    private void SelectPliers()
     {
         AssetBar.selected = kljestaAsset.gameObject;
         kljestaAsset.backgroundColor.GetComponent<UnityEngine.UI.Image>().color = new Color(255f, 255f, 255f, 153f);
