@@ -124,12 +124,12 @@ public class KontrolaMatriceExpert : MonoBehaviour
 		if (!oneTime) {
 			background.enabled=false;
 			oneTime = true;
-			Invoke ("test", 1f);
+			Invoke ("PokreniZmiju", 1f);
 		}
 	}
     
 
-	private void test()
+	private void PokreniZmiju()
 	{
 		background.enabled=true;
 		InicijalizujMatricu ();
@@ -1095,13 +1095,13 @@ public class KontrolaMatriceExpert : MonoBehaviour
             {
                 mixer.SetFloat("snakeSound", -80);
             }
-            Invoke("testTwo", 1f);
+            Invoke("NastaviKretanje", 1f);
         }
     }
 	/// <summary>
 	/// Resumes in the last committed direction after the dialog has closed.
 	/// </summary>
-	private void testTwo()
+	private void NastaviKretanje()
 	{
 		gameplayPocetak.SetActive (true);
         zabraniMove = false;
