@@ -46,11 +46,11 @@ public class Kreda : MonoBehaviour
 
     public void OnPress()
     {
-        // Drag is ignored until test runs 0.1 seconds later, so a tap alone does not move the
+        // Drag is ignored until AllowDrag runs 0.1 seconds later, so a tap alone does not move the
         // chalk.
         allowed = false;
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.MAIN_BUTTON_CLICK);
-        Invoke("test",0.1f);
+        Invoke("AllowDrag",0.1f);
     }
 
 
@@ -95,7 +95,7 @@ public class Kreda : MonoBehaviour
             }
         }
     }
-    void test()
+    void AllowDrag()
     {
         allowed = true;
     }
