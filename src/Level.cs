@@ -154,10 +154,10 @@ public class Level : MonoBehaviour
         {
             PlayerPrefsController.instance.LoadCoins(LevelController.instance.LevelUI.transform.GetChild(5).transform.GetChild(1).gameObject.GetComponent<Text>());
             // CancelInvoke drops every pending Invoke on this component, including the "delay" and
-            // "test" calls, not only this one.
+            // "EnableZoom" calls, not only this one.
             CancelInvoke();
             // This and other Invoke calls use method names as strings, so renaming
-            // CheckingLvlStarted, delay or test breaks them silently.
+            // CheckingLvlStarted, delay or EnableZoom breaks them silently.
             Invoke("CheckingLvlStarted", 1.5f);
         }
 
@@ -640,10 +640,10 @@ public class Level : MonoBehaviour
 
     public void SetZoomTrueDelay(float delay)
     {
-        Invoke("test", delay);
+        Invoke("EnableZoom", delay);
     }
 
-    void test()
+    void EnableZoom()
     {
         TouchController.instance.SetZoomEnabled(true);
     }
