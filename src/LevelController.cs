@@ -74,17 +74,17 @@ public class LevelController : MonoBehaviour
         // every other case, including null text, uses the second layout.
         if (percentText != null && percentText != "-1" && currentLevelID > 3)
         {
-            Debug.Log("testOne");
-            testOne();
+            Debug.Log("SetProgressPosition");
+            SetProgressPosition();
         }
         else
         {
-            Debug.Log("testTwo");
-            testTwo();
+            Debug.Log("SetDefaultPosition");
+            SetDefaultPosition();
         }
     }
 
-    private void testOne()
+    private void SetProgressPosition()
     {
         // Relies on sibling order under the progress text's parent: children 0-2 take the world
         // positions of children 14-16. Reordering those children in the hierarchy changes the
@@ -94,9 +94,9 @@ public class LevelController : MonoBehaviour
         percentTextField.transform.parent.GetChild(2).transform.position = percentTextField.transform.parent.GetChild(16).transform.position;
 
     }
-    private void testTwo()
+    private void SetDefaultPosition()
     {
-        // Unlike testOne, this copies local positions, from children 11-13 onto children 0-2.
+        // Unlike SetProgressPosition, this copies local positions, from children 11-13 onto children 0-2.
         percentTextField.transform.parent.GetChild(0).transform.localPosition = percentTextField.transform.parent.GetChild(11).transform.localPosition;
         percentTextField.transform.parent.GetChild(1).transform.localPosition = percentTextField.transform.parent.GetChild(12).transform.localPosition;
         percentTextField.transform.parent.GetChild(2).transform.localPosition = percentTextField.transform.parent.GetChild(13).transform.localPosition;
