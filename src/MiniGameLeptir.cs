@@ -85,7 +85,7 @@ public class MiniGameLeptir : MonoBehaviour
         // The background collider is switched off 0.02 s later and back on by KutijaDva at 3.3 s.
         if (background != null)
         {
-            Invoke("test", 0.02f);
+            Invoke("DisableBackground", 0.02f);
 
         }
         // Removing the colliders stops further ring clicks once solved.
@@ -102,7 +102,7 @@ public class MiniGameLeptir : MonoBehaviour
         return;
     }
 
-    private void test()
+    private void DisableBackground()
     {
         background.enabled = false;
     }
