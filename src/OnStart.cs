@@ -107,7 +107,7 @@ public class OnStart : MonoBehaviour
     public void AnimationSoundWithDelay(int index)
     {
         indx = index;
-        Invoke("test2", delayTime);
+        Invoke("PlayDelayedAnimationSound", delayTime);
     }
 
     /// <summary>
@@ -117,9 +117,9 @@ public class OnStart : MonoBehaviour
     public void StopAniamtionSoundWithDelay(int index)
     {
         indxDelay = index;
-        Invoke("test3", delayTime);
+        Invoke("StopDelayedAnimationSound", delayTime);
     }
-    void test3()
+    void StopDelayedAnimationSound()
     {
         SoundsController.soundsController.GameSounds[indxDelay].StopSound();
     }
@@ -128,7 +128,7 @@ public class OnStart : MonoBehaviour
     /// Same guards as AnimationSound, applied when the delayed call fires rather than when it was
     /// scheduled.
     /// </summary>
-    void test2()
+    void PlayDelayedAnimationSound()
     {
         if (LoadingScreenHelper.instance != null)
         {
