@@ -284,28 +284,28 @@ public class PointerAnim : MonoBehaviour
 	public void SetStartTransformDelay(Transform position)
 	{
 		current = position;
-		// Invoke calls by method name, so renaming test or test2 breaks these silently.
-		Invoke("test", 1.2f);
+		// Invoke calls by method name, so renaming ApplyStartTransform or ApplyDestinationTransform breaks these silently.
+		Invoke("ApplyStartTransform", 1.2f);
 	}
 
 	public void SetDestinationDelay(Transform position)
 	{
 		destination = position;
-		Invoke("test2", 1.2f);
+		Invoke("ApplyDestinationTransform", 1.2f);
 	}
 
 	public void SetDestinationDelayKosarka(Transform position)
 	{
 		destination = position;
-		Invoke("test2", 0.03f);
+		Invoke("ApplyDestinationTransform", 0.03f);
 	}
 
-	void test()
+	void ApplyStartTransform()
 	{
 		SetStartTransform(current);
 	}
 
-	void test2()
+	void ApplyDestinationTransform()
 	{
 		SetDestinationTransform(destination);
 	}
