@@ -58,10 +58,10 @@ public class Sir : MonoBehaviour
 
     public void Finish()
     {
-        Invoke("test", 0.55f);
+        Invoke("StartFade", 0.55f);
     }
 
-    void test()
+    void StartFade()
     {
         foreach (var item2 in collidersToTurnOff)
         {
