@@ -43,7 +43,7 @@ public class SnakeHelper : MonoBehaviour {
         // once stops a second FinishLevel when the game is closed again; EndGame clears it.
         if(!once)
         {
-            test();
+            PlayFinishEffects();
             HintWithAssets.instance.SetPlayToastMsg(false);
             levelScript.FinishLevel();
             once = true;
@@ -52,7 +52,7 @@ public class SnakeHelper : MonoBehaviour {
     }
 
 
-    private void test()
+    private void PlayFinishEffects()
     {
        
         if(HintObj.activeSelf)
@@ -120,7 +120,7 @@ public class SnakeHelper : MonoBehaviour {
 
     private void FinishGameDelay()
     {
-        test();
+        PlayFinishEffects();
         levelScript.FinishLevel();
     }
 }
