@@ -121,12 +121,12 @@ public class SpineHelper : MonoBehaviour
     public void SetAnimationState(string s)
     {
         skeletonAnimation.AnimationState.SetAnimation(0, s, loop);
-        Invoke("test", 1.0f);
+        Invoke("IdleLoop", 1.0f);
     }
 
-    private void test()
+    private void IdleLoop()
     {
-        Invoke("test", 1.0f);
+        Invoke("IdleLoop", 1.0f);
     }
 
     /// <summary>
