@@ -189,7 +189,7 @@ public class UVLampa : MonoBehaviour
         }
     }
 
-    private void Test()
+    private void DeselectItem()
     {
         if(AssetBar.selected != null)
         {
@@ -205,7 +205,7 @@ public class UVLampa : MonoBehaviour
     {
         x++;
         // Deselects the current item 0.03 s later, after the 0.02 s Delay and Delay2 have run.
-        Invoke("Test", 0.03f);
+        Invoke("DeselectItem", 0.03f);
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.COMBINE_ITEMS);
         if (x >= 2)
         {
