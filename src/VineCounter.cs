@@ -51,9 +51,9 @@ public class VineCounter : MonoBehaviour
             // Growth starts after 1 s, and the final check runs 2 s after the move.
             otee.otherObj.GetComponent<VineGenerator>().AddVines(1f);
             CheckVinesResult(2f);
-            // Test puts the item saved above back into AssetBar.selected 0.04 s later, with its
+            // RestoreSelected puts the item saved above back into AssetBar.selected 0.04 s later, with its
             // highlight at 0.6 alpha.
-            Invoke("Test", .04f);
+            Invoke("RestoreSelected", .04f);
 
             wateringCan.transform.position = otee.otherObj.GetComponent<VineGenerator>().wateringCanPos.transform.position;
             // In the can's first child, child 1 shows when growing and child 2 when trimming.
@@ -66,7 +66,7 @@ public class VineCounter : MonoBehaviour
         }
     }
 
-    void Test()
+    void RestoreSelected()
     {
         if (selected != null)
         {
@@ -111,7 +111,7 @@ public class VineCounter : MonoBehaviour
             selected = AssetBar.selected;
             otee.otherObj.GetComponent<VineGenerator>().RemoveVine(1.0f);
             CheckVinesResult(2f);
-            Invoke("Test", .04f);
+            Invoke("RestoreSelected", .04f);
 
             wateringCan.transform.position = otee.otherObj.GetComponent<VineGenerator>().wateringCanPos.transform.position;
             wateringCan.transform.GetChild(0).transform.GetChild(2).gameObject.SetActive(true);
@@ -187,7 +187,7 @@ public class VineCounter : MonoBehaviour
         asset1.SetActive(false);
         asset2.SetActive(true);
         asset2.transform.SetSiblingIndex(0);
-        // The bar selection and the saved selection can be different objects after Test restores
+        // The bar selection and the saved selection can be different objects after RestoreSelected restores
         // one, so both are deactivated.
         if (AssetBar.selected != null)
         {
@@ -269,7 +269,7 @@ public class VineCounter : MonoBehaviour
                 selected = AssetBar.selected;
                 otee.AddVines(1f);
                 CheckVinesResult(2f);
-                Invoke("Test", .04f);
+                Invoke("RestoreSelected", .04f);
 
                 wateringCan.transform.position = otee.GetComponent<VineGenerator>().wateringCanPos.transform.position;
                 wateringCan.transform.GetChild(0).transform.GetChild(2).gameObject.SetActive(false);
@@ -297,7 +297,7 @@ public class VineCounter : MonoBehaviour
                 selected = AssetBar.selected;
                 otee.RemoveVine(1.0f);
                 CheckVinesResult(2f);
-                Invoke("Test", .04f);
+                Invoke("RestoreSelected", .04f);
 
                 wateringCan.transform.position = otee.GetComponent<VineGenerator>().wateringCanPos.transform.position;
                 wateringCan.transform.GetChild(0).transform.GetChild(2).gameObject.SetActive(true);
