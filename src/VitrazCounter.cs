@@ -75,10 +75,10 @@ public class VitrazCounter : MonoBehaviour
     /// </summary>
     public void DisableColliders()
     {
-        Invoke("test", 0.02f);
+        Invoke("HideHelperChildren", 0.02f);
     }
 
-    void test()
+    void HideHelperChildren()
     {
         if(!once)
         {
