@@ -283,10 +283,10 @@ public class Znakovi : MonoBehaviour
     public void TurnOffPulse()
     {
         // Delayed so it runs after any Click triggered by the same input.
-        Invoke("test", 0.03f);
+        Invoke("StopPulseAndDeselect", 0.03f);
     }
 
-    void test()
+    void StopPulseAndDeselect()
     {
         if (clickedObj != null)
         {
