@@ -29,7 +29,7 @@ public class callParentBall : MonoBehaviour {
     /// <summary>
     /// Cuts the bounce sound short; it is called 0.2 s after each bounce.
     /// </summary>
-    void test()
+    void StopBounceSound()
     {
         SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
     }
@@ -51,13 +51,13 @@ public class callParentBall : MonoBehaviour {
         {
             onBallBounce.Invoke();
             SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
-            Invoke("test", 0.2f);
+            Invoke("StopBounceSound", 0.2f);
         }
 
         if (other.gameObject.name.Equals("Stepenik") || other.gameObject.name.Equals("Stepenik (1)"))
         {
             SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
-            Invoke("test", 0.2f);
+            Invoke("StopBounceSound", 0.2f);
         }
 
         // Hitting a wall stops dragging on every ball, since move is static, and fires the
