@@ -215,17 +215,15 @@ public class BusTicketMachine : MonoBehaviour
     /// </summary>
     void StationInvk()
     {
-        if (stanice.Contains(currentDot))
-        {
-            loader.GetComponent<Animator>().Play("Idle", -1, 0);
-            CancelInvoke("TurnOnStation");
-            scaleUp = false;
-            return;
-        }
-
         loader.GetComponent<Animator>().Play("Idle", -1, 0);
 
         CancelInvoke("TurnOnStation");
+
+        if (stanice.Contains(currentDot))
+        {
+            scaleUp = false;
+            return;
+        }
 
         // A stop still growing from the previous hold is hidden again because the line moved on
         // before it finished.
