@@ -20,9 +20,6 @@ public class SnakeHelper : MonoBehaviour {
 
     private bool once;
 
-    private Vector3 secondNumberPosition;
-    private bool secondNumberCentred;
-
     public GameObject firstNumber;
     public GameObject secondNumber;
     public GameObject exitHolder;
@@ -81,11 +78,10 @@ public class SnakeHelper : MonoBehaviour {
         }
         else if (numberOfEatenApples > 9 && numberOfEatenApples <= 19)
         {
-            firstNumber.SetActive(true);
-            if (secondNumberCentred)
+            if (!firstNumber.activeSelf)
             {
-                secondNumber.transform.localPosition = secondNumberPosition;
-                secondNumberCentred = false;
+                firstNumber.SetActive(true);
+                secondNumber.transform.localPosition = new Vector3(0.149f, 0f, 0f);
             }
             firstNumber.GetComponent<SpriteRenderer>().sprite = tenApples;
             int a = numberOfEatenApples - 10;
@@ -96,11 +92,6 @@ public class SnakeHelper : MonoBehaviour {
             // A single digit hides the tens sprite and centres the ones sprite; a negative count
             // would throw.
             firstNumber.SetActive(false);
-            if (!secondNumberCentred)
-            {
-                secondNumberPosition = secondNumber.transform.localPosition;
-                secondNumberCentred = true;
-            }
             secondNumber.transform.localPosition = new Vector3(0f,0f,0f);
 
             secondNumber.GetComponent<SpriteRenderer>().sprite = secondNumberOfApples[numberOfEatenApples];
