@@ -6,6 +6,16 @@ using Xunit;
 public class Job05_InventoryBar : World
 {
     static Transform bar;
+    // A room with an empty inventory bar on its own canvas; bar is set to it.
+    static Camera RoomWithBar(out GameObject canvas)
+    {
+        var lc = Job04_RoomAndTouch.Room(out var cam, out _);
+        var sel = Obj("selectState"); Add<Image>(sel); lc.SelectStatePrefab = sel;
+        Sounds();
+        canvas = Obj("AssetCanvas"); Add<Canvas>(canvas);
+        var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo); bar = barGo.transform;
+        return cam;
+    }
     // A bar slot holding one item, parked at the end of the bar as the scene has it.
     static AssetBarItem Slot(string name, float y, bool active = true)
     {
@@ -35,11 +45,7 @@ public class Job05_InventoryBar : World
     [Fact]
     public void Job05_InventoryBar_PickIntoFirstFreeSlot_SelectMergeUseOnDestination_Removed()
     {
-        var lc = Job04_RoomAndTouch.Room(out var cam, out var bc);
-        var sel = Obj("selectState"); Add<Image>(sel); lc.SelectStatePrefab = sel;
-        Sounds();
-        var canvas = Obj("AssetCanvas"); Add<Canvas>(canvas);
-        var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo); bar = barGo.transform;
+        var cam = RoomWithBar(out var canvas); var barGo = bar.gameObject;
         for (int i = 0; i < 3; i++) { var e = Obj("empty" + i, bar); Add<Image>(e); e.SetActive(true); }
         AssetBarItem stick = Slot("stick", 2), hook = Slot("hook", 1), combo = Slot("stickHook", 2, active: false), coin = Slot("coin", 0);
         foreach (var it in new[] { stick, hook, combo, coin }) it.gameObject.SetActive(it == combo);
@@ -96,11 +102,7 @@ public class Job05_InventoryBar : World
     [Fact]
     public void Job05_InventoryBar_TwoDelayedPickupsFillTheBar_BothLandAndStaySelectable()
     {
-        var lc = Job04_RoomAndTouch.Room(out var cam, out var bc);
-        var sel = Obj("selectState"); Add<Image>(sel); lc.SelectStatePrefab = sel;
-        Sounds();
-        var canvas = Obj("AssetCanvas"); Add<Canvas>(canvas);
-        var barGo = Obj("AssetBar", canvas.transform); Add<VerticalLayoutGroup>(barGo); bar = barGo.transform;
+        var cam = RoomWithBar(out var canvas); var barGo = bar.gameObject;
         AssetBarItem stick = Slot("stick", 1), hook = Slot("hook", 0);
         stick.gameObject.SetActive(false); hook.gameObject.SetActive(false);
         var ab = Add<AssetBar>(barGo);
