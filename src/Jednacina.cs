@@ -62,14 +62,7 @@ public class Jednacina : MonoBehaviour
             transform.position = lastPos;
             clickedObj = null;
 
-            if (calc != null)
-            {
-                calc.CheckCalculator();
-            }
-            if (tlc != null)
-            {
-                tlc.ThreeLineCheck();
-            }
+            CheckBoard();
         }
         else if(clickedObj == null)
         {
@@ -170,14 +163,7 @@ public class Jednacina : MonoBehaviour
             GetComponent<OnTriggerEnterEvent>().otherObj.transform.position = oldPos;
             transform.position = tem;
 
-            if (calc != null)
-            {
-                calc.CheckCalculator();
-            }
-            if (tlc != null)
-            {
-                tlc.ThreeLineCheck();
-            }
+            CheckBoard();
 
         }
     }
@@ -226,6 +212,21 @@ public class Jednacina : MonoBehaviour
     {
         GetComponent<BoxCollider>().enabled = false;
         GetComponent<BoxCollider>().enabled = true;
+    }
+
+    /// <summary>
+    /// Re-checks the board after a piece has moved, through whichever puzzle the piece belongs to.
+    /// </summary>
+    private void CheckBoard()
+    {
+        if (calc != null)
+        {
+            calc.CheckCalculator();
+        }
+        if (tlc != null)
+        {
+            tlc.ThreeLineCheck();
+        }
     }
 
     private void TurnColOff()

@@ -85,6 +85,12 @@ public class PointerMove : MonoBehaviour
         currentDestination = Destination;
     }
 
+    private void ReturnSprite()
+    {
+        if (transform.childCount != 0)
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+    }
+
     void Update()
     {
         if (currentDestination != null)

@@ -88,6 +88,11 @@ public class PointerMove1 : MonoBehaviour {
         currentDestination = Destination;
     }
 
+    private void ReturnSprite() {
+        if (transform.childCount != 0)
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+    }
+
     void Update() {
         if (currentDestination != null)
             this.transform.position = Vector3.MoveTowards(transform.position, currentDestination.position, speed);

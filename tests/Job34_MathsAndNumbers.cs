@@ -165,24 +165,31 @@ public class Job34_MathsAndNumbers : PairsRoom
 
     bool Heard(SoundsController.SOUND_IDS id) { return snd.GameSounds.First(x => x.SoundID == id).Clip.isPlaying; }
 
-    [Fact]
-    public void Job34_ThreeLines_SwapTilesUntilEachLineMakes20_FinishTheLevel()
+    // Nine slots (tracking tiles named "broj") in a 3x3 grid and nine tiles named by their sprite's
+    // number, start[k] on slot k; the tile at offBoard sits beside the board and leaves its slot empty.
+    (ThreeLineCalculate, GameObject[]) ThreeLines(int[] start, int offBoard = -1)
     {
         var go = Obj("ThreeLines", level.transform); var t = Add<ThreeLineCalculate>(go);
         t.level = level.gameObject; Add<Animator>(level.gameObject); t.tabla = Obj("Tabla"); Add<BoxCollider>(t.tabla);
         t.Matematika = Add<Animator>(go); t.Matematika.SetBool("Front", true); t.boxcolider = true; t.pos = new Vector3[9];
-        int[] start = { 8, 3, 9, 2, 1, 7, 5, 6, 4 };      // solved by 8,1,9,2,3,4,5,6,7 in slots 0..8
         Vector3 At(int k) { return new Vector3(k % 3 * 2 - 2, k / 3 * 2 - 2, 0); }
         var slots = Enumerable.Range(0, 9).Select(k => { var s = Obj("Slot" + k, go.transform); s.transform.position = At(k);
             Add<BoxCollider>(s).isTrigger = true; var o = Add<OnTriggerEnterEvent>(s); o.otherName = "broj"; o.useOnTriggerStayOnly = true; s.SetActive(true); return s; }).ToArray();
         Jednacina.clickedObj = null;
-        var tiles = Enumerable.Range(0, 9).Select(k => { var p = Tappable("broj", go.transform, At(k) + Vector3.back * 0.1f, null, null);
+        var tiles = Enumerable.Range(0, 9).Select(k => { var p = Tappable("broj", go.transform, (k == offBoard ? new Vector3(5, 0, 0) : At(k)) + Vector3.back * 0.1f, null, null);
             Add<SpriteRenderer>(p).sprite = new Sprite { name = start[k].ToString() }; Add<Animator>(p); Add<OnTriggerEnterEvent>(p).otherName = "";
             Add<TriggerEvent>(p); var j = Add<Jednacina>(p); j.tlc = t; p.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(j, "GetClickTriangle");
             p.SetActive(true); return p; }).ToArray();
         t.colliders = slots.Concat(tiles).Select(x => x.GetComponent<BoxCollider>()).ToArray();
         t.otee = slots.Select(x => x.GetComponent<OnTriggerEnterEvent>()).ToArray();
         go.SetActive(true); Engine.Frames(3);
+        return (t, tiles);
+    }
+
+    [Fact]
+    public void Job34_ThreeLines_SwapTilesUntilEachLineMakes20_FinishTheLevel()
+    {
+        var (t, tiles) = ThreeLines(new[] { 8, 3, 9, 2, 1, 7, 5, 6, 4 });   // solved by 8,1,9,2,3,4,5,6,7 in slots 0..8
         Tap(tiles[2]); Tap(tiles[5]); Engine.Seconds(2f);   // a swap that leaves the lines off 20
         Assert.Equal(0, finished);
         Tap(tiles[2]); Tap(tiles[5]);                       // swapped back
@@ -191,6 +198,18 @@ public class Job34_MathsAndNumbers : PairsRoom
         Assert.Equal(new[] { 20, 20, 20 }, new[] { t.line1, t.line2, t.line3 });
         Assert.Equal(1, finished);
         Assert.True(Heard(SoundsController.SOUND_IDS.ACHIEVEMENT));
+    }
+
+    [Fact]
+    public void Job34_ThreeLines_LastTileTappedOntoTheEmptyPlace_FinishesTheLevel()
+    {
+        var (t, tiles) = ThreeLines(new[] { 8, 1, 9, 2, 3, 4, 5, 6, 7 }, 8);   // the 7 waits beside its empty slot
+        var place = Tappable("Mesto", t.transform, t.otee[8].transform.position + Vector3.back * 0.1f, null, null);
+        var j = Add<Jednacina>(place); j.tlc = t; place.GetComponent<ObjectClickEvents>().onClick.AddPersistentListener(j, "PlaceClicked");
+        place.SetActive(true); Engine.Frames(2);
+        Tap(tiles[8]); Tap(place); Engine.Seconds(2f);
+        Assert.Equal(new[] { 20, 20, 20 }, new[] { t.line1, t.line2, t.line3 });
+        Assert.Equal(1, finished);
     }
 
     [Fact]
