@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Variant that hands the ball this point's own array rather than copying values into the ball's.
+/// Variant that hands the ball a copy of this point's whole neighbour array rather than writing two
+/// values into the ball's.
 /// </summary>
 public class BiologyLvl3_PointTwo : MonoBehaviour
 {
@@ -22,9 +23,9 @@ public class BiologyLvl3_PointTwo : MonoBehaviour
                         BilogyLvl3_ballMove1.selected.SetCurrentFree();
                         BilogyLvl3_ballMove1.selected.currentPoint = pointID;
                         BilogyLvl3_ballMove1.selected.MoveToNextPoint(this.transform.position);
-                        // The ball and the point now share one array, so writing to
-                        // possibleMoves[0] on the ball also changes this point's data.
-                        BilogyLvl3_ballMove1.selected.possibleMoves = previousAndNextPointsID;
+                        // The ball gets its own copy, so later writes to its possibleMoves leave
+                        // this point's data as it is.
+                        BilogyLvl3_ballMove1.selected.possibleMoves = (int[])previousAndNextPointsID.Clone();
                         taken = true;
                         return;
                     }

@@ -20,7 +20,7 @@ public class FadeInSprite : MonoBehaviour
 	void Start ()
 	{
 		// The renderers are gathered once here; children added later are only picked up by
-		// FadeOutGetNew.
+		// FadeOutGetNew, which gives them a start alpha of 0.
 		images = GetComponentsInChildren<SpriteRenderer>();
 		startAlphaImage = new float[images.Length];
 		// Unless fadeInTest is set, the authored alpha of each sprite is remembered and the sprite
@@ -100,8 +100,9 @@ public class FadeInSprite : MonoBehaviour
 	public void FadeOut()
 	{
 		fadeOut = true;
+		fadeIn = false;
 		// Cancels any pending delayed FadeIn or delay call, so a fade-out wins over a fade-in that
-		// has been scheduled but not started.
+		// has been scheduled or is running.
 		CancelInvoke ();
 	}
 
@@ -178,7 +179,9 @@ public class FadeInSprite : MonoBehaviour
 	public void FadeOutGetNew()
 	{
 		images = GetComponentsInChildren<SpriteRenderer>();
+		System.Array.Resize(ref startAlphaImage, images.Length);
 		fadeOut = true;
+		fadeIn = false;
 		CancelInvoke ();
 	}
 

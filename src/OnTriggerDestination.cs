@@ -83,14 +83,14 @@ public class OnTriggerDestination : MonoBehaviour {
 
 
 	/// <summary>
-	/// Any other collider in the zone fires the exit events while done is false.
+	/// A collider matching neither name fires the exit events while done is false.
 	/// </summary>
 	void OnTriggerStay(Collider other){
 		if (useOnTriggerStay && !done) {
 			if (other.gameObject.name.Equals (otherName1)) {
 				otherObj = other.gameObject;
 				if (!onRelese) onOtherEnter1.Invoke ();
-			} else {
+			} else if (!other.gameObject.name.Equals (otherName2)) {
 				onOtherExit1.Invoke ();
 			}
 		}
@@ -98,7 +98,7 @@ public class OnTriggerDestination : MonoBehaviour {
 			if (other.gameObject.name.Equals (otherName2)) {
 				otherObj = other.gameObject;
 				if (!onRelese) onOtherEnter2.Invoke ();
-			} else {
+			} else if (!other.gameObject.name.Equals (otherName1)) {
 				onOtherExit2.Invoke ();
 			}
 		}

@@ -189,10 +189,9 @@ public class SaveLoadControll : MonoBehaviour {
 	{
         yield return new WaitForSeconds(0.2f);
 
-        PlayerPrefs.DeleteAll();
-
         if (File.Exists(Application.persistentDataPath + "/playerInfo" + brojka.ToString()+".dat"))
         {
+            PlayerPrefs.DeleteAll();
 
             string destinatioPath = Application.persistentDataPath + "/playerInfo" + brojka.ToString() + ".dat";
 

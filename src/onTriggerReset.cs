@@ -26,20 +26,20 @@ public class onTriggerReset : MonoBehaviour {
 	void Update () 
     {
 	    // Checked every frame, but a release only counts while otherObj is set, which the enter
-	    // handlers do and the exit handler clears.
-	    if(onRelese && Input.GetMouseButtonUp(0) && otherObj != null &&  otherObj.name.Equals(zelena))
+	    // handlers do and the exit handler clears, and only once until the object leaves.
+	    if(onRelese && !done && Input.GetMouseButtonUp(0) && otherObj != null &&  otherObj.name.Equals(zelena))
 	    {
 	        done = true ;
             onZelenaEnter.Invoke();
 	    }
 	    
-        if(onRelese && Input.GetMouseButtonUp(0) && otherObj != null &&  otherObj.name.Equals(narandzasta))
+        if(onRelese && !done && Input.GetMouseButtonUp(0) && otherObj != null &&  otherObj.name.Equals(narandzasta))
 	    {
 	        done = true;
             onNarandzastaEnter.Invoke();
 	    }
 	     
-		if(onRelese && Input.GetMouseButtonUp(0) && otherObj != null &&  otherObj.name.Equals(ljubicasta))
+		if(onRelese && !done && Input.GetMouseButtonUp(0) && otherObj != null &&  otherObj.name.Equals(ljubicasta))
 	    {
 	        done = true;
             onLjubicastaEnter.Invoke();

@@ -84,6 +84,12 @@ public class Job13_SaveLoadSlots : World
         Assert.Equal("english", PlayerPrefs.GetString("language"));
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("vol"));
         Assert.Equal(860, PlayerPrefsX.GetLong("coins")); Assert.False(PlayerPrefsX.GetBool("music", true));
+
+        // Loading a slot with no save file keeps the current progress.
+        PlayerPrefs.SetInt("progress", 20);
+        ctrl.LoadGame(2); Engine.Seconds(1);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(20, PlayerPrefs.GetInt("progress")); Assert.Equal("english", PlayerPrefs.GetString("language"));
         Assert.Empty(Debug.errors);
     }
 }

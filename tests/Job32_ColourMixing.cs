@@ -269,6 +269,9 @@ public class Job32_ColourMixing : PairsRoom
         red.transform.position = z2.transform.position; Engine.Frame(); blue.transform.position = z2.transform.position + Vector3.up * 0.1f; Engine.Frame();
         Assert.True(ad.ljubicasta.activeSelf && !ad.narandzasta.activeSelf);
         Drop(green, z3); Assert.Equal(1, washed);
+        tr.onRelese = true; green.transform.position = z3.transform.position; Engine.Frame();   // left in the sink
+        for (int k = 0; k < 2; k++) { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame(); }
+        Assert.Equal(2, washed);                                // counted on the first release only
     }
 
     [Fact]
@@ -392,5 +395,9 @@ public class Job32_ColourMixing : PairsRoom
         Move(a, 0); Move(b, 0); Move(a, -5);                    // b stays in the cup
         Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame();
         Assert.Equal(1, bIn);
+        d.useOnTriggerStay = true; Move(b, -5);
+        int aOut = 0, bOut = 0; d.onOtherExit1.AddListener(() => aOut++); d.onOtherExit2.AddListener(() => bOut++);
+        Move(a, 0); Engine.Frames(5);                           // a rests in the cup
+        Assert.Equal(0, aOut + bOut);
     }
 }

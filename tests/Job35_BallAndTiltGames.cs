@@ -247,6 +247,24 @@ public class Job35_BallAndTiltGames : LevelRig
         Assert.Empty(Debug.errors);
     }
 
+    [Fact]
+    public void Job35_BallRing_APointTwoKeepsItsNeighbours_AfterTheBallMovesOn()
+    {
+        BuildRoom();
+        Add<pulsballs>(Child("puls", root.transform, Vector3.zero));
+        var p1 = Add<BiologyLvl3_Point>(Child("point1", root.transform, new Vector3(-2, 0, 0))); p1.pointID = 1; p1.first = 7; p1.second = 3;
+        var go2 = Child("point2", root.transform, new Vector3(2, 0, 0)); Add<BiologyLvl3_Point>(go2);
+        var two = Add<BiologyLvl3_PointTwo>(go2); two.pointID = 2; two.previousAndNextPointsID = new[] { 1, 3 };
+        var ball = Add<BilogyLvl3_ballMove1>(Child("ball", root.transform, new Vector3(-2, 0, -0.5f)));
+        ball.cou = Add<newCounter>(Child("counter", root.transform, Vector3.zero)); ball.currentPoint = 1; ball.possibleMoves = new[] { 2, 8 };
+        ball.points = new[] { p1.gameObject, go2 };
+        Open();
+        ball.Click(); two.Click();                             // onto the PointTwo
+        ball.Click(); p1.Click();                              // and back
+        Assert.Equal(new[] { 7, 3 }, ball.possibleMoves);
+        Assert.Equal(new[] { 1, 3 }, two.previousAndNextPointsID);
+    }
+
     // Sphere path (MoveSphere): tapping the next point of the path rolls the sphere there; a tap on a
     // mistake point sends it back to the start; fourteen steps finish the level.
     [Fact]

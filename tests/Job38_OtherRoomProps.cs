@@ -707,4 +707,18 @@ public class Job38_OtherRoomProps : LevelRig
         Assert.Equal(ku.positions[1].transform.position, a.transform.position);
         Assert.Equal(ku.positions[2].transform.position, b2.transform.position);
     }
+
+    [Fact]
+    public void Job38_FadingSprite_FadeOutStopsARunningFadeIn_ChildrenAddedLaterFadeInToo()
+    {
+        var go = Obj("glow"); var sr = Add<SpriteRenderer>(go); var f = Add<FadeInSprite>(go); f.fadeOnStart = true; go.SetActive(true);
+        Engine.Frames(3);                                              // still fading in
+        f.FadeOut(); Engine.Frames(10);
+        Assert.True(sr.color.a <= 0f);
+        var spark = Obj("spark", go.transform); var sr2 = Add<SpriteRenderer>(spark); spark.SetActive(true);
+        f.FadeOutGetNew(); Engine.Frame();
+        f.FadeInZeroAlpha(0f); Engine.Frames(20);
+        Assert.True(sr.color.a >= 1f && sr2.color.a >= 1f);
+        Assert.Empty(Debug.errors);
+    }
 }
