@@ -33,18 +33,20 @@ public class OnTriggerDestination : MonoBehaviour {
 			dot2 = false;
 		}
 		// Both checks read the same release frame; otherObj holds one object, so at most one of
-		// the two events fires.
-		if (onRelese && Input.GetMouseButtonUp (0)) {
+		// the two events fires, once until an exit clears done.
+		if (onRelese && !done && Input.GetMouseButtonUp (0)) {
 			if (otherObj != null) {//jos uvijek drzimo
 				if (otherObj.name.Equals (otherName1)) {
 					onOtherEnter1.Invoke ();
+					done = true;
 				}
 			}
 		}
-		if (onRelese && Input.GetMouseButtonUp (0)) {
+		if (onRelese && !done && Input.GetMouseButtonUp (0)) {
 			if (otherObj != null) {//jos uvijek drzimo
 				if (otherObj.name.Equals (otherName2)) {
 					onOtherEnter2.Invoke ();
+					done = true;
 				}
 			}
 		}

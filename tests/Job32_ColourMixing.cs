@@ -393,8 +393,8 @@ public class Job32_ColourMixing : PairsRoom
         Assert.Equal(1, both);                                  // once, not every frame
         Move(a, -5); Move(b, -5); d.onRelese = true; bIn = 0;
         Move(a, 0); Move(b, 0); Move(a, -5);                    // b stays in the cup
-        Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame();
-        Assert.Equal(1, bIn);
+        for (int k = 0; k < 2; k++) { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame(); }
+        Assert.Equal(1, bIn);                                   // the second release, b still in, fires nothing
         d.useOnTriggerStay = true; Move(b, -5);
         int aOut = 0, bOut = 0; d.onOtherExit1.AddListener(() => aOut++); d.onOtherExit2.AddListener(() => bOut++);
         Move(a, 0); Engine.Frames(5);                           // a rests in the cup
