@@ -270,7 +270,7 @@ public class Job32_ColourMixing : PairsRoom
         Assert.True(ad.ljubicasta.activeSelf && !ad.narandzasta.activeSelf);
         Drop(green, z3); Assert.Equal(1, washed);
         tr.onRelese = true; green.transform.position = z3.transform.position; Engine.Frame();   // left in the sink
-        for (int k = 0; k < 2; k++) { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame(); }
+        Click(Input.mousePosition); Click(Input.mousePosition);
         Assert.Equal(2, washed);                                // counted on the first release only
     }
 
@@ -393,7 +393,7 @@ public class Job32_ColourMixing : PairsRoom
         Assert.Equal(1, both);                                  // once, not every frame
         Move(a, -5); Move(b, -5); d.onRelese = true; bIn = 0;
         Move(a, 0); Move(b, 0); Move(a, -5);                    // b stays in the cup
-        for (int k = 0; k < 2; k++) { Input.SetMouseButton(0, true); Engine.Frame(); Input.SetMouseButton(0, false); Engine.Frame(); }
+        Click(Input.mousePosition); Click(Input.mousePosition);
         Assert.Equal(1, bIn);                                   // the second release, b still in, fires nothing
         d.useOnTriggerStay = true; Move(b, -5);
         int aOut = 0, bOut = 0; d.onOtherExit1.AddListener(() => aOut++); d.onOtherExit2.AddListener(() => bOut++);
